@@ -1041,7 +1041,7 @@ namespace JsControlLibrary
         }
 
         // 表示時の前処理.
-        protected override void OnActivated(EventArgs e)
+        protected override void OnActivated(System.EventArgs e)
         {
             string currentColorString = String.Format("{0:000}{1:000}{2:000}", _selectColor.R, _selectColor.G, _selectColor.B);
             Control initControl = null;
@@ -1070,7 +1070,7 @@ namespace JsControlLibrary
         }
 
         // タイマーが発火してカーソルがフォーム外にあればフォームをクローズする.
-        private void timerClose_Tick(object sender, EventArgs e)
+        private void timerClose_Tick(object sender, System.EventArgs e)
         {
             Point cp = Cursor.Position;
             Rectangle curRect = new Rectangle(this.Location, this.Size);
@@ -1096,7 +1096,7 @@ namespace JsControlLibrary
         }
 
         // 色変えボタンが押されたらフォームをクローズする.
-        private void btnColor_Click(object sender, EventArgs e)
+        private void btnColor_Click(object sender, System.EventArgs e)
         {
             string cs = (string)((Button)sender).Tag;
             int a = (int)updAlPha.Value;
@@ -1109,7 +1109,7 @@ namespace JsControlLibrary
         }
 
         // 「その他」が押されたらカラーダイアログを開く.
-        private void btnElse_Click(object sender, EventArgs e)
+        private void btnElse_Click(object sender, System.EventArgs e)
         {
             timerClose.Enabled = false;
             ColorDialog dlg = new ColorDialog();
@@ -1126,7 +1126,7 @@ namespace JsControlLibrary
         }
 
         //Alpha のトラックを動かしたらupdownも追従させる.
-        private void trackAlpha_ValueChanged(object sender, EventArgs e)
+        private void trackAlpha_ValueChanged(object sender, System.EventArgs e)
         {
             updAlPha.Value = (decimal)trackAlpha.Value;
             _isChanged = true;
@@ -1135,7 +1135,7 @@ namespace JsControlLibrary
         }
 
         //Alpha の数字を変えたらバーも追従させる.
-        private void updAlPha_ValueChanged(object sender, EventArgs e)
+        private void updAlPha_ValueChanged(object sender, System.EventArgs e)
         {
             trackAlpha.Value = (int)updAlPha.Value;
             _isChanged = true;

@@ -781,6 +781,7 @@ namespace JsControlLibrary
 
         private void jscTab_PanelSelectedChanged(object sender, EventArgs.PanelSelectedChangedEventArgs e)
         {
+            _selectedIndex = _panels.IndexOf(e.Panel);
             SendPanelSelectedChangedEvent(e);
         }
 

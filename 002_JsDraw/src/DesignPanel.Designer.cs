@@ -45,14 +45,10 @@ namespace JsDraw
             this.drawView.CommnadHistoryCount = ((byte)(100));
             this.drawView.CornerText = "";
             this.drawView.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.drawView.EraseDrawSet = ((JsDrawControl.DataSet.FillDataSet)(resources.GetObject("drawView.EraseDrawSet")));
             this.drawView.FreeLineAutoPlaceTime = 1000;
-            this.drawView.ItemFrameDrawDataSet = ((JsDrawControl.DataSet.DrawDataSet)(resources.GetObject("drawView.ItemFrameDrawDataSet")));
             this.drawView.Location = new System.Drawing.Point(0, 0);
-            this.drawView.MouseFrameDrawDataSet = ((JsDrawControl.DataSet.DrawDataSet)(resources.GetObject("drawView.MouseFrameDrawDataSet")));
             this.drawView.Name = "drawView";
-            this.drawView.Panel = ((JsDrawControl.Panel.DrawPanel)(resources.GetObject("drawView.Panel")));
-            this.drawView.ScaleUnit = JsDrawControl.UnitType.KnownPixcel;
+            this.drawView.ScaleUnit = JsDrawControl.UnitType.Pixel;
             this.drawView.Size = new System.Drawing.Size(500, 500);
             this.drawView.TabIndex = 14;
             this.drawView.DrawItemInsert += new JsDrawControl.JsDrawView.DrawItemInsert_EventHandler(this.drawView_DrawItemInsert);

@@ -306,53 +306,53 @@ namespace JsDraw
             // None must stay first, because the setters use index 0 as the reset value. The order
             // is the order shown in the list.
             comboStartStyle.Items.Add(AnchorStyle.None);
-            comboStartStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor90);
-            comboStartStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor75);
-            comboStartStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor60);
-            comboStartStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor45);
-            comboStartStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor30);
-            comboStartStyle.Items.Add(AnchorStyle.Cross);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor90);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor75);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor60);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor45);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor30);
-            comboStartStyle.Items.Add(AnchorStyle.SquareEmptyAnchor);
-            comboStartStyle.Items.Add(AnchorStyle.DiamondEmptyAnchor);
-            comboStartStyle.Items.Add(AnchorStyle.CircleEmptyAnchor);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleFillAnchor90);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleFillAnchor75);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleFillAnchor60);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleFillAnchor45);
-            comboStartStyle.Items.Add(AnchorStyle.TriangleFillAnchor30);
-            comboStartStyle.Items.Add(AnchorStyle.SquareFillAnchor);
-            comboStartStyle.Items.Add(AnchorStyle.DiamondFillAnchor);
-            comboStartStyle.Items.Add(AnchorStyle.CircleFillAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.ArrowAnchor90);
+            comboStartStyle.Items.Add(AnchorStyle.ArrowAnchor75);
+            comboStartStyle.Items.Add(AnchorStyle.ArrowAnchor60);
+            comboStartStyle.Items.Add(AnchorStyle.ArrowAnchor45);
+            comboStartStyle.Items.Add(AnchorStyle.ArrowAnchor30);
+            comboStartStyle.Items.Add(AnchorStyle.CrossAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.TriangulAnchor90);
+            comboStartStyle.Items.Add(AnchorStyle.TriangulAnchor75);
+            comboStartStyle.Items.Add(AnchorStyle.TriangulAnchor60);
+            comboStartStyle.Items.Add(AnchorStyle.TriangulAnchor45);
+            comboStartStyle.Items.Add(AnchorStyle.TriangulAnchor30);
+            comboStartStyle.Items.Add(AnchorStyle.SquareAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.DiamondAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.CircleAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.FillTriangulAnchor90);
+            comboStartStyle.Items.Add(AnchorStyle.FillTriangulAnchor75);
+            comboStartStyle.Items.Add(AnchorStyle.FillTriangulAnchor60);
+            comboStartStyle.Items.Add(AnchorStyle.FillTriangulAnchor45);
+            comboStartStyle.Items.Add(AnchorStyle.FillTriangulAnchor30);
+            comboStartStyle.Items.Add(AnchorStyle.FillSquareAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.FillDiamondAnchor);
+            comboStartStyle.Items.Add(AnchorStyle.FillCircleAnchor);
 
             // This list has the same entries in the same order as the start list.
             comboEndStyle.Items.Add(AnchorStyle.None);
-            comboEndStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor90);
-            comboEndStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor75);
-            comboEndStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor60);
-            comboEndStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor45);
-            comboEndStyle.Items.Add(AnchorStyle.ArrowEmptyAnchor30);
-            comboEndStyle.Items.Add(AnchorStyle.Cross);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor90);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor75);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor60);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor45);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleEmptyAnchor30);
-            comboEndStyle.Items.Add(AnchorStyle.SquareEmptyAnchor);
-            comboEndStyle.Items.Add(AnchorStyle.DiamondEmptyAnchor);
-            comboEndStyle.Items.Add(AnchorStyle.CircleEmptyAnchor);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleFillAnchor90);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleFillAnchor75);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleFillAnchor60);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleFillAnchor45);
-            comboEndStyle.Items.Add(AnchorStyle.TriangleFillAnchor30);
-            comboEndStyle.Items.Add(AnchorStyle.SquareFillAnchor);
-            comboEndStyle.Items.Add(AnchorStyle.DiamondFillAnchor);
-            comboEndStyle.Items.Add(AnchorStyle.CircleFillAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.ArrowAnchor90);
+            comboEndStyle.Items.Add(AnchorStyle.ArrowAnchor75);
+            comboEndStyle.Items.Add(AnchorStyle.ArrowAnchor60);
+            comboEndStyle.Items.Add(AnchorStyle.ArrowAnchor45);
+            comboEndStyle.Items.Add(AnchorStyle.ArrowAnchor30);
+            comboEndStyle.Items.Add(AnchorStyle.CrossAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.TriangulAnchor90);
+            comboEndStyle.Items.Add(AnchorStyle.TriangulAnchor75);
+            comboEndStyle.Items.Add(AnchorStyle.TriangulAnchor60);
+            comboEndStyle.Items.Add(AnchorStyle.TriangulAnchor45);
+            comboEndStyle.Items.Add(AnchorStyle.TriangulAnchor30);
+            comboEndStyle.Items.Add(AnchorStyle.SquareAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.DiamondAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.CircleAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.FillTriangulAnchor90);
+            comboEndStyle.Items.Add(AnchorStyle.FillTriangulAnchor75);
+            comboEndStyle.Items.Add(AnchorStyle.FillTriangulAnchor60);
+            comboEndStyle.Items.Add(AnchorStyle.FillTriangulAnchor45);
+            comboEndStyle.Items.Add(AnchorStyle.FillTriangulAnchor30);
+            comboEndStyle.Items.Add(AnchorStyle.FillSquareAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.FillDiamondAnchor);
+            comboEndStyle.Items.Add(AnchorStyle.FillCircleAnchor);
 
 
             // Assigning null here disables both halves until a selection is given. It also sets
@@ -481,76 +481,76 @@ namespace JsDraw
                     case AnchorStyle.None:
                         return;
 
-                    case AnchorStyle.ArrowEmptyAnchor90:
+                    case AnchorStyle.ArrowAnchor90:
                         // The cap is attached as the start cap, so it appears at the left end of
                         // the preview line.
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor75:
+                    case AnchorStyle.ArrowAnchor75:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor60:
+                    case AnchorStyle.ArrowAnchor60:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor45:
+                    case AnchorStyle.ArrowAnchor45:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor30:
+                    case AnchorStyle.ArrowAnchor30:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor30(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.Cross:
+                    case AnchorStyle.CrossAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateCrossAnchor(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.TriangleEmptyAnchor90:
+                    case AnchorStyle.TriangulAnchor90:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor75:
+                    case AnchorStyle.TriangulAnchor75:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor60:
+                    case AnchorStyle.TriangulAnchor60:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor45:
+                    case AnchorStyle.TriangulAnchor45:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor30:
+                    case AnchorStyle.TriangulAnchor30:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor30(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.SquareEmptyAnchor:
+                    case AnchorStyle.SquareAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateSquareAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.DiamondEmptyAnchor:
+                    case AnchorStyle.DiamondAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateDiamondAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.CircleEmptyAnchor:
+                    case AnchorStyle.CircleAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateCircleAnchor(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.TriangleFillAnchor90:
+                    case AnchorStyle.FillTriangulAnchor90:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor75:
+                    case AnchorStyle.FillTriangulAnchor75:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor60:
+                    case AnchorStyle.FillTriangulAnchor60:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor45:
+                    case AnchorStyle.FillTriangulAnchor45:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor30:
+                    case AnchorStyle.FillTriangulAnchor30:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor30(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.SquareFillAnchor:
+                    case AnchorStyle.FillSquareAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillSquareAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.DiamondFillAnchor:
+                    case AnchorStyle.FillDiamondAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillDiamondAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.CircleFillAnchor:
+                    case AnchorStyle.FillCircleAnchor:
                         p.CustomStartCap = JsDrawControl.Util.CustomCap.CreateFillCircleAnchor(LINE_CAP_SIZE);
                         break;
                 }
@@ -590,75 +590,75 @@ namespace JsDraw
                     case AnchorStyle.None:
                         return;
 
-                    case AnchorStyle.ArrowEmptyAnchor90:
+                    case AnchorStyle.ArrowAnchor90:
                         // As an end cap the shape appears at the right end of the preview line.
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor75:
+                    case AnchorStyle.ArrowAnchor75:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor60:
+                    case AnchorStyle.ArrowAnchor60:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor45:
+                    case AnchorStyle.ArrowAnchor45:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.ArrowEmptyAnchor30:
+                    case AnchorStyle.ArrowAnchor30:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateArrowAnchor30(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.Cross:
+                    case AnchorStyle.CrossAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateCrossAnchor(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.TriangleEmptyAnchor90:
+                    case AnchorStyle.TriangulAnchor90:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor75:
+                    case AnchorStyle.TriangulAnchor75:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor60:
+                    case AnchorStyle.TriangulAnchor60:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor45:
+                    case AnchorStyle.TriangulAnchor45:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleEmptyAnchor30:
+                    case AnchorStyle.TriangulAnchor30:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateTriangulAnchor30(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.SquareEmptyAnchor:
+                    case AnchorStyle.SquareAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateSquareAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.DiamondEmptyAnchor:
+                    case AnchorStyle.DiamondAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateDiamondAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.CircleEmptyAnchor:
+                    case AnchorStyle.CircleAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateCircleAnchor(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.TriangleFillAnchor90:
+                    case AnchorStyle.FillTriangulAnchor90:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor90(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor75:
+                    case AnchorStyle.FillTriangulAnchor75:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor75(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor60:
+                    case AnchorStyle.FillTriangulAnchor60:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor60(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor45:
+                    case AnchorStyle.FillTriangulAnchor45:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor45(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.TriangleFillAnchor30:
+                    case AnchorStyle.FillTriangulAnchor30:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillTriangulAnchor30(LINE_CAP_SIZE);
                         break;
 
-                    case AnchorStyle.SquareFillAnchor:
+                    case AnchorStyle.FillSquareAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillSquareAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.DiamondFillAnchor:
+                    case AnchorStyle.FillDiamondAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillDiamondAnchor(LINE_CAP_SIZE);
                         break;
-                    case AnchorStyle.CircleFillAnchor:
+                    case AnchorStyle.FillCircleAnchor:
                         p.CustomEndCap = JsDrawControl.Util.CustomCap.CreateFillCircleAnchor(LINE_CAP_SIZE);
                         break;
                 }

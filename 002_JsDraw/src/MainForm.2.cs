@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using JsDrawControl;
-using JsDrawControl.DB;
 using JsDrawControl.Item;
 using JsDrawControl.Panel;
 using JsDrawControl.ShortCut;
@@ -392,10 +391,10 @@ namespace JsDraw
             PointF p = _activePanel.Drawview.GetScalePoint(e.Location);
 
             SizeF marginSize = new SizeF(0, 0);
-            // When the grid is based on the DrawPanel, coordinates are measured from the page
+            // When the grid is based on the margin, coordinates are measured from the page
             // margin, so the left and top margins are taken off. Otherwise they are measured from
             // the panel origin.
-            if (panel.GridBase == GridBase.DrawPanel)
+            if (panel.GridBase == GridBase.Margin)
             {
                 var wk = panel.MarginSize;
                 marginSize = new SizeF(wk.Left, panel.MarginSize.Top);
@@ -498,7 +497,7 @@ namespace JsDraw
         /// </summary>
         private void drawView_DrawItemSelectedChanged(object sender, DrawItemSelectedChangedEventArgs e)
         {
-            if (e.Action == DrawItemAction.Changed)
+            if (e.Action == DrawItemAction.ByUser)
             {
                 this.SetPropertyGrid();
                 this.SetEditToolBar();
@@ -514,7 +513,7 @@ namespace JsDraw
         {
             JsDrawView view = sender as JsDrawView;
 
-            if (e.Action == DrawItemAction.Changed)
+            if (e.Action == DrawItemAction.ByUser)
             {
                 this.UpdateItemList();
                 this.UpdatePropertyGrid();
@@ -522,7 +521,7 @@ namespace JsDraw
             }
             else
             {
-                // A change that is not DrawItemAction.Changed opens a BeginInit batch only once.
+                // A change that is not DrawItemAction.ByUser opens a BeginInit batch only once.
                 // _chgPropertyStartFlag stays set until propertyItem_PropertyValueChanged calls
                 // EndInit and refreshes the lists, so a property grid edit counts as one change.
                 if (_chgPropertyStartFlag == false)
@@ -775,10 +774,10 @@ namespace JsDraw
                 this.SetHistoryDetail();
                 if (_activePanel != null) this.SetZoom(_activePanel.Drawview.Zoom);
 
-                // Each newly activated document starts in add mode, and the toolbar buttons are
+                // Each newly activated document starts in default mode, and the toolbar buttons are
                 // set to match.
-                if (_activePanel != null) _activePanel.Drawview.ControlMode = ControlMode.DesignItemAdd;
-                SetControlModeButton(ControlMode.DesignItemAdd);
+                if (_activePanel != null) _activePanel.Drawview.ControlMode = ControlMode.Default;
+                SetControlModeButton(ControlMode.Default);
 
                 SetTitle();
             }
@@ -820,7 +819,7 @@ namespace JsDraw
             if ((e.Cancel == false) && (jscSplitPanel.Panels.Count == 1))
             {
                 _activePanel = null;
-                this.SetControlModeButton(ControlMode.DesignItemAdd);
+                this.SetControlModeButton(ControlMode.Default);
                 this.SetItemList();
                 this.SetPropertyGrid();
                 this.SetGridCheckBox();
@@ -1011,15 +1010,15 @@ namespace JsDraw
 
             switch (mode)
             {
-                case ControlMode.DesignItemAdd:
-                // Add and edit modes share the default button.
-                case ControlMode.DesignItemEdit: defaultChecked = true; break;
-                case ControlMode.Scroll: handChecked = true; break;
+                case ControlMode.Default:
+                // Default and edit modes share the default button.
+                case ControlMode.ItemEdit: defaultChecked = true; break;
+                case ControlMode.Hnad: handChecked = true; break;
                 case ControlMode.Zoom: zoomChecked = true; break;
                 case ControlMode.Select: selectChecked = true; break;
                 case ControlMode.View: viewChecked = true; break;
                 case ControlMode.Erase: eraseChecked = true; break;
-                case ControlMode.Item: itemChecked = true; break;
+                case ControlMode.ItemAdd: itemChecked = true; break;
             }
             toolItemDefault.Checked = defaultChecked;
             toolItemHand.Checked = handChecked;

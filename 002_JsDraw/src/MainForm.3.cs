@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using JsDrawControl;
 using JsDrawControl.DataSet;
-using JsDrawControl.DrawEvent;
 using JsDrawControl.History;
 using JsDrawControl.Item;
 using JsDrawControl.Panel;
@@ -74,7 +73,7 @@ namespace JsDraw
             DesignPanel panel = new DesignPanel();
             panel.Title = "新規";
             panel.FileName = string.Empty;
-            panel.FormatType = FormatType.JSDData;
+            panel.FormatType = FormatType.jsd;
             PaperPanel drawPanel = new PaperPanel();
             drawPanel.PaperKind = Program.Config.DefaultPaperSize; 
             panel.Drawview.NewDocument(drawPanel);
@@ -167,16 +166,16 @@ namespace JsDraw
                 }                
                 if (dlg.ShowDialog(this) == DialogResult.OK)
                 {
-                    FormatType fType = FormatType.JSDData;
+                    FormatType fType = FormatType.jsd;
                     // Filter indexes are 1-based and follow the order of the filter string: 1 is
                     // the native format and 2 is XML.
                     switch (dlg.FilterIndex)
                     {
                         case 1:
-                            fType = FormatType.JSDData;
+                            fType = FormatType.jsd;
                             break;
                         case 2:
-                            fType = FormatType.XMLData;
+                            fType = FormatType.xml;
                             break;
                     }
                     try
@@ -256,16 +255,16 @@ namespace JsDraw
                 }
                 DesignPanel newPanel = new DesignPanel();
                 this.Cursor = Cursors.WaitCursor;
-                FormatType fType = FormatType.JSDData;
+                FormatType fType = FormatType.jsd;
                 // The format comes only from the extension, compared in lower case. Any other
                 // extension is read as the native format.
                 switch (System.IO.Path.GetExtension(fileName).ToLower())
                 {
                     case ".jsd":
-                        fType = FormatType.JSDData;
+                        fType = FormatType.jsd;
                         break;
                     case ".xml":
-                        fType = FormatType.XMLData;
+                        fType = FormatType.xml;
                         break;
                 }
                 using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
@@ -818,22 +817,22 @@ namespace JsDraw
                             case ControlKey.Shift:
                                 ctrl = "[SHIFT]";
                                 break;
-                            case ControlKey.Cont:
+                            case ControlKey.Control:
                                 ctrl = "[CTRL]";
                                 break;
                             case ControlKey.Alt:
                                 ctrl = "[ALT]";
                                 break;
-                            case ControlKey.Shift_Cont:
+                            case ControlKey.ShiftCtrl:
                                 ctrl = "[SHIFT]+[CTRL]";
                                 break;
-                            case ControlKey.Shift_Alt:
+                            case ControlKey.ShiftAlt:
                                 ctrl = "[SHIFT]+[ALT]";
                                 break;
-                            case ControlKey.Cont_Alt:
+                            case ControlKey.CtrlAlt:
                                 ctrl = "[CTRL]+[ALT]";
                                 break;
-                            case ControlKey.Shift_Cont_Alt:
+                            case ControlKey.ShiftCtrlAlt:
                                 ctrl = "[SHIFT]+[CTRL]+[ALT]";
                                 break;
                         }

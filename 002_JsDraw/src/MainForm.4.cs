@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
-using JsControlLibrary.Config;
 
 using JsDrawControl;
 using JsDrawControl.Panel;
@@ -161,89 +160,25 @@ namespace JsDraw {
 			System.Drawing.Printing.PaperKind kind = System.Drawing.Printing.PaperKind.Custom;
 			switch(panel.PaperKind) {
 				case JsDrawControl.PaperKind.Custom: kind = System.Drawing.Printing.PaperKind.Custom; break;
-				case JsDrawControl.PaperKind.JSPostCard: kind = System.Drawing.Printing.PaperKind.JapanesePostcard; break;
-				case JsDrawControl.PaperKind.JSDPostCard: kind = System.Drawing.Printing.PaperKind.JapaneseDoublePostcard; break;
-				case JsDrawControl.PaperKind.LetterPaper: kind = System.Drawing.Printing.PaperKind.Letter; break;
-				case JsDrawControl.PaperKind.LegalPaper: kind = System.Drawing.Printing.PaperKind.Legal; break;
-				case JsDrawControl.PaperKind.TabloidPaper: kind = System.Drawing.Printing.PaperKind.Tabloid; break;
-
-				case JsDrawControl.PaperKind.Unknown1: break;
-				case JsDrawControl.PaperKind.Unknown2: break;
-				case JsDrawControl.PaperKind.Unknown3: break;
-				case JsDrawControl.PaperKind.Unknown4: break;
-				case JsDrawControl.PaperKind.Executive: break;
-				case JsDrawControl.PaperKind.LedgerPaper: break;
-				case JsDrawControl.PaperKind.StatementPaper: break;
-				case JsDrawControl.PaperKind.A2Paper: kind = System.Drawing.Printing.PaperKind.A2; break;
-				case JsDrawControl.PaperKind.A3Paper: kind = System.Drawing.Printing.PaperKind.A3; break;
-				case JsDrawControl.PaperKind.A4Paper: kind = System.Drawing.Printing.PaperKind.A4; break;
-				case JsDrawControl.PaperKind.A5Paper: kind = System.Drawing.Printing.PaperKind.A5; break;
-				case JsDrawControl.PaperKind.A6Paper: kind = System.Drawing.Printing.PaperKind.A6; break;
-				case JsDrawControl.PaperKind.B4Paper: kind = System.Drawing.Printing.PaperKind.B4; break;
-				case JsDrawControl.PaperKind.B5Paper: kind = System.Drawing.Printing.PaperKind.B5; break;
-				case JsDrawControl.PaperKind.FolioPaper: break;
-				case JsDrawControl.PaperKind.QuartoPaper: break;
-				case JsDrawControl.PaperKind.Standardpaper10x14: break;
-				case JsDrawControl.PaperKind.Standardpaper11x17: break;
-				case JsDrawControl.PaperKind.Note: break;
-				case JsDrawControl.PaperKind.Number9Envelope: break;
-				case JsDrawControl.PaperKind.Number10Envelope: break;
-				case JsDrawControl.PaperKind.Number11Envelope: break;
-				case JsDrawControl.PaperKind.Number12Envelope: break;
-				case JsDrawControl.PaperKind.Number14Envelope: break;
-				case JsDrawControl.PaperKind.CPaperEnvelope: break;
-				case JsDrawControl.PaperKind.DPaperEnvelope: break;
-				case JsDrawControl.PaperKind.EPaperEnvelope: break;
-				case JsDrawControl.PaperKind.ControlMonthlyEnvelope: break;
-				case JsDrawControl.PaperKind.ControlSeasonalEnvelope: break;
-				case JsDrawControl.PaperKind.DL: break;
-				case JsDrawControl.PaperKind.C5Envelope: break;
-				case JsDrawControl.PaperKind.C3Envelope: break;
-				case JsDrawControl.PaperKind.C4Envelope: break;
-				case JsDrawControl.PaperKind.C6Envelope: break;
-				case JsDrawControl.PaperKind.C65Envelope: break;
-				case JsDrawControl.PaperKind.International2423Envelopee: break;
-				case JsDrawControl.PaperKind.InternationalDLEnvelope: break;
-				case JsDrawControl.PaperKind.InternationalPersonalEnvelope: break;
-				case JsDrawControl.PaperKind.InvitedCardEnvelope: break;
-				case JsDrawControl.PaperKind.ItalyEnvelope: break;
-				case JsDrawControl.PaperKind.KakuNumber2Envelopee: break;
-				case JsDrawControl.PaperKind.KakuNumber3Envelopee: break;
-				case JsDrawControl.PaperKind.Kakunumber4Envelopee: break;
-				case JsDrawControl.PaperKind.Kakunumber7Envelopee: break;
-				case JsDrawControl.PaperKind.Kakunumber8Envelopee: break;
-				case JsDrawControl.PaperKind.Unknown61: break;
-				case JsDrawControl.PaperKind.Unknown62: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeChouNumber3: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeChouNumber4: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeKakuNumber2: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeKakuNumber20: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeKakuNumber3: break;
-				case JsDrawControl.PaperKind.JapaneseEnvelopeYouNumber4: break;
-				case JsDrawControl.PaperKind.MonarchEnvelope: break;
-				case JsDrawControl.PaperKind.PersonalEnvelope: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber1: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber10: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber2: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber3: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber4: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber5: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber6: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber7: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber8: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeNumber9: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeYouNumber1: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeYouNumber2: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeYouNumber4: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeYouNumber5: break;
-				case JsDrawControl.PaperKind.PrcEnvelopeYouNumber6: break;
+				case JsDrawControl.PaperKind.JapanesePostCard: kind = System.Drawing.Printing.PaperKind.JapanesePostcard; break;
+				case JsDrawControl.PaperKind.JapanesePostCardR: kind = System.Drawing.Printing.PaperKind.JapaneseDoublePostcard; break;
+				case JsDrawControl.PaperKind.Letter: kind = System.Drawing.Printing.PaperKind.Letter; break;
+				case JsDrawControl.PaperKind.Legal: kind = System.Drawing.Printing.PaperKind.Legal; break;
+				case JsDrawControl.PaperKind.Tabloid: kind = System.Drawing.Printing.PaperKind.Tabloid; break;
+				case JsDrawControl.PaperKind.A2: kind = System.Drawing.Printing.PaperKind.A2; break;
+				case JsDrawControl.PaperKind.A3: kind = System.Drawing.Printing.PaperKind.A3; break;
+				case JsDrawControl.PaperKind.A4: kind = System.Drawing.Printing.PaperKind.A4; break;
+				case JsDrawControl.PaperKind.A5: kind = System.Drawing.Printing.PaperKind.A5; break;
+				case JsDrawControl.PaperKind.A6: kind = System.Drawing.Printing.PaperKind.A6; break;
+				case JsDrawControl.PaperKind.B4: kind = System.Drawing.Printing.PaperKind.B4; break;
+				case JsDrawControl.PaperKind.B5: kind = System.Drawing.Printing.PaperKind.B5; break;
 				default: break;
 			}
 			PrintDocument doc = new PrintDocument();
 			// The printer name is set before PaperSizes is read, so the search goes through the
 			// sizes of the configured printer.
 			doc.DefaultPageSettings.PrinterSettings.PrinterName = Program.Config.PrinterName;
-			doc.DefaultPageSettings.Landscape = (panel.PaperOrientation == JsDrawControl.PaperOrientation.Landscape);
+			doc.DefaultPageSettings.Landscape = (panel.PaperOrientation == JsDrawControl.PaperOrientation.LandScape);
 			bool found = false;
 			if(kind != System.Drawing.Printing.PaperKind.Custom) {
 				// The printer's own PaperSize entry is used when it offers the same kind. If it
@@ -285,10 +220,10 @@ namespace JsDraw {
 			if(Program.Config.PrintCutLine || Program.Config.PrintGlueLine) {
 				// Width and height are swapped for any orientation other than portrait, so the
 				// margin rectangles follow the sheet as it comes out of the printer.
-				float width = panel.PaperOrientation != PaperOrientation.PaperPortrait
+				float width = panel.PaperOrientation != PaperOrientation.Portrait
 					? panel.PaperSize.Height
 					: panel.PaperSize.Width;
-				float height = panel.PaperOrientation != PaperOrientation.PaperPortrait
+				float height = panel.PaperOrientation != PaperOrientation.Portrait
 					? panel.PaperSize.Width
 					: panel.PaperSize.Height;
 				Font font = new Font("MS UI Gothic", 10);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using JsDrawControlLibrary;
 using JsControlLibrary;
 
 namespace JsDraw
@@ -1101,7 +1100,7 @@ namespace JsDraw
 			this.jscSplitPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.jscSplitPanel.Location = new System.Drawing.Point(94, 81);
 			this.jscSplitPanel.Name = "jscSplitPanel";
-			this.jscSplitPanel.PanelLayout = JsControlLibrary.PanelLayout.Panel1Freeform;
+			this.jscSplitPanel.PanelLayout = JsControlLibrary.PanelLayout.Single;
 			this.jscSplitPanel.Size = new System.Drawing.Size(624, 559);
 			this.jscSplitPanel.TabIndex = 13;
 			this.jscSplitPanel.ClosePanel += new JsControlLibrary.ClosePanel_EventHandler(this.jscSplitPanel_ClosePanel);
@@ -1245,7 +1244,7 @@ namespace JsDraw
 			// 
 			// imageProperty
 			// 
-			this.imageProperty.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageProperty.ImageStream")));
+			this.imageProperty.Images.AddStrip(((System.Drawing.Image)(resources.GetObject("imageProperty.ImageStrip"))));
 			this.imageProperty.TransparentColor = System.Drawing.Color.Fuchsia;
 			this.imageProperty.Images.SetKeyName(0, "TextProperty.png");
 			this.imageProperty.Images.SetKeyName(1, "FillProperty.png");
@@ -1423,7 +1422,7 @@ namespace JsDraw
 			// 
 			// itemImage
 			// 
-			this.itemImage.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("itemImage.ImageStream")));
+			this.itemImage.Images.AddStrip(((System.Drawing.Image)(resources.GetObject("itemImage.ImageStrip"))));
 			this.itemImage.TransparentColor = System.Drawing.Color.Fuchsia;
 			this.itemImage.Images.SetKeyName(0, "Line.png");
 			this.itemImage.Images.SetKeyName(1, "PolyLine.png");
@@ -1675,7 +1674,7 @@ namespace JsDraw
 			// 
 			// histImage
 			// 
-			this.histImage.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("histImage.ImageStream")));
+			this.histImage.Images.AddStrip(((System.Drawing.Image)(resources.GetObject("histImage.ImageStrip"))));
 			this.histImage.TransparentColor = System.Drawing.Color.Fuchsia;
 			this.histImage.Images.SetKeyName(0, "RightArrow.png");
 			// 
@@ -1829,7 +1828,7 @@ namespace JsDraw
 			// 
 			// imageStatus
 			// 
-			this.imageStatus.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageStatus.ImageStream")));
+			this.imageStatus.Images.AddStrip(((System.Drawing.Image)(resources.GetObject("imageStatus.ImageStrip"))));
 			this.imageStatus.TransparentColor = System.Drawing.Color.Fuchsia;
 			this.imageStatus.Images.SetKeyName(0, "Select.png");
 			this.imageStatus.Images.SetKeyName(1, "Selected.png");

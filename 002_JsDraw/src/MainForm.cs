@@ -8,11 +8,7 @@ using System.Collections.Generic;
 
 using JsDrawControl;
 using JsDrawControl.Item;
-using JsDrawControl.Action;
-using JsDrawControl.Storage;
 using JsDrawControl.ShortCut;
-using JsDrawControl.Property;
-using JsDrawControl.Property.UI;
 using JsDrawControl.Panel;
 
 
@@ -221,57 +217,57 @@ namespace JsDraw
 			_cmdDetail.Add( ShortCutCommand.Cut, "選択しているアイテムを切り取ってクリップボードにコピーします。" );
 			_cmdDetail.Add( ShortCutCommand.Delete, "選択しているアイテムをすべて削除します。" );
 			_cmdDetail.Add( ShortCutCommand.EditEnd, "アイテムの編集を終了します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantDown, "選択しているアイテムを下方向に 1dot 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantDownFixSize, "選択しているアイテムを下方向に比率を固定したまま 1dot 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantLeft, "選択しているアイテムを左方向に 1dot 縮小します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantLeftFixSize, "選択しているアイテムを左方向に比率を固定したまま 1dot 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantRight, "選択しているアイテムを右方向に 1dot 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantRightFixSize, "選択しているアイテムを右方向に比率を固定したまま 1dot 縮小します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantUp, "選択しているアイテムを上方向に 1dot 縮小します。" );
-			_cmdDetail.Add( ShortCutCommand.ExpantUpFixSize, "選択しているアイテムを上方向に比率を固定したまま 1dot 縮小します。" );
-			_cmdDetail.Add( ShortCutCommand.LastCancel, "アイテムの追加をキャンセルします。" );
-			_cmdDetail.Add( ShortCutCommand.StartEdit, "編集可能なアイテムが選択されている場合に、アイテムの編集を開始します。" );
-			_cmdDetail.Add( ShortCutCommand.MoveDown, "選択しているアイテムを下方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.MoveLeft, "選択しているアイテムを左方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.MoveRight, "選択しているアイテムを右方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.MoveUp, "選択しているアイテムを上方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.MoveVertex, "編集中のアイテムのライン上をクリックしてポイント追加できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.MoveVertexL1, "編集中のアイテムのアジャスターをドラッグしてＬ型ベジエに変換できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.MoveVertexL2, "編集中のアイテムのアジャスターをドラッグしてベジエに変換曲線に変換できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.MoveVertexSize, "アイテムの比率を維持したまサイズを変更します。" );
-			_cmdDetail.Add( ShortCutCommand.OperationCancel, "アイテムをマウスドラッグで移動中の時に移動をキャンセルします。" );
-			_cmdDetail.Add( ShortCutCommand.PointSelection, "マウスで複数アイテムを選択できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.PositionChange, "マウスでアイテムを平行移動できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollMove, "画面をマウスでドラッグしてスクロールできるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.SetAnchorCenter, "アイテムを回転する際に、始点を円の外に出せるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.Zoom, "画面上でマウスホイールを回してズームを変更できるようにします。" );
-			_cmdDetail.Add( ShortCutCommand.Copyed, "選択されているアイテムをマウスドラッグでコピーできるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandDown, "選択しているアイテムを下方向に 1dot 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandDownKeepRatio, "選択しているアイテムを下方向に比率を固定したまま 1dot 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandLeft, "選択しているアイテムを左方向に 1dot 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandLeftKeepRatio, "選択しているアイテムを左方向に比率を固定したまま 1dot 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandRight, "選択しているアイテムを右方向に 1dot 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandRightKeepRatio, "選択しているアイテムを右方向に比率を固定したまま 1dot 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandTop, "選択しているアイテムを上方向に 1dot 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.ExpandTopKeepRatio, "選択しているアイテムを上方向に比率を固定したまま 1dot 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.ItemAddCancel, "アイテムの追加をキャンセルします。" );
+			_cmdDetail.Add( ShortCutCommand.ItemEdit, "編集可能なアイテムが選択されている場合に、アイテムの編集を開始します。" );
+			_cmdDetail.Add( ShortCutCommand.ItemMoveDown, "選択しているアイテムを下方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.ItemMoveLeft, "選択しているアイテムを左方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.ItemMoveRight, "選択しているアイテムを右方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.ItemMoveUp, "選択しているアイテムを上方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.MouseAddPoint, "編集中のアイテムのライン上をクリックしてポイント追加できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseBezieLPoint, "編集中のアイテムのアジャスターをドラッグしてＬ型ベジエに変換できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseBeziePoint, "編集中のアイテムのアジャスターをドラッグしてベジエに変換曲線に変換できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseFixedResize, "アイテムの比率を維持したまサイズを変更します。" );
+			_cmdDetail.Add( ShortCutCommand.MouseMoveCancel, "アイテムをマウスドラッグで移動中の時に移動をキャンセルします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseMultiSelect, "マウスで複数アイテムを選択できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseParallelMove, "マウスでアイテムを平行移動できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseScroll, "画面をマウスでドラッグしてスクロールできるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseSpinStartPointSet, "アイテムを回転する際に、始点を円の外に出せるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseWheelZoom, "画面上でマウスホイールを回してズームを変更できるようにします。" );
+			_cmdDetail.Add( ShortCutCommand.MouseItemCopy, "選択されているアイテムをマウスドラッグでコピーできるようにします。" );
 			_cmdDetail.Add( ShortCutCommand.Paste, "クリップボードにコピーされているアイテムを貼り付けます。" );
-			_cmdDetail.Add( ShortCutCommand.PointDown, "編集中の選択ポイントを下方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.PointLeft, "編集中の選択ポイントを左方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.PointRight, "編集中の選択ポイントを右方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.PointUp, "編集中の選択ポイントを上方向に 1dot 移動します。" );
-			_cmdDetail.Add( ShortCutCommand.Redo, "元に戻した操作をもう一度やり直します。" );
-			_cmdDetail.Add( ShortCutCommand.RemoveVertex, "編集中の選択ポイントを削除します。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollDown_10, "アイテムを選択していない状態の時に、下方向に 10dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollDown_30, "アイテムを選択していない状態の時に、下方向に 30dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollLeft_10, "アイテムを選択していない状態の時に、左方向に 10dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollLeft_30, "アイテムを選択していない状態の時に、左方向に 30dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollRight_10, "アイテムを選択していない状態の時に、右方向に 10dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollRight_30, "アイテムを選択していない状態の時に、右方向に 30dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollUp_10, "アイテムを選択していない状態の時に、上方向に 10dot スクロールします。" );
-			_cmdDetail.Add( ShortCutCommand.ScrollUp_30, "アイテムを選択していない状態の時に、上方向に 30dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.PointMoveDown, "編集中の選択ポイントを下方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.PointMoveLeft, "編集中の選択ポイントを左方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.PointMoveRight, "編集中の選択ポイントを右方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.PointMoveUp, "編集中の選択ポイントを上方向に 1dot 移動します。" );
+			_cmdDetail.Add( ShortCutCommand.ReDo, "元に戻した操作をもう一度やり直します。" );
+			_cmdDetail.Add( ShortCutCommand.RemovePoint, "編集中の選択ポイントを削除します。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollDown, "アイテムを選択していない状態の時に、下方向に 10dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollDownL, "アイテムを選択していない状態の時に、下方向に 30dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollLeft, "アイテムを選択していない状態の時に、左方向に 10dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollLeftL, "アイテムを選択していない状態の時に、左方向に 30dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollRight, "アイテムを選択していない状態の時に、右方向に 10dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollRightL, "アイテムを選択していない状態の時に、右方向に 30dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollUp, "アイテムを選択していない状態の時に、上方向に 10dot スクロールします。" );
+			_cmdDetail.Add( ShortCutCommand.ScrollUpL, "アイテムを選択していない状態の時に、上方向に 30dot スクロールします。" );
 			_cmdDetail.Add( ShortCutCommand.SelectAll, "すべてのアイテムを選択状態にします。" );
-			_cmdDetail.Add( ShortCutCommand.TextCancel, "テキスト編集をキャンセルします。" );
+			_cmdDetail.Add( ShortCutCommand.TextEditCancel, "テキスト編集をキャンセルします。" );
 			_cmdDetail.Add( ShortCutCommand.TurnLeft, "選択しているアイテムを 1°左に回転します。" );
-			_cmdDetail.Add( ShortCutCommand.TurnLeft_10, "選択しているアイテムを 10°右に回転します。" );
+			_cmdDetail.Add( ShortCutCommand.TurnLeftL, "選択しているアイテムを 10°右に回転します。" );
 			_cmdDetail.Add( ShortCutCommand.TurnRight, "選択しているアイテムを 1°右に回転します。" );
-			_cmdDetail.Add( ShortCutCommand.TurnRight_10, "選択しているアイテムを 10°左に回転します。" );
-			_cmdDetail.Add( ShortCutCommand.Undo, "前回行った操作を元に戻します。" );
-			_cmdDetail.Add( ShortCutCommand.ZoomIn_10per, "アイテムを選択していない状態の時に画面を 10% 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ZoomIn_30per, "アイテムを選択していない状態の時に画面を 30% 拡大します。" );
-			_cmdDetail.Add( ShortCutCommand.ZoomOut_10per, "アイテムを選択していない状態の時に画面を 10% 縮小します。" );
-			_cmdDetail.Add( ShortCutCommand.ZoomOut_30per, "アイテムを選択していない状態の時に画面を 30% 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.TurnRightL, "選択しているアイテムを 10°左に回転します。" );
+			_cmdDetail.Add( ShortCutCommand.UnDo, "前回行った操作を元に戻します。" );
+			_cmdDetail.Add( ShortCutCommand.ZoomIn, "アイテムを選択していない状態の時に画面を 10% 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ZoomInL, "アイテムを選択していない状態の時に画面を 30% 拡大します。" );
+			_cmdDetail.Add( ShortCutCommand.ZoomOut, "アイテムを選択していない状態の時に画面を 10% 縮小します。" );
+			_cmdDetail.Add( ShortCutCommand.ZoomOutL, "アイテムを選択していない状態の時に画面を 30% 縮小します。" );
 		}
 
 		/// <summary>
@@ -471,7 +467,7 @@ namespace JsDraw
 					// The paper size is copied back only for a custom paper kind; for any other
 					// kind the size the dialog shows is left for the panel to keep, so a stale
 					// size value from the form cannot override a standard paper kind.
-					if( frm.PaperKind == JsDrawControl.PaperKind.CustomSize ) _panel.PaperSize = frm.PaperSize;
+					if( frm.PaperKind == JsDrawControl.PaperKind.Custom ) _panel.PaperSize = frm.PaperSize;
                     _panel.ColCount = frm.ColCount;
                     _panel.RowCount = frm.RowCount;
                     _panel.Margin = frm.PaperMargin;
@@ -571,7 +567,7 @@ namespace JsDraw
         private void buttonHand_Click(object sender, EventArgs e)
         {
             if( _activePanel == null ) return;
-            _activePanel.Drawview.ControlMode = ControlMode.Grab;
+            _activePanel.Drawview.ControlMode = ControlMode.Hnad;
 			toolItemHand.Checked = true;
 		}
 
@@ -691,7 +687,7 @@ namespace JsDraw
             if( _activePanel == null ) return;
             // Stacking commands act on the current selection; the view decides what happens when
             // nothing is selected.
-            _activePanel.Drawview.MoveItemOrder( ItemOrderDirection.InsertToBottom );
+            _activePanel.Drawview.MoveItemOrder( ItemOrderDirection.Bottom );
         }
 
 		/// <summary>
@@ -700,7 +696,7 @@ namespace JsDraw
         private void toolOrderTop_Click(object sender, EventArgs e)
         {
             if( _activePanel == null ) return;
-            _activePanel.Drawview.MoveItemOrder( ItemOrderDirection.InsertToTop );
+            _activePanel.Drawview.MoveItemOrder( ItemOrderDirection.Top );
         }
 
 		/// <summary>

@@ -162,22 +162,22 @@ namespace JsDraw
 		{
 			this.comboPaperKind.Items.Clear();
 			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Custom, Size.Empty, "カスタムサイズ" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Hagaki, new Size( 107, 154 ), "官製はがき     (107㎜ × 154㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.OufukuHagaki, new Size( 214, 154 ), "往復はがき     (214㎜ × 154㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Eban, new Size( 82, 120 ), "E判            (82㎜ × 120㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Lban, new Size( 89, 127 ), "L判            (89㎜ × 127㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.HVban, new Size( 89, 152 ), "HV判           (89㎜ × 152㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.LPban, new Size( 89, 254 ), "LP判           (89㎜ × 254㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.KCban, new Size( 100, 148 ), "KC判           (100㎜ × 148㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.KHban, new Size( 102, 178 ), "KH判           (102㎜ × 178㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.KPban, new Size( 102, 305 ), "KP判           (102㎜ × 305㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Lban_2, new Size( 127, 178 ), "2L判           (127㎜ × 178㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.LHban_2, new Size( 127, 226 ), "2LH判          (127㎜ × 226㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.LPban_2, new Size( 127, 365 ), "2LP判          (127㎜ × 365㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Binsen, new Size( 216, 280 ), "便箋           (216㎜ × 280㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Kobunsho, new Size( 216, 356 ), "公文書         (216㎜ × 356㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Yukanshi, new Size( 280, 432 ), "夕刊紙         (280㎜ × 432㎜)" ) );
-			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.CDcase, new Size( 120, 120 ), "CDケース       (120㎜ × 120㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.JapanesePostCard, new Size( 107, 154 ), "官製はがき     (107㎜ × 154㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.JapanesePostCardR, new Size( 214, 154 ), "往復はがき     (214㎜ × 154㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoE, new Size( 82, 120 ), "E判            (82㎜ × 120㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoL, new Size( 89, 127 ), "L判            (89㎜ × 127㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoHV, new Size( 89, 152 ), "HV判           (89㎜ × 152㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoLP, new Size( 89, 254 ), "LP判           (89㎜ × 254㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoKC, new Size( 100, 148 ), "KC判           (100㎜ × 148㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoKH, new Size( 102, 178 ), "KH判           (102㎜ × 178㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.PhotoKP, new Size( 102, 305 ), "KP判           (102㎜ × 305㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Photo2L, new Size( 127, 178 ), "2L判           (127㎜ × 178㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Photo2LH, new Size( 127, 226 ), "2LH判          (127㎜ × 226㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Photo2LP, new Size( 127, 365 ), "2LP判          (127㎜ × 365㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Letter, new Size( 216, 280 ), "便箋           (216㎜ × 280㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Legal, new Size( 216, 356 ), "公文書         (216㎜ × 356㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.Tabloid, new Size( 280, 432 ), "夕刊紙         (280㎜ × 432㎜)" ) );
+			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.CompactDisc, new Size( 120, 120 ), "CDケース       (120㎜ × 120㎜)" ) );
 			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.A0, new Size( 841, 1189 ), "A0             (841㎜ × 1189㎜)" ) );
 			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.A1, new Size( 594, 841 ), "A1             (594㎜ × 841㎜)" ) );
 			this.comboPaperKind.Items.Add( new PaperKindListItem( PaperKind.A2, new Size( 420, 594 ), "A2             (420㎜ × 594㎜)" ) );
@@ -1097,7 +1097,7 @@ namespace JsDraw
 			_paperKind = pkli.PaperKind;
 
 			if ( radioLandscape.Checked )
-				_paperOrientation = PaperOrientation.Horizontal;
+				_paperOrientation = PaperOrientation.LandScape;
 			else
 				_paperOrientation = PaperOrientation.Portrait;
 

@@ -61,6 +61,14 @@ namespace JsDraw
             set { _config = value; }
         }
 
+        /// <summary>
+        /// プログラム名（タイトル）
+        /// </summary>
+        public static string AppName
+        {
+            get { return PROGRAM_TITLE; }
+        }
+
         static void Application_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             if (e.ExceptionObject is Exception)

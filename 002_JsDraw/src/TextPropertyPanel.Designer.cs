@@ -82,7 +82,8 @@ namespace JsDraw
             // 
             this.radioLeft.Appearance = System.Windows.Forms.Appearance.Button;
             this.radioLeft.Checked = true;
-            this.radioLeft.ImageKey = "TextLeft.png";
+            // ボタン表示のチェックは Mono では ImageKey で描画できないため、imageList1 の番号で指定する
+            this.radioLeft.ImageIndex = 0;
             this.radioLeft.ImageList = this.imageList1;
             this.radioLeft.Location = new System.Drawing.Point(296, 0);
             this.radioLeft.Name = "radioLeft";
@@ -94,7 +95,7 @@ namespace JsDraw
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.Images.AddStrip(((System.Drawing.Image)(resources.GetObject("imageList1.ImageStrip"))));
             this.imageList1.TransparentColor = System.Drawing.Color.Fuchsia;
             this.imageList1.Images.SetKeyName(0, "TextLeft.png");
             this.imageList1.Images.SetKeyName(1, "TextCenter.png");
@@ -107,7 +108,7 @@ namespace JsDraw
             // radioCenter
             // 
             this.radioCenter.Appearance = System.Windows.Forms.Appearance.Button;
-            this.radioCenter.ImageKey = "TextCenter.png";
+            this.radioCenter.ImageIndex = 1;
             this.radioCenter.ImageList = this.imageList1;
             this.radioCenter.Location = new System.Drawing.Point(319, 0);
             this.radioCenter.Name = "radioCenter";
@@ -119,7 +120,7 @@ namespace JsDraw
             // radioRight
             // 
             this.radioRight.Appearance = System.Windows.Forms.Appearance.Button;
-            this.radioRight.ImageKey = "TextRight.png";
+            this.radioRight.ImageIndex = 2;
             this.radioRight.ImageList = this.imageList1;
             this.radioRight.Location = new System.Drawing.Point(342, 0);
             this.radioRight.Name = "radioRight";
@@ -131,7 +132,7 @@ namespace JsDraw
             // checkBold
             // 
             this.checkBold.Appearance = System.Windows.Forms.Appearance.Button;
-            this.checkBold.ImageKey = "Bold.png";
+            this.checkBold.ImageIndex = 3;
             this.checkBold.ImageList = this.imageList1;
             this.checkBold.Location = new System.Drawing.Point(367, 0);
             this.checkBold.Name = "checkBold";
@@ -143,7 +144,7 @@ namespace JsDraw
             // checkItalic
             // 
             this.checkItalic.Appearance = System.Windows.Forms.Appearance.Button;
-            this.checkItalic.ImageKey = "Italic.png";
+            this.checkItalic.ImageIndex = 4;
             this.checkItalic.ImageList = this.imageList1;
             this.checkItalic.Location = new System.Drawing.Point(390, 0);
             this.checkItalic.Name = "checkItalic";
@@ -155,7 +156,7 @@ namespace JsDraw
             // checkUnderLine
             // 
             this.checkUnderLine.Appearance = System.Windows.Forms.Appearance.Button;
-            this.checkUnderLine.ImageKey = "UnderLine.png";
+            this.checkUnderLine.ImageIndex = 5;
             this.checkUnderLine.ImageList = this.imageList1;
             this.checkUnderLine.Location = new System.Drawing.Point(413, 0);
             this.checkUnderLine.Name = "checkUnderLine";

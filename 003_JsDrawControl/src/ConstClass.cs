@@ -300,6 +300,23 @@ namespace JsDrawControl {
         RightMid = 10,
         RightBtm = 11,
         Free = 12,
+        /// <summary>
+        /// 以下は移動情報の計算(JsDrawView.GetAdjusterMoveInfo)が扱う調整種別です。
+        /// 既存のアジャスターはこれらを生成しないため、上記の値とは別の値を持ちます。
+        /// </summary>
+        ItemMove = 13,
+        DragX = 14,
+        DragY = 15,
+        DragXY = 16,
+        DragXMinus = 17,
+        DragYMinus = 18,
+        DragXYMinus = 19,
+        TriUp = 20,
+        TriUp2 = 21,
+        TriDown = 22,
+        TriLeft = 23,
+        TriRight = 24,
+        TriLeftDown = 25,
     }
 
     /// <summary>

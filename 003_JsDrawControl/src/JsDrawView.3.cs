@@ -7,20 +7,15 @@ namespace JsDrawControl
     using System.Drawing.Drawing2D;
     using System.Threading;
     using System.Windows.Forms;
-    using JsDrawControl.Attib;
-    using JsDrawControl.Base;
     using JsDrawControl.Buffer;
-    using JsDrawControl.Cursor;
     using JsDrawControl.DataSet;
     using JsDrawControl.History;
     using JsDrawControl.Item;
     using JsDrawControl.Panel;
     using JsDrawControl.ShortCut;
     using JsDrawControl.Util;
-    using JsDrawControl.XmlSer;
     using Timer = System.Threading.Timer;
 
-    [ToolboxBitmap(typeof(JsDrawView), "JsDrawView.bmp")]
     public partial class JsDrawView : System.Windows.Forms.UserControl, ISupportInitialize
     {
         /// <summary>

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Collections;
 using System.Windows.Forms;
-using WM = WndMessage.WndMessage;
-using WndMessage;
 using JsDrawControl.Util;
 using JsDrawControl.Item;
 using JsDrawControl.Item.Adjuster;
@@ -16,68 +14,9 @@ using JsDrawControl.ShortCut;
 using JsDrawControl.History;
 
 using System.ComponentModel;
-using JsDrawControl.Property;
 
 namespace JsDrawControl
 {
-    /// <summary>
-    /// コントロールモードを設定します。
-    /// </summary>
-    public enum ControlMode
-    {
-        /// <summary>
-        /// アイテム選択を行います。
-        /// </summary>
-        Default,
-        /// <summary>
-        /// テキストのアイテム判定を行います。
-        /// </summary>
-        ItemRect,
-        /// <summary>
-        /// テキストを編集します。
-        /// </summary>
-        TextEdit,
-        /// <summary>
-        /// アイテムを追加します。
-        /// </summary>
-        ItemAdd,
-        /// <summary>
-        /// アイテムを編集します。
-        /// </summary>
-        ItemEdit,
-        /// <summary>
-        /// マウス枠ズームを行います。
-        /// </summary>
-        MouseFrameZoom,
-        /// <summary>
-        /// スクロールを行います。
-        /// </summary>
-        Scroll,
-        /// <summary>
-        /// 消しゴムを行います。
-        /// </summary>
-        Erase
-    }
-    /// <summary>
-    /// スケール単位を設定します。
-    /// </summary>
-    public enum UnitType
-    {
-        /// <summary>
-        /// ピクセル単位を経由して状態を変更します。
-        /// </summary>
-        Pixel,
-        /// <summary>
-        /// ミリメートル単位を経由して状態を変更します。
-        /// </summary>
-        Millimeter,
-        /// <summary>
-        /// インチ単位を経由して状態を変更します。
-        /// </summary>
-        Inch,
-    }
-
-    [System.Drawing.ToolboxBitmap(typeof(JsDrawControl.JsDrawView), "JsDrawView.bmp")]
     public partial class JsDrawView : System.Windows.Forms.UserControl, System.ComponentModel.ISupportInitialize
     {
         #region プロパティ

@@ -740,6 +740,7 @@ namespace JsDrawControl
 				else
 				{
 					// 交差枠を更新
+					_mouseFrameRect = _screenBuffer.CoordConv.ConvScreenToScaleRect(mouseSelectBounds);
 					_screenBuffer.UpdateScreenImage(_mouseDrawBounds, (screenGraphics, coordConv, scaleDrawBounds, screenDrawBounds) =>
 					{
 						screenGraphics.SetClip(ClientRectangle);

@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using JsDrawControl.Serialization;
 using JsDrawControl.Item;
 using JsDrawControl.Util;
 using JsDrawControl.Item.Adjuster;
-using JsDrawControl.Item.StackItem;
 using System.Linq;
-using JsDrawControl.Legacy;
 
 namespace JsDrawControl
 {
@@ -473,8 +470,8 @@ namespace JsDrawControl
 		/// <param name="e">コントロールモード変更イベント情報</param>
 		private void OnControlModeChanged(object sender,ControlModeChangedEventArgs e)
 		{
-			if (ControlModeChanged != null){
-				ControlModeChanged(sender,e);
+			if (_controlModeChangedHandler != null){
+				_controlModeChangedHandler(sender,e);
 			}
 		}
 
@@ -485,8 +482,8 @@ namespace JsDrawControl
 		/// <param name="e">ズーム倍率変更イベント情報</param>
 		private void OnZoomChanged(object sender,ZoomChangedEventArgs e)
 		{
-			if (ZoomChanged != null) {
-				ZoomChanged(sender,e);//'ズーム倍率変化通知イベント
+			if (_zoomChangedHandler != null) {
+				_zoomChangedHandler(sender,e);//'ズーム倍率変化通知イベント
 			}
 		}
 
@@ -497,8 +494,8 @@ namespace JsDrawControl
 		/// <param name="e">アイテム選択状態変更イベント情報</param>
 		private void OnDrawItemSelectedChanged(object sender,DrawItemSelectedChangedEventArgs e)
 		{
-			if (DrawItemSelectedChanged != null) {
-				DrawItemSelectedChanged(sender,e);
+			if (_drawItemSelectedChangedHandler != null) {
+				_drawItemSelectedChangedHandler(sender,e);
 			}
 		}
 
@@ -509,8 +506,8 @@ namespace JsDrawControl
 		/// <param name="e">アイテム挿入イベント情報</param>
 		private void OnDrawItemInsert(object sender,DrawItemInsertEventArgs e)
 		{
-			if (DrawItemInsert != null) {
-				DrawItemInsert(sender,e);
+			if (_drawItemInsertHandler != null) {
+				_drawItemInsertHandler(sender,e);
 			}
 		}
 
@@ -521,8 +518,8 @@ namespace JsDrawControl
 		/// <param name="e">アイテム変更イベント情報</param>
 		private void OnDrawItemChanged(object sender,DrawItemChangedEventArgs e)
 		{
-			if (DrawItemChanged != null) {
-				DrawItemChanged(sender,e);
+			if (_drawItemChangedHandler != null) {
+				_drawItemChangedHandler(sender,e);
 			}
 		}
 
@@ -533,8 +530,8 @@ namespace JsDrawControl
 		/// <param name="e">アイテム順序変更イベント情報</param>
 		private void OnDrawItemChangeOrder(object sender,DrawItemChangeOrderEventArgs e)
 		{
-			if (DrawItemChangeOrder != null) {
-				DrawItemChangeOrder(sender,e);
+			if (_drawItemChangeOrderHandler != null) {
+				_drawItemChangeOrderHandler(sender,e);
 			}
 		}
 
@@ -581,8 +578,8 @@ namespace JsDrawControl
 		/// <param name="e">現示パネルの移動イベント情報</param>
 		private void OnPanelChanged(object sender,PanelChangedEventArgs e)
 		{
-			if (PanelChanged != null) {
-				PanelChanged(sender,e);
+			if (PanelItemChanged != null) {
+				PanelItemChanged(sender,e);
 			}
 		}
 

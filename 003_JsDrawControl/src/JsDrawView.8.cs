@@ -20,7 +20,6 @@ namespace JsDrawControl
 	using JsDrawControl.Item.Adjuster;
 	using JsDrawControl.DataSet;
 	using JsDrawControl.ShortCut;
-	using JsDrawControl.JdsFile;
 	using JsDrawControl.History;
 
 	#endregion

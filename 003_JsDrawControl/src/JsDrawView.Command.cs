@@ -4,14 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Reflection;
-using JsDrawControl.Utility;
-using JsDrawControl.Drawing;
 using JsDrawControl.History;
 using JsDrawControl.IO;
 using JsDrawControl.Item;
 using JsDrawControl.Panel;
-using JsDrawControl.Resources;
-using JsDrawControl.Script;
 using System.Collections;
 
 namespace JsDrawControl

@@ -210,16 +210,6 @@ namespace JsDrawControl
         private int _eraserSize;
         //----------------------------------------------
 
-        #region プロパティ
-        /// <summary>DrawItemのリストを取得する</summary>
-        public DrawItemCollection Items
-        {
-            // Returns the live collection rather than a copy, so callers that change it bypass the
-            // view's own bookkeeping.
-            get { return _items; }
-        }
-        #endregion
-
         #region イベント
         /// <summary>
         /// Handlers are combined with +=, so the same handler added twice is called twice. Removing
@@ -602,6 +592,7 @@ namespace JsDrawControl
             this.mnuDelete.Name = "mnuDelete";
             this.mnuDelete.Size = new System.Drawing.Size(184, 22);
             this.mnuDelete.Text = "削除";
+            this.mnuDelete.Click += new System.EventHandler((sender, e) => this.RemoveSelectedItem());
             // 
             // JsDrawView
             // 

@@ -13,7 +13,7 @@ namespace JsDrawControl.DataSet
     /// イメージ描画情報クラスです。
     /// </summary>
     [Serializable,
-    Editor(typeof(ImageDataSetUITypeEditor), typeof(UITypeEditor)),
+    Editor(typeof(ImageDataSetUITypeEditor), typeof(System.Drawing.Design.UITypeEditor)),
     TypeConverter(typeof(ExpandableObjectConverter))]
     public class ImageDataSet : DataSetBase, ICloneable
     {

@@ -29,8 +29,8 @@ namespace JsDrawControl.DataSet
 		protected bool disposed;
 
 		/// <summary>
-		/// This constructor leaves every field null and hooks no handlers, so GetMargin and the
-		/// Equals font comparison throw until values are assigned.
+		/// The base constructor applies the defaults from Initialize and hooks the handlers on the
+		/// nested line and fill sets.
 		/// </summary>
 		public TextDataSet()
 		{
@@ -84,8 +84,8 @@ namespace JsDrawControl.DataSet
 
 		protected override void SetEventHandle()
 		{
-			this._lineDataSet.PropertyChanged += new JsDrawControl.DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
-			this._fillDataSet.PropertyChanged += new JsDrawControl.DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
+			this._lineDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
+			this._fillDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
 		}
 
 		~TextDataSet()
@@ -110,7 +110,7 @@ namespace JsDrawControl.DataSet
 					{
 						// The handler must be removed from the old set before the swap; otherwise
 						// a replaced set would keep raising events through this one.
-						this._lineDataSet.PropertyChanged -= new JsDrawControl.DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
+						this._lineDataSet.PropertyChanged -= new DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
 					}
 
 					LineDataSet old = _lineDataSet;
@@ -119,7 +119,7 @@ namespace JsDrawControl.DataSet
 
 					if(_lineDataSet != null) // PropertyChanged イベント ハンドラを追加します。
 					{
-						this._lineDataSet.PropertyChanged += new JsDrawControl.DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
+						this._lineDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
 					}
 
 					OnPropertyChanged(new DataSetPropertyChangedEventArgs("LineDataSet", new DataBox(value), new DataBox(old)));
@@ -140,7 +140,7 @@ namespace JsDrawControl.DataSet
 				{
 					if(_fillDataSet != null) // PropertyChanged イベント ハンドラを削除します。
 					{
-						this._fillDataSet.PropertyChanged -= new JsDrawControl.DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
+						this._fillDataSet.PropertyChanged -= new DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
 					}
 
 					FillDataSet old = _fillDataSet;
@@ -149,7 +149,7 @@ namespace JsDrawControl.DataSet
 
 					if(_fillDataSet != null) // PropertyChanged イベント ハンドラを追加します。
 					{
-						this._fillDataSet.PropertyChanged += new JsDrawControl.DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
+						this._fillDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
 					}
 
 					OnPropertyChanged(new DataSetPropertyChangedEventArgs("FillDataSet", new DataBox(value), new DataBox(old)));
@@ -322,7 +322,7 @@ namespace JsDrawControl.DataSet
 								 _alignment);
 		}
 
-		protected override void OnSerialize(JsDrawControl.DataSet.SerializeEventArgs e)
+		protected override void OnSerialize(JsDrawControl.SerializeEventArgs e)
 		{
 			// Base fields are written first. Each column ID here must match a case in
 			// OnDeSerialize.
@@ -344,7 +344,7 @@ namespace JsDrawControl.DataSet
 			e.Writer.Write(16711748, Convert.ToInt32(_alignment));
 		}
 
-		protected override void OnDeSerialize(JsDrawControl.DataSet.DeSerializeEventArgs e)
+		protected override void OnDeSerialize(JsDrawControl.DeSerializeEventArgs e)
 		{
 			switch(e.Column.ColumnID)
 			{

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace JsDrawControl.EventArgs
+namespace JsDrawControl
 {
     /// <summary>
     /// テキスト入力部分変更時のイベント引数クラス

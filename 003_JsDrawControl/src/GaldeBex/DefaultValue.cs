@@ -1,4 +1,4 @@
-namespace GaldeBex
+namespace JsDrawControl
 {
 
     /// <summary>

@@ -1,8 +1,8 @@
 using System;
 
-using GaldeBex.Item;
+using JsDrawControl.Item;
 
-namespace GaldeBex
+namespace JsDrawControl
 {
     /// <summary>
     /// アイテム描画順変更イベント情報を保持します。

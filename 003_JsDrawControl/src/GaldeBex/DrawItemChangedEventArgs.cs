@@ -1,8 +1,8 @@
 using System;
 
-using GaldeBex.Item;
+using JsDrawControl.Item;
 
-namespace GaldeBex
+namespace JsDrawControl
 {
   /// <summary>
   /// 描画アイテム変更イベントの引数情報

@@ -9,21 +9,20 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using GaldeBex.DataSet;
-using GaldeBex.EventArgs;
-using GaldeBex.IO;
-using GaldeBex.Item;
-using GaldeBex.Item.Adjuster;
-using GaldeBex.Panel;
-using GaldeBex.ShortCut;
-using GaldeBex.Util;
+using JsDrawControl.DataSet;
+using JsDrawControl.IO;
+using JsDrawControl.Item;
+using JsDrawControl.Item.Adjuster;
+using JsDrawControl.Panel;
+using JsDrawControl.ShortCut;
+using JsDrawControl.Util;
 
-namespace GaldeBex
+namespace JsDrawControl
 {
     /// <summary>
     /// 図形描画を司るパネル及びコントロール群
     /// </summary>
-    public partial class EltaRaView : UserControl,
+    public partial class JsDrawView : UserControl,
         ISupportInitialize
     {
         #region UI操作時のマウスイベント用メソッド
@@ -293,12 +292,12 @@ namespace GaldeBex
                         Action<IGroupItem> fitGroupItem = (grpItem) =>
                         {
                             if (grpItem != null) { grpItem.FitGroupItem(item); }
-                            item.ResetDrawBounds();
+                            item.UpdateBounds();
                         };
                         Action<RectangleF> resetDrawBounds = (r) =>
                         {
                             item.ResetDrawBounds(_selectedItems.ToArray(), r);
-                            item.ResetDrawBounds();
+                            item.UpdateBounds();
                         };
                         RectangleF itemRect = RectangleF.Empty;
                         ItemMoveStyle moveStyle = ItemMoveStyle.Free;
@@ -392,7 +391,7 @@ namespace GaldeBex
                         // start point plus 3 on X.
                         if (item.Parent != null &&
                             item.Parent.InheritanceDataSet.GetGroupItemLayout(item.Parent.GroupItemLayout)
-                                != GroupItemLayout.Free)
+                                != ItemLayout.Free)
                         {
                             RectangleF itemRct = item.SaveItemBounds;
                             itemRct.Offset(moveLength.Width, moveLength.Height);
@@ -576,7 +575,7 @@ namespace GaldeBex
         {
             // Only items whose parent forces a layout are moved.
             if (item.Parent == null ||
-                item.Parent.GroupItemLayout == GroupItemLayout.Free) { return; }
+                item.Parent.GroupItemLayout == ItemLayout.Free) { return; }
 
             RectangleF sourceRect = item.GetDrawBounds();
             RectangleF forcedRect = item.Parent.GetForcedRect(item.GetDrawBounds());
@@ -1050,7 +1049,7 @@ namespace GaldeBex
             {
                 OnPanelChanged(this, new PanelChangedEventArgs(_panel, DrawItemAction.Unknown));
             }
-            _eventFlag |= EltaRaView.EVENT_PANEL_CHANGED;
+            _eventFlag |= JsDrawView.EVENT_PANEL_CHANGED;
         }
         #endregion
 

@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
 
-using GaldeBex.Util;
+using JsDrawControl.Util;
 
-namespace GaldeBex
+namespace JsDrawControl
 {
     /// <summary>
     /// 描画画面描画イベント情報を保持します。
@@ -22,7 +22,7 @@ namespace GaldeBex
         /// <summary>
         /// 座標変換を保持します。
         /// </summary>
-        public GaldeBex.Util.CoordConverter CoordConv
+        public JsDrawControl.Util.CoordConverter CoordConv
         {
             get;
             set;

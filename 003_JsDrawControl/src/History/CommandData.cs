@@ -26,7 +26,7 @@ namespace JsDrawControl.History
 		/// </summary>
 		public CommandData()
 		{
-			_command = CommandType.属性変更;
+			_command = CommandType.ChangeProperty;
 			_itemIndex = null;
 			_itemID = 0;
 			_propertyName = string.Empty;

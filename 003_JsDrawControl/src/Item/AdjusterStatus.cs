@@ -12,7 +12,7 @@ namespace JsDrawControl.Item
     /// <summary>
     /// アジャスタのステータスクラスです。
     /// </summary>
-    [Editor(typeof(AdjusterStatusUITypeEditor), typeof(UITypeEditor))]
+    [Editor(typeof(AdjusterStatusUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public class AdjusterStatus : IDisposable
     {
         /// <summary>

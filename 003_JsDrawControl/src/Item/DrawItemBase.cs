@@ -12,7 +12,7 @@ namespace JsDrawControl.Item
     /// 描画アイテムの基底クラスです。
     /// </summary>
     [Serializable()]
-    public abstract partial class DrawItemBase : IDrawItem, ICloneable, IDisposable
+    public abstract partial class DrawItemBase : IDrawItem, ICloneable, IDisposable, IO.ISerializable
     {
         #region デリゲート(DrawItemBase専用)
 
@@ -1703,7 +1703,7 @@ namespace JsDrawControl.Item
                         switch (item.Name)
                         {
                             case "rectangle":
-                                if (0 < item.Contains(pt, r)) { rt = true; }
+                                if (0 <= item.Contains(pt, r)) { rt = true; }
                                 break;
                         }
                         if (rt) { break; }
@@ -1922,6 +1922,17 @@ namespace JsDrawControl.Item
         {
             _itemBounds = MakeBounds(_itemRect);
             _drawBounds = _itemBounds;
+        }
+
+        /// <summary>
+        /// 移動中のアイテム群に含まれる場合、指定の領域を再描画対象にします
+        /// </summary>
+        /// <param name="items">移動中のアイテム群</param>
+        /// <param name="refleshBounds">再描画する領域</param>
+        public virtual void ResetDrawBounds(IDrawItem[] items, RectangleF refleshBounds)
+        {
+            if (Array.IndexOf(items, this) < 0) { return; }
+            this.Reflesh(refleshBounds);
         }
 
         /// <summary>
@@ -2588,6 +2599,26 @@ namespace JsDrawControl.Item
                 convPoints = ConvAbsoluteToLocalPoints(absolutePoints);
             }
             return convPoints;
+        }
+
+        /// <summary>
+        /// 指定の座標（アイテム座標）を指定の座標（相対座標）に変換します
+        /// </summary>
+        /// <param name="itemPoint">アイテム座標</param>
+        /// <returns>相対座標</returns>
+        public virtual PointF ConvLocalToRelativePoint(PointF itemPoint)
+        {
+            return ConvAbsoluteToRelativePoint(ConvLocalToAbsolutePoint(itemPoint));
+        }
+
+        /// <summary>
+        /// 移動開始時に保存した、指定番号の調整点の座標（アイテム座標）を取得します
+        /// </summary>
+        /// <param name="pointIndex">調整点の番号（保存した矩形の頂点番号）</param>
+        /// <returns>調整点の座標</returns>
+        public virtual PointF GetSaveAdjusterPoint(int pointIndex)
+        {
+            return CoordUtil.ConvRectToPoints(_saveItemRect)[pointIndex];
         }
 
         #endregion 座標処理メソッド(RectangleF)

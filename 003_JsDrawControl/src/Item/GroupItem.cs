@@ -8,10 +8,8 @@ using System.Linq;
 
 using JsDrawControl.IO;
 using JsDrawControl.Util;
-using JsDrawControl.Stack;
 using JsDrawControl.DataSet;
 using JsDrawControl.Item.Adjuster;
-using JsDrawControl.Item.Selector;
 
 namespace JsDrawControl.Item
 {
@@ -888,6 +886,19 @@ namespace JsDrawControl.Item
         protected virtual void item_FindGroupItemRequest(object sender, ItemFindGroupItemRequestEventArgs e)
         {
             this.OnFindGroupItemRequest(e);
+        }
+
+        /// <summary>
+        /// 指定のアイテムを、このグループアイテムの整形した座標に合わせて移動します。
+        /// </summary>
+        /// <param name="item">配置するアイテム。</param>
+        public virtual void FitGroupItem(IDrawItem item)
+        {
+            if (this._groupItemLayout == ItemLayout.Free) { return; }
+
+            RectangleF sourceRect = item.GetDrawBounds();
+            RectangleF forcedRect = this.GetForcedRect(sourceRect);
+            item.Location = new PointF(item.Location.X + (forcedRect.X - sourceRect.X), item.Location.Y + (forcedRect.Y - sourceRect.Y));
         }
 
         /// <summary>

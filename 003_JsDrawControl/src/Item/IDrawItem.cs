@@ -242,6 +242,21 @@ namespace JsDrawControl.Item
         RectangleF ConvSaveAbsoluteToLocalRect(RectangleF absoluteRect);
 
         /// <summary>
+        /// 指定の座標（アイテム座標）を指定の座標（相対座標）に変換します
+        /// </summary>
+        PointF ConvLocalToRelativePoint(PointF itemPoint);
+
+        /// <summary>
+        /// 移動開始時に保存した、指定番号の調整点の座標（アイテム座標）を取得します
+        /// </summary>
+        PointF GetSaveAdjusterPoint(int pointIndex);
+
+        /// <summary>
+        /// 移動中のアイテム群に含まれる場合、指定の領域を再描画対象にします
+        /// </summary>
+        void ResetDrawBounds(IDrawItem[] items, RectangleF refleshBounds);
+
+        /// <summary>
         /// Works out where a dragged handle ends up. shortCut holds modifier state, such as keeping
         /// the aspect ratio.
         /// </summary>

@@ -76,6 +76,11 @@ namespace JsDrawControl.Item
         /// <returns></returns>
         RectangleF GetForcedRect(RectangleF absoluteRect);
 
+        /// <summary>
+        /// 指定のアイテムを、このグループアイテムの移動可能範囲に合わせて配置します。
+        /// </summary>
+        void FitGroupItem(IDrawItem item);
+
         #endregion
     }
 }

@@ -24,7 +24,6 @@ using JsDrawControl.DataSet;
 using JsDrawControl.IO;
 using JsDrawControl.Item.Adjuster;
 using JsDrawControl.Panel;
-using JsDrawControl.Script;
 using JsDrawControl.Util;
 
 using Assembly = System.Reflection.Assembly;

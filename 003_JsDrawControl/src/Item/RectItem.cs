@@ -15,7 +15,7 @@ namespace JsDrawControl.Item
     /// <summary>
     /// 矩形アイテムクラス
     /// </summary>
-    [Serialization.Serializable()]
+    [System.Serializable]
     public class RectItem : DrawItemBase, ITextItem, ISerializable
     {
         /// <summary>
@@ -339,7 +339,7 @@ namespace JsDrawControl.Item
                         case "rectangle":
                             // The interior hits only when there is a fill or an image; a hollow
                             // rectangle is hit on its edge alone.
-                            if ((CmnDef.FS_NONE != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
+                            if ((BrushStyle.None != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
                             {
                                 if (0 <= selector.Contains(pt, lineW))
                                     hit = true;
@@ -384,7 +384,7 @@ namespace JsDrawControl.Item
                             break;
 
                         case "rectangle":
-                            if ((CmnDef.FS_NONE != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
+                            if ((BrushStyle.None != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
                             {
                                 if (0 <= selector.Contains(pt, lineW))
                                     hit = true;
@@ -425,7 +425,7 @@ namespace JsDrawControl.Item
                             break;
 
                         case "rectangle":
-                            if ((CmnDef.FS_NONE != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
+                            if ((BrushStyle.None != drawDataSet.FillDataSet.Style) || (null != _imageDataSet.Image))
                             {
                                 overLap = selector.Overlap(rect);
                             }

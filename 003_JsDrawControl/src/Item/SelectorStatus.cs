@@ -11,7 +11,7 @@ namespace JsDrawControl.Item
     /// <summary>
     /// セレクタのステータスクラスです。
     /// </summary>
-    [Editor(typeof(SelectorStatusUITypeEditor), typeof(UITypeEditor))]
+    [Editor(typeof(SelectorStatusUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public class SelectorStatus : IDisposable
     {
         /// <summary>

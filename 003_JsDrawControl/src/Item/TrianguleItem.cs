@@ -7,7 +7,6 @@ using JsDrawControl.DataSet;
 using JsDrawControl.History;
 using System.ComponentModel;
 using JsDrawControl.IO;
-using JsDrawControl.Serialization;
 
 using System.Runtime.Serialization;
 
@@ -428,7 +427,7 @@ namespace JsDrawControl.Item
 						case "polygon":
 							// Interior counts only when it is filled or has an image, so an empty
 							// triangle is hit on its outline alone.
-							if (refDrawDataSet.FillDataSet.Style != BrushStyle.Empty || this._imageDataSet.Image != null)
+							if (refDrawDataSet.FillDataSet.Style != BrushStyle.None || this._imageDataSet.Image != null)
 							{
 								if (0 <= selector.Contains(pt, lineMargin))
 								{
@@ -476,7 +475,7 @@ namespace JsDrawControl.Item
 							}
 							break;
 						case "polygon":
-							if (refDrawDataSet.FillDataSet.Style != BrushStyle.Empty || this._imageDataSet.Image != null)
+							if (refDrawDataSet.FillDataSet.Style != BrushStyle.None || this._imageDataSet.Image != null)
 							{
 								if (0 <= selector.Contains(pt, lineMargin))
 								{
@@ -516,7 +515,7 @@ namespace JsDrawControl.Item
 							overlapType = selector.Overlap(rect);
 							break;
 						case "polygon":
-							if (refDrawDataSet.FillDataSet.Style != BrushStyle.Empty || this._imageDataSet.Image != null)
+							if (refDrawDataSet.FillDataSet.Style != BrushStyle.None || this._imageDataSet.Image != null)
 							{
 								overlapType = selector.Overlap(rect);
 							}

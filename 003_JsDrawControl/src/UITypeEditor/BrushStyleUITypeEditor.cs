@@ -35,8 +35,8 @@ namespace JsDrawControl.UITypeEditor
             if (e.Value != null)
             {
                 BrushStyle brushStyle = (BrushStyle)e.Value;
-                // BrushStyle_None draws nothing, so the swatch stays blank.
-                if (brushStyle == BrushStyle.BrushStyle_None)
+                // BrushStyle.None draws nothing, so the swatch stays blank.
+                if (brushStyle == BrushStyle.None)
                 {
                     return;
                 }

@@ -6,12 +6,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using GaldeBex.IO;
-using GaldeBex.Util;
-using GaldeBex.DataSet;
-using GaldeBex.Item.Adjuster;
+using JsDrawControl.IO;
+using JsDrawControl.Util;
+using JsDrawControl.DataSet;
+using JsDrawControl.Item.Adjuster;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
   /// <summary>
   ///フリーラインアイテムを管理するクラスです。

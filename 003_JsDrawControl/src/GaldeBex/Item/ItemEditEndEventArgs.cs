@@ -1,7 +1,7 @@
 using System;
-using GaldeBex.Util;
+using JsDrawControl.Util;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
     /// <summary>
     /// アイテム編集終了イベント情報を保持します。

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
   public class ItemFindGroupItemRequestEventArgs : EventArgs
   {

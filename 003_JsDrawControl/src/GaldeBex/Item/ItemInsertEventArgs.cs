@@ -1,6 +1,6 @@
 using System;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
   public class ItemInsertEventArgs : EventArgs
   {

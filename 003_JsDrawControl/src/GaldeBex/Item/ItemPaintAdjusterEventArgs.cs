@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
   //アイテムを描画する際に使用する引数情報
   public class ItemPaintAdjusterEventArgs : EventArgs

@@ -1,10 +1,10 @@
 using System;
 
-using GaldeBex.DataSet;
-using GaldeBex.IO;
-using GaldeBex.Util;
+using JsDrawControl.DataSet;
+using JsDrawControl.IO;
+using JsDrawControl.Util;
 
-namespace GaldeBex.Item
+namespace JsDrawControl.Item
 {
     /// <summary>
     /// アイテム配置枠描画イベント情報を保持します。
@@ -23,7 +23,7 @@ namespace GaldeBex.Item
         /// <summary>
         /// 座標変換を保持します。
         /// </summary>
-        public GaldeBex.Util.CoordConverter CoordConv
+        public JsDrawControl.Util.CoordConverter CoordConv
         {
             get;
             set;
@@ -32,7 +32,7 @@ namespace GaldeBex.Item
         /// <summary>
         /// 枠の描画設定を保持します。
         /// </summary>
-        public GaldeBex.DataSet.DrawDataSet FrameDrawDataSet
+        public JsDrawControl.DataSet.DrawDataSet FrameDrawDataSet
         {
             get;
             set;
@@ -41,7 +41,7 @@ namespace GaldeBex.Item
         /// <summary>
         /// 配置データを保持します。
         /// </summary>
-        public GaldeBex.IO.DataBox PlaceData
+        public JsDrawControl.IO.DataBox PlaceData
         {
             get;
             set;

@@ -5,14 +5,14 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 
-using GaldeBex.Item.Adjuster;
-using GaldeBex.DataSet;
-using GaldeBex.Util;
-using GaldeBex.PropertyConverter;
-using GaldeBex.IO;
-using GaldeBex.ShortCut;
+using JsDrawControl.Item.Adjuster;
+using JsDrawControl.DataSet;
+using JsDrawControl.Util;
+using JsDrawControl.PropertyConverter;
+using JsDrawControl.IO;
+using JsDrawControl.ShortCut;
 
-namespace GaldeBex.Item {
+namespace JsDrawControl.Item {
 	/// <summary>
 	/// ラインアイテムクラス
 	/// </summary>
@@ -129,7 +129,7 @@ namespace GaldeBex.Item {
 		/// </summary>
 		public override PlaceStyle PlaceStyle {
 			get {
-				return GaldeBex.PlaceStyle.Line;
+				return JsDrawControl.PlaceStyle.Line;
 			}
 		}
 
@@ -447,6 +447,15 @@ namespace GaldeBex.Item {
 		#region IDrawItem 実装
 
 		/// <summary>
+		/// 移動開始時に保存した、指定番号の座標（アイテム座標）を取得します。
+		/// </summary>
+		/// <param name="pointIndex">座標番号（調整ハンドルのTagと同じ番号）</param>
+		/// <returns>保存した座標</returns>
+		public override PointF GetSaveAdjusterPoint(int pointIndex) {
+			return this._saveItemPoints[pointIndex];
+		}
+
+		/// <summary>
 		/// シリアライズ情報
 		/// </summary>
 		/// <param name="info">シリアライズ情報</param>
@@ -554,7 +563,7 @@ namespace GaldeBex.Item {
 								// inherited text and it has a visible border or a non-empty fill.
 								if (this.CanTextEdit && !string.IsNullOrEmpty(inheritaceText)) {
 									if (0 < inheritaceTextDataSet.LineDataSet.Width
-										|| inheritaceTextDataSet.FillDataSet.Style != BrushStyle.Empty) {
+										|| inheritaceTextDataSet.FillDataSet.Style != BrushStyle.None) {
 										overlap = s.Overlap(rect);
 									}
 								}

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 
-namespace GaldeBex.PropertyConverter
+namespace JsDrawControl.PropertyConverter
 {
   /// <summary>
   /// プロパティのTypeConverter

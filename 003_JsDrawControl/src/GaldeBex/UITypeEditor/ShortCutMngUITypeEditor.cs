@@ -4,9 +4,9 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 
-using GaldeBex.ShortCut;
+using JsDrawControl.ShortCut;
 
-namespace GaldeBex.UITypeEditor
+namespace JsDrawControl.UITypeEditor
 {
   public class ShortCutMngUITypeEditor : System.Drawing.Design.UITypeEditor
   {

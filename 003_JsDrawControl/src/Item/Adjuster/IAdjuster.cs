@@ -80,6 +80,11 @@ namespace JsDrawControl.Item.Adjuster
         /// </summary>
         SizeF MoveLength { get; set; }
 
+        /// <summary>
+        /// ハンドルが移動させるアイテムの座標番号を取得又は設定します。
+        /// </summary>
+        int PointIndex { get; set; }
+
         #endregion
 
         #region メソッド定義

@@ -3,13 +3,13 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GaldeBex.Util;
-using GaldeBex.Panel;
-using GaldeBex.ShortCut;
-using GaldeBex.DataSet;
-using GaldeBex.Item.Adjuster.EventArgs;
+using JsDrawControl.Util;
+using JsDrawControl.Panel;
+using JsDrawControl.ShortCut;
+using JsDrawControl.DataSet;
+using JsDrawControl.Item.Adjuster.EventArgs;
 
-namespace GaldeBex.Item.Adjuster
+namespace JsDrawControl.Item.Adjuster
 {
     /// <summary>
     /// アイテムの調整点情報かつ調整点描画をサポートするクラスです。
@@ -202,6 +202,22 @@ namespace GaldeBex.Item.Adjuster
             get
             {
                 return _tag;
+            }
+            set
+            {
+                _tag = value;
+            }
+        }
+
+        /// <summary>
+        /// ハンドルが移動させるアイテムの座標番号を取得、設定します。
+        /// 番号は拡張データ(Tag)に保持します(座標番号を持たないハンドルは-1)。
+        /// </summary>
+        public virtual int PointIndex
+        {
+            get
+            {
+                return (_tag is int) ? (int)_tag : -1;
             }
             set
             {

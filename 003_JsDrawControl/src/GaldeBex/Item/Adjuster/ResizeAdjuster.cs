@@ -3,10 +3,10 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GaldeBex.Util;
-using GaldeBex.Item.Adjuster.EventArgs;
+using JsDrawControl.Util;
+using JsDrawControl.Item.Adjuster.EventArgs;
 
-namespace GaldeBex.Item.Adjuster
+namespace JsDrawControl.Item.Adjuster
 {
     /// <summary>
     /// アイテムの調整点情報かつ調整点描画をサポートするクラスです。
