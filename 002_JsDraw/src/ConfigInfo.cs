@@ -21,8 +21,6 @@ namespace JsDraw
         /// </summary>
         public ConfigInfo()
         {
-            // The property grid bolds a value that differs from its DefaultValue attribute, and
-            // Reset restores the attribute value, not the one assigned here.
             this.ImageQuarity = InterpolationMode.HighQualityBicubic;
             this.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -149,14 +147,14 @@ namespace JsDraw
         /// </summary>
         [Description("マウスホイールを回して縮小した場合にストップをかける最小ズームレベルを取得または設定します。")]
         [Category("コントロール")]
-        [DefaultValue(0.010f)]
+        [DefaultValue(0.1f)]
         public float MinZoom { get; set; }
         /// <summary>
         /// 最大ズーム値
         /// </summary>
         [Description("マウスホイールを回して拡大した場合にストップをかける最大ズームレベルを取得または設定します。")]
         [Category("コントロール")]
-        [DefaultValue(10.0f)]
+        [DefaultValue(5.0f)]
         public float MaxZoom { get; set; }
 
         /// <summary>
@@ -369,6 +367,20 @@ namespace JsDraw
 
             ret.ClipBoardDataFormat = this.ClipBoardDataFormat;
             ret.ClipBoardImageFormatSize = this.ClipBoardImageFormatSize;
+
+            ret.PrinterName = this.PrinterName;
+            ret.PrintOrderRightBottom = this.PrintOrderRightBottom;
+            ret.PrintCutLine = this.PrintCutLine;
+            ret.PrintGlueLine = this.PrintGlueLine;
+            ret.PrintCutLineColor = this.PrintCutLineColor;
+            ret.PrintGlueLineColor = this.PrintGlueLineColor;
+
+            ret.ShowCtrlToolBar = this.ShowCtrlToolBar;
+            ret.ShowEditToolBar = this.ShowEditToolBar;
+            ret.ShowItemList = this.ShowItemList;
+            ret.ShowItemProperty = this.ShowItemProperty;
+            ret.ShowOpeHistory = this.ShowOpeHistory;
+            ret.ShowShortCut = this.ShowShortCut;
 
             return ret;
         }

@@ -1073,6 +1073,42 @@ namespace JsDraw
                 SetZoom(zoom);
 
 
+                // フォームの状態
+                if (setFormStatus)
+                {
+                    // The saved window rectangle is used only if one screen's working area
+                    // holds it entirely. Otherwise 100,100 800×600 is used, so the window
+                    // cannot open off-screen after the monitor layout changes.
+                    bool isInside = false;
+                    foreach (Screen s in Screen.AllScreens)
+                    {
+                        Rectangle area = s.WorkingArea;
+                        if (area.Contains(config.WindowRectangle))
+                        {
+                            isInside = true;
+                            break;
+                        }
+                    }
+                    if (!isInside)
+                    {
+                        config.WindowRectangle = new Rectangle(100, 100, 800, 600);
+                    }
+
+
+                    this.StartPosition = FormStartPosition.Manual;
+                    this.Location = new Point(config.WindowRectangle.X, config.WindowRectangle.Y);
+                    this.Size = new Size(config.WindowRectangle.Width, config.WindowRectangle.Height);
+                    // A minimized state is restored as Normal, so the window never starts out
+                    // hidden in the taskbar.
+                    if (config.WindowState == FormWindowState.Minimized)
+                        this.WindowState = FormWindowState.Normal;
+                    else
+                        this.WindowState = config.WindowState;
+
+                    splitMain.SplitterDistance = config.MainSplitterDistance;
+                    splitItem.SplitterDistance = config.ItemSplitterDistance;
+                }
+
                 foreach (DesignPanel item in jscSplitPanel.Panels)
                 {
                     SetConfig(config, item.Drawview);
@@ -1080,41 +1116,6 @@ namespace JsDraw
                     // This sits inside the loop but shows only the active panel's paper size, so
                     // it is repeated once for each open panel.
                     SetPaperSizeStatus();
-
-                    // フォームの状態
-                    if (setFormStatus)
-                    {
-                        // The saved window rectangle is used only if one screen's working area
-                        // holds it entirely. Otherwise 100,100 800×600 is used, so the window
-                        // cannot open off-screen after the monitor layout changes.
-                        bool isInside = false;
-                        foreach (Screen s in Screen.AllScreens)
-                        {
-                            Rectangle area = s.WorkingArea;
-                            if (area.Contains(config.WindowRectangle))
-                            {
-                                isInside = true;
-                                break;
-                            }
-                        }
-                        if (!isInside)
-                        {
-                            config.WindowRectangle = new Rectangle(100, 100, 800, 600);
-                        }
-
-
-                        this.Location = new Point(config.WindowRectangle.X, config.WindowRectangle.Y);
-                        this.Size = new Size(config.WindowRectangle.Width, config.WindowRectangle.Height);
-                        // A minimized state is restored as Normal, so the window never starts out
-                        // hidden in the taskbar.
-                        if (config.WindowState == FormWindowState.Minimized)
-                            this.WindowState = FormWindowState.Normal;
-                        else
-                            this.WindowState = config.WindowState;
-
-                        splitMain.SplitterDistance = config.MainSplitterDistance;
-                        splitItem.SplitterDistance = config.ItemSplitterDistance;
-                    }
 
                     //ショートカットキーを登録
                     foreach (ShortCutKey sKey in item.Drawview.ShortCut.CommandKeyList)
