@@ -533,6 +533,14 @@ namespace JsControlLibrary
                 PanelLayout = PanelLayout.Single;
                 jscTab0.Focus();
             }
+
+            // タブは閉じたパネルの隣を通知なしで選択するため、そのパネル(グループが空なら
+            // jscTab0 のパネル)を選択し直して、選択インデックスと選択の変更を通知する
+            JscTab selTab = (tab.Panels.Count == 0) ? jscTab0 : tab;
+            if (selTab.SelectedPanel != null)
+            {
+                SelectedPanel = selTab.SelectedPanel;
+            }
         }
 
         private void jscTab_GetTabStatus(object sender, EventArgs.GetTabStatusEventArgs e)

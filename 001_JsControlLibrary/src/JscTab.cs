@@ -249,6 +249,11 @@ namespace JsControlLibrary
         protected int _activeTabIndex = -1;
 
         /// <summary>
+        /// タブのメニューを開いたタブのインデックス
+        /// </summary>
+        protected int _menuTabIndex = -1;
+
+        /// <summary>
         /// アクティブ状態のボタン
         /// </summary>
         protected ActiveButton _activeButton = ActiveButton.None;
@@ -1412,12 +1417,12 @@ namespace JsControlLibrary
                 {
                     JscPanel panel = _panels[_activeTabIndex];
 
-                    // Once dragging, each move sends PanelDragStatus.Start; the first event past
-                    // the threshold sends PanelDragStatus.Move.
+                    // The first event past the threshold sends PanelDragStatus.Start; once
+                    // dragging, each move sends PanelDragStatus.Move.
                     if (_panelDrag)
                     {
                         //移動途中
-                        SendPanelDragEvent(panel, PanelDragStatus.Start, e.Location);
+                        SendPanelDragEvent(panel, PanelDragStatus.Move, e.Location);
                     }
                     else
                     {
@@ -1428,7 +1433,7 @@ namespace JsControlLibrary
                         //小さな動きの場合はドラッグしたことにしない
                         if (10 <= wid || 10 <= hei)
                         {
-                            SendPanelDragEvent(panel, PanelDragStatus.Move, e.Location);
+                            SendPanelDragEvent(panel, PanelDragStatus.Start, e.Location);
                             _panelDrag = true;
                         }
                     }
@@ -1887,6 +1892,9 @@ namespace JsControlLibrary
                 menuSplitVertical.Visible = splitVer;
                 menuSplitNon.Visible = splitNon;
 
+                // Mono はメニューを開いた後もタブにマウス移動(0,0)を送り、_activeTabIndex を外すため、
+                // メニューの対象のタブを覚えておく
+                _menuTabIndex = _activeTabIndex;
                 menuTab.Show(this, pt);
             }
         }
@@ -1898,9 +1906,8 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuMoveUp_Click(object sender, System.EventArgs e)
         {
-            // Relies on _activeTabIndex still pointing to the right-clicked tab; it is reset by
-            // ClearButtonStatus below.
-            JscPanel panel = _panels[_activeTabIndex];
+            // Uses the right-clicked tab kept by ShowTabMenu.
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendMovePanelEvent(panel);
             ClearButtonStatus();
@@ -1913,7 +1920,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuMoveDown_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendMovePanelEvent(panel);
             ClearButtonStatus();
@@ -1926,7 +1933,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuMoveLeft_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendMovePanelEvent(panel);
             ClearButtonStatus();
@@ -1939,7 +1946,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuMoveRight_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendMovePanelEvent(panel);
             ClearButtonStatus();
@@ -1952,7 +1959,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuClose_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             // Same cancel rule as the close button: remove and raise ClosedPanel only when no
             // handler cancelled.
@@ -1971,7 +1978,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuSplitNon_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendTabSplitEvent(panel, PanelLayout.Single);
             ClearButtonStatus();
@@ -1984,7 +1991,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuVerticalSplit_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendTabSplitEvent(panel, PanelLayout.Virtical);
             ClearButtonStatus();
@@ -1997,7 +2004,7 @@ namespace JsControlLibrary
         /// <param name="e">e</param>
         protected virtual void menuHorizontalSplit_Click(object sender, System.EventArgs e)
         {
-            JscPanel panel = _panels[_activeTabIndex];
+            JscPanel panel = _panels[_menuTabIndex];
 
             SendTabSplitEvent(panel, PanelLayout.Horizontal);
             ClearButtonStatus();

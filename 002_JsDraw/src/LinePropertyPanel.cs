@@ -144,6 +144,8 @@ namespace JsDraw
 
         private void buttonForeColor_Click(object sender, EventArgs e)
         {
+            // 色見本のラベルは無効にならないため、選択がないときはここで止める
+            if (_items == null || _items.Length == 0) return;
             JscColorForm form = new JscColorForm();
             // The dialog opens on the current swatch colour, just below the button.
             form.SelectColor = labelLineColor.BackColor;

@@ -191,6 +191,8 @@ namespace JsDraw
                     if (tabOperation.TabPages.Contains(tabPage3) == true)
                         tabOperation.TabPages.Remove(tabPage3);
                 }
+                // Mono は選択中のタブページを外すと、代わりに選ばれたページを表示しないため表示する
+                tabOperation.SelectedTab.Show();
                 // Panel1Collapsed equal to Checked means the pane state is out of step with the
                 // menu. It is flipped to match and then refilled.
                 if (splitItem.Panel1Collapsed == menuItemList.Checked)
@@ -716,6 +718,8 @@ namespace JsDraw
         /// </summary>
         private void jscSplitPanel_PanelSelectedChanged(object sender, PanelSelectedChangedEventArgs e)
         {
+            // タブへフォーカスが入っただけの同じパネルの再通知では、文字入力などのモードを戻さない
+            if (e.Panel != null && e.Panel == _activePanel) return;
             if (_activePanel != null)
             {
                 _activePanel.Drawview.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.drawView_MouseMove);
@@ -780,6 +784,7 @@ namespace JsDraw
                 SetControlModeButton(ControlMode.Default);
 
                 SetTitle();
+                SetPaperSizeStatus();
             }
             finally
             {

@@ -572,6 +572,11 @@ namespace JsDraw
             {
                 idx += 4;
             }
+            // GroupItem は RectItem を継承するので、先に判定する
+            else if (item is GroupItem)
+            {
+                idx += 8;
+            }
             else if (item is RectItem)
             {
                 idx += 5;
@@ -583,10 +588,6 @@ namespace JsDraw
             else if (item is PolygonItem)
             {
                 idx += 7;
-            }
-            else if (item is GroupItem)
-            {
-                idx += 8;
             }
             return idx;
         }

@@ -176,8 +176,9 @@ namespace JsDraw {
 			}
 			PrintDocument doc = new PrintDocument();
 			// The printer name is set before PaperSizes is read, so the search goes through the
-			// sizes of the configured printer.
-			doc.DefaultPageSettings.PrinterSettings.PrinterName = Program.Config.PrinterName;
+			// sizes of the configured printer. An empty name (nothing chosen yet) keeps the
+			// system's default printer.
+			if(!string.IsNullOrEmpty(Program.Config.PrinterName)) doc.DefaultPageSettings.PrinterSettings.PrinterName = Program.Config.PrinterName;
 			doc.DefaultPageSettings.Landscape = (panel.PaperOrientation == JsDrawControl.PaperOrientation.LandScape);
 			bool found = false;
 			if(kind != System.Drawing.Printing.PaperKind.Custom) {

@@ -301,9 +301,9 @@ namespace JsDraw
 			this.menuFileHistory.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.menuFileHistory1,
             this.menuFileHistory2,
-            this.menuFileHistory5,
+            this.menuFileHistory3,
             this.menuFileHistory4,
-            this.menuFileHistory3});
+            this.menuFileHistory5});
 			this.menuFileHistory.Name = "menuFileHistory";
 			this.menuFileHistory.Size = new System.Drawing.Size(179, 22);
 			this.menuFileHistory.Text = "最近使ったファイル(&H)";

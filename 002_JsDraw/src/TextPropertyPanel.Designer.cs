@@ -172,6 +172,8 @@ namespace JsDraw
             this.propertyFill.SelectedItems = null;
             this.propertyFill.Size = new System.Drawing.Size(230, 24);
             this.propertyFill.TabIndex = 10;
+            this.propertyFill.BeginPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_BeginPropertyValueChange);
+            this.propertyFill.EndPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_EndPropertyValueChange);
             // 
             // propertyLine
             // 
@@ -180,6 +182,8 @@ namespace JsDraw
             this.propertyLine.SelectedItems = null;
             this.propertyLine.Size = new System.Drawing.Size(200, 24);
             this.propertyLine.TabIndex = 9;
+            this.propertyLine.BeginPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_BeginPropertyValueChange);
+            this.propertyLine.EndPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_EndPropertyValueChange);
             // 
             // TextPropertyPanel
             // 

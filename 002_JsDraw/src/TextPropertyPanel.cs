@@ -273,6 +273,22 @@ namespace JsDraw
             raiseEndPropertyValueChange();
         }
 
+        /// <summary>
+        /// 枠の線・塗りつぶしパネルの変更開始を、このパネルの変更開始として通知します。
+        /// </summary>
+        private void propertyPanel_BeginPropertyValueChange(object sender, EventArgs e)
+        {
+            raiseBeginPropertyValueChange();
+        }
+
+        /// <summary>
+        /// 枠の線・塗りつぶしパネルの変更終了を、このパネルの変更終了として通知します。
+        /// </summary>
+        private void propertyPanel_EndPropertyValueChange(object sender, EventArgs e)
+        {
+            raiseEndPropertyValueChange();
+        }
+
         #region Raiseイベント
 
         /// <summary>

@@ -239,6 +239,7 @@ namespace JsDrawControl
             if (_controlMode == ControlMode.ItemEdit)
             {
                 this.EndItemEdit();
+                this.SetControlMode(ControlMode.Default);
             }
         }
         #endregion

@@ -130,10 +130,9 @@ namespace JsDrawControl.DataSet
 					BrushStyle tmp = _style;
 					_style = value;
 
-					// The reported name is "BrushStyle", not the property name, and the values are
-					// boxed as int.
+					// The values are boxed as int.
 					OnPropertyChanged(new DataSetPropertyChangedEventArgs(
-					"BrushStyle", new DataBox((int)value), new DataBox((int)tmp)));
+					"Style", new DataBox((int)value), new DataBox((int)tmp)));
 				}
 			}
 		}

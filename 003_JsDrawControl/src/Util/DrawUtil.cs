@@ -340,7 +340,11 @@ namespace JsDrawControl.Util
         private static GraphicsPath PolygonPath(PointF[] points)
         {
             GraphicsPath path = new GraphicsPath();
-            path.AddPolygon(points);
+            // 配置途中の 2 点は多角形にならないので線分として描く
+            if (points.Length < 3)
+                path.AddLines(points);
+            else
+                path.AddPolygon(points);
             return path;
         }
 

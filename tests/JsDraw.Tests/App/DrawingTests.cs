@@ -12,23 +12,26 @@ namespace JsDraw.Tests.App
     {
         private readonly ITestOutputHelper _out;
         public DrawingTests(ITestOutputHelper o) { _out = o; }
+        private void L(string s) { System.IO.File.AppendAllText("/tmp/hdraw/trace.txt", s + "\n"); }
 
         [Fact]
         public void Explore()
         {
+            L("begin");
             using (MainForm mf = AppHost.Start())
             {
+                L("started");
                 JsDrawView view = Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-                _out.WriteLine("size " + view.Size + " mode " + view.ControlMode);
+                L("size " + view.Size + " mode " + view.ControlMode);
                 Ui.Field<ToolStripButton>(mf, "toolItemLine").PerformClick();
-                _out.WriteLine("mode " + view.ControlMode);
+                L("mode " + view.ControlMode);
                 Ui.Mouse(view, "Move", MouseButtons.None, 100, 100, 0);
                 Ui.Mouse(view, "Down", MouseButtons.Left, 100, 100);
                 Ui.Mouse(view, "Move", MouseButtons.Left, 150, 120, 0);
                 Ui.Mouse(view, "Move", MouseButtons.Left, 200, 150, 0);
                 Ui.Mouse(view, "Up", MouseButtons.Left, 200, 150);
-                _out.WriteLine("mode " + view.ControlMode + " items " + view.Items.Count);
-                foreach (IDrawItem it in view.Items) _out.WriteLine(it.GetType().Name + " " + it.ItemRect);
+                L("mode " + view.ControlMode + " items " + view.Items.Count);
+                foreach (IDrawItem it in view.Items) L(it.GetType().Name + " " + it.ItemRect);
             }
         }
     }

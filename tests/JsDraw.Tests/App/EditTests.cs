@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using JsDrawControl;
 using JsDrawControl.Item;
+using JsDrawControl.Item.Adjuster;
 using Xunit;
 
 namespace JsDraw.Tests.App
@@ -77,13 +78,13 @@ namespace JsDraw.Tests.App
                 Assert.DoesNotContain(a, view.Items.ToArray());
 
                 Ui.Field<ToolStripMenuItem>(mf, "menuUndo").PerformClick();
-                Assert.Contains(a, view.Items.ToArray());
+                Assert.Equal(4, view.Items.Count);
+                Assert.Equal(a.ItemRect, view.Items[0].ItemRect);
                 Ui.Field<ToolStripButton>(mf, "toolUndo").PerformClick();
                 Assert.Equal(3, view.Items.Count);
                 Ui.Field<ToolStripMenuItem>(mf, "menuRedo").PerformClick();
                 Ui.Field<ToolStripButton>(mf, "toolRedo").PerformClick();
                 Assert.Equal(3, view.Items.Count);
-                Assert.DoesNotContain(a, view.Items.ToArray());
             }
         }
 
@@ -93,18 +94,244 @@ namespace JsDraw.Tests.App
             using (MainForm mf = AppHost.Start())
             {
                 JsDrawView view = View(mf);
-                Rect(view, 10, 10);
-                Rect(view, 40, 10);
-                view.SelectAllItem();
-                Ui.Field<ToolStripMenuItem>(mf, "menuDelete").PerformClick();
-                Select(view);
+                RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10);
+                Select(view, a);
+                view.RemoveSelectedItem();
+                Select(view, b);
+                view.RemoveSelectedItem();
                 Assert.Equal(0, view.Items.Count);
 
-                Message msg = new Message();
-                object[] args = { msg, Keys.Control | Keys.Z };
-                bool handled = (bool)Ui.Call(view, "ProcessCmdKey", args);
-                if (!handled) Press(view, Keys.Control | Keys.Z);
+                // キーは入力を持つコントロールから ProcessCmdKey でフォームのメニューへ渡る
+                object[] args = { Message.Create(view.Handle, 0x100, System.IntPtr.Zero, System.IntPtr.Zero), Keys.Control | Keys.Z };
+                Assert.True((bool)Ui.Call(view, "ProcessCmdKey", args));
+                Assert.Equal(1, view.Items.Count);
+                args = new object[] { Message.Create(view.Handle, 0x100, System.IntPtr.Zero, System.IntPtr.Zero), Keys.Control | Keys.Y };
+                Assert.True((bool)Ui.Call(view, "ProcessCmdKey", args));
+                Assert.Equal(0, view.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void CanvasContextMenuGroupsUngroupsUndoesAndStartsTextAndItemEdit()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                ContextMenuStrip menu = Ui.Field<ContextMenuStrip>(view, "menuItem");
+                System.Func<string, ToolStripMenuItem> mnu = n => Ui.Field<ToolStripMenuItem>(view, n);
+                RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10);
+                Point p = Screen(view, 5, 5);
+                System.Action rightClick = () =>
+                {
+                    Ui.Mouse(view, "Down", MouseButtons.Right, p.X, p.Y);
+                    Ui.Mouse(view, "Up", MouseButtons.Right, p.X, p.Y);
+                };
+
+                Select(view, a, b);
+                rightClick();
+                Assert.True(menu.Visible);
+                Assert.True(mnu("mnuGrouping").Enabled);
+                Assert.False(mnu("mnuUnGrouping").Enabled);
+                mnu("mnuGrouping").PerformClick();
+                menu.Close();
+                GroupItem group = Assert.IsType<GroupItem>(Assert.Single(view.Items.ToArray()));
+
+                Select(view, group);
+                rightClick();
+                Assert.True(mnu("mnuUnGrouping").Enabled);
+                mnu("mnuUnGrouping").PerformClick();
+                menu.Close();
+                Assert.Equal(new IDrawItem[] { a, b }, view.Items.ToArray());
+
+                rightClick();
+                Assert.True(mnu("mnuUndo").Enabled);
+                mnu("mnuUndo").PerformClick();
+                menu.Close();
+                Assert.IsType<GroupItem>(Assert.Single(view.Items.ToArray()));
+                rightClick();
+                Assert.True(mnu("mnuRedo").Enabled);
+                mnu("mnuRedo").PerformClick();
+                menu.Close();
                 Assert.Equal(2, view.Items.Count);
+
+                Select(view, a);
+                rightClick();
+                Assert.True(mnu("mnuAddText").Enabled);
+                mnu("mnuAddText").PerformClick();
+                menu.Close();
+                Assert.Equal(ControlMode.TextEdit, view.ControlMode);
+                Ui.Field<Control>(view, "textEditor").Text = "abc";
+                Point away = Screen(view, 150, 150);
+                Ui.Click(view, away.X, away.Y);         // 枠外のクリックで確定
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+                Assert.Equal("abc", a.Text);
+                Select(view, a);
+                rightClick();
+                Assert.True(mnu("mnuEditText").Available);
+                mnu("mnuEditText").PerformClick();
+                menu.Close();
+                Assert.Equal(ControlMode.TextEdit, view.ControlMode);
+                view.EndTextEdit(true);
+
+                PolyLineItem line = new PolyLineItem();
+                line.ItemPoints = new[] { new PointF(10, 50), new PointF(20, 60), new PointF(30, 60), new PointF(40, 50) };
+                view.AddDrawItem(line, false);
+                Select(view, line);
+                rightClick();
+                Assert.True(mnu("mnuEditItem").Available);
+                mnu("mnuEditItem").PerformClick();
+                menu.Close();
+                Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
+                // 編集中のキャンバスの右クリックは点の編集に渡るので、終了は一覧の右クリックから
+                Ui.Mouse(Ui.Field<Control>(mf, "listItem"), "Down", MouseButtons.Right, 5, 5);
+                Assert.True(mnu("mnuEditItemEnd").Available);
+                mnu("mnuEditItemEnd").PerformClick();
+                menu.Close();
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+            }
+        }
+
+        [Fact]
+        public void EachModeAnswersItsOwnKeys()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                ToolStripComboBox combo = Ui.Field<ToolStripComboBox>(mf, "toolZoom");
+                RectItem a = Rect(view, 10, 10);
+
+                Select(view, a);
+                float y = a.ItemRect.Y;
+                Press(view, Keys.Up);
+                Assert.True(a.ItemRect.Y < y);
+
+                Ui.Field<ToolStripButton>(mf, "toolItemView").PerformClick();
+                Assert.Equal(ControlMode.View, view.ControlMode);
+                Select(view, a);
+                Press(view, Keys.Delete);
+                Assert.Equal(1, view.Items.Count);
+                float zoom = view.Zoom;
+                Press(view, Keys.Shift | Keys.Up);
+                Assert.True(view.Zoom > zoom);
+                Assert.Equal(view.Zoom, ((ListItem)combo.SelectedItem).FloatValue, 3);
+
+                // Enter で点の編集を始め、編集モードの Enter で終える
+                Ui.Field<ToolStripButton>(mf, "toolItemDefault").PerformClick();
+                PolyLineItem line = new PolyLineItem();
+                line.ItemPoints = new[] { new PointF(10, 50), new PointF(20, 60), new PointF(30, 60), new PointF(40, 50) };
+                line.CanCustomEdit = true;
+                view.AddDrawItem(line, false);
+                Point on = Screen(view, 25, 57.5f);
+                Ui.Click(view, on.X, on.Y);
+                Press(view, Keys.Enter);
+                Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
+                Press(view, Keys.Enter);
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+            }
+        }
+
+        [Fact]
+        public void ZoomComboButtonsAndCtrlWheelKeepTheViewAndTheComboTogether()
+        {
+            ConfigInfo config = new ConfigInfo();
+            config.MinZoom = 0.5f;
+            config.MaxZoom = 1.5f;
+            using (MainForm mf = AppHost.Start(config))
+            {
+                JsDrawView view = View(mf);
+                ToolStripComboBox combo = Ui.Field<ToolStripComboBox>(mf, "toolZoom");
+                ToolStripButton zoomIn = Ui.Field<ToolStripButton>(mf, "toolZoomIn");
+                ToolStripButton zoomOut = Ui.Field<ToolStripButton>(mf, "toolZoomOut");
+                Assert.Equal("100%", combo.Text);
+
+                combo.SelectedIndex = combo.Items.Count - 1;
+                Assert.Equal(1.5f, view.Zoom, 3);
+                Assert.False(zoomIn.Enabled);
+                zoomOut.PerformClick();
+                Assert.Equal(1.45f, view.Zoom, 3);
+                Assert.True(zoomIn.Enabled);
+
+                combo.SelectedIndex = 0;
+                Assert.Equal(0.5f, view.Zoom, 3);
+                Assert.False(zoomOut.Enabled);
+                zoomIn.PerformClick();
+                Assert.Equal(0.55f, view.Zoom, 3);
+
+                combo.SelectedIndex = 10;
+                Assert.Equal(1f, view.Zoom, 3);
+                // Ctrl を押したままのホイールで拡大し、コンボが追従する
+                Ui.Call(view, "OnKeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                Ui.Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 50, 120));
+                Ui.Call(view, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
+                Assert.Equal(1.1f, view.Zoom, 3);
+                Assert.Equal("110%", combo.Text);
+                Ui.Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 50, -120));
+                Assert.Equal(1.1f, view.Zoom, 3);       // Ctrl なしはスクロール
+            }
+        }
+
+        [Fact]
+        public void GridBoxesShowTheGridAndSnapPlacedItems()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                CheckBox display = Ui.Field<CheckBox>(mf, "checkGridDisplay");
+                CheckBox snap = Ui.Field<CheckBox>(mf, "checkGridOver");
+                Assert.True(display.Checked);
+                display.Checked = false;
+                Assert.False(view.Panel.DrawGlid);
+
+                System.Func<IDrawItem> place = () =>
+                {
+                    Ui.Field<ToolStripButton>(mf, "toolItemRectangle").PerformClick();
+                    Point from = Screen(view, 12.4f, 21.3f), to = Screen(view, 38.2f, 43.6f);
+                    Ui.Mouse(view, "Move", MouseButtons.None, from.X, from.Y, 0);
+                    Ui.Mouse(view, "Down", MouseButtons.Left, from.X, from.Y);
+                    Ui.Mouse(view, "Move", MouseButtons.Left, to.X, to.Y, 0);
+                    Ui.Mouse(view, "Up", MouseButtons.Left, to.X, to.Y);
+                    return view.Items[view.Items.Count - 1];
+                };
+                Assert.True(snap.Checked);
+                RectangleF r = place().ItemRect;
+                Assert.Equal(new RectangleF(10, 20, 30, 25), r);
+
+                snap.Checked = false;
+                Assert.False(view.Panel.GridOver);
+                r = place().ItemRect;
+                Assert.NotEqual(0, r.X % 5);
+            }
+        }
+
+        [Fact]
+        public void StatusBarShowsTheMouseInMmTheSelectionBoundsAndTheTurnAngle()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                ToolStripStatusLabel mouse = Ui.Field<ToolStripStatusLabel>(mf, "statusMousePoint");
+                ToolStripStatusLabel bounds = Ui.Field<ToolStripStatusLabel>(mf, "statusSelectBounds");
+                RectItem a = Rect(view, 30, 40);
+
+                Point p = Screen(view, 100, 120);
+                Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
+                Assert.Equal(" X:100.0, Y:120.0 (mm)", mouse.Text);
+                Assert.Equal("", bounds.Text);
+
+                Point edge = Screen(view, 30, 45);
+                Ui.Click(view, edge.X, edge.Y);
+                Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
+                Assert.Equal(" X:30.0, Y:40.0 (mm) - W:20.0, H:10.0 (mm)", bounds.Text);
+
+                SpinAdjuster spin = a.AdjusterList.OfType<SpinAdjuster>().Single();
+                PointF sp = a.ConvRelativeToAbsolutePoint(spin.AdjusterPoint);
+                Point s = Screen(view, sp.X, sp.Y);
+                Ui.Mouse(view, "Move", MouseButtons.None, s.X, s.Y, 0);
+                Ui.Mouse(view, "Down", MouseButtons.Left, s.X, s.Y);
+                Ui.Mouse(view, "Move", MouseButtons.Left, s.X + 60, s.Y, 0);      // 回転の起点
+                Ui.Mouse(view, "Move", MouseButtons.Left, s.X, s.Y + 60, 0);
+                Assert.Equal(string.Format(" {0:0.00}°", 90f), bounds.Text);
+                Ui.Mouse(view, "Up", MouseButtons.Left, s.X, s.Y + 60);
             }
         }
     }

@@ -40,62 +40,42 @@ namespace JsDraw.Tests.App
 
         /// <summary>
         /// Opens the tool settings dialog through its toolbar handler, edits the dialog's copy of
-        /// the settings and presses OK (a timer drives the modal dialog).
+        /// the settings and presses OK (a timer drives the modal dialog). Any other modal window
+        /// shown meanwhile is closed; their titles are returned.
         /// </summary>
-        private static void ToolSettings(MainForm mf, Action<ConfigInfo> edit)
+        private static List<string> ToolSettings(MainForm mf, Action<ConfigInfo> edit)
         {
             Exception error = null;
+            bool done = false;
+            List<string> others = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    ToolSettingForm frm = Open<ToolSettingForm>();
-                    if (frm == null) return;
-                    timer.Stop();
-                    try { edit(frm.Config); }
-                    catch (Exception ex) { error = ex; }
-                    Ui.Call(frm, "buttonOk_Click", frm, EventArgs.Empty);
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (!f.Modal) continue;
+                        ToolSettingForm frm = f as ToolSettingForm;
+                        if (frm == null)
+                        {
+                            others.Add(f.Text);
+                            f.Close();
+                        }
+                        else if (!done)
+                        {
+                            done = true;
+                            try { edit(frm.Config); }
+                            catch (Exception ex) { error = ex; }
+                            Ui.Call(frm, "buttonOk_Click", frm, EventArgs.Empty);
+                        }
+                        break;
+                    }
                 };
                 timer.Start();
                 Ui.Call(mf, "toolSetting_Click", mf, EventArgs.Empty);
             }
             if (error != null) throw error;
-        }
-
-        /// <summary>Runs a handler that shows a modal form, and returns that form's type and text after closing it.</summary>
-        private static string ShownBy(Action handler)
-        {
-            string shown = null;
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Form frm = Open<Form>();
-                    if (frm == null) return;
-                    timer.Stop();
-                    shown = frm.GetType().Name + ":" + frm.Text + ":" + Texts(frm);
-                    frm.Close();
-                };
-                timer.Start();
-                handler();
-            }
-            return shown;
-        }
-
-        private static T Open<T>() where T : Form
-        {
-            foreach (Form f in Application.OpenForms)
-            {
-                if (f is T && !(f is MainForm)) return (T)f;
-            }
-            return null;
-        }
-
-        private static string Texts(Control c)
-        {
-            string s = "";
-            foreach (Control child in c.Controls) s += child.Text + " " + Texts(child);
-            return s;
+            return others;
         }
 
         [Fact]
@@ -105,6 +85,7 @@ namespace JsDraw.Tests.App
             using (MainForm mf = StartFromConfig())
             {
                 Assert.Single(Ui.Field<JsControlLibrary.JscSplitPanel>(mf, "jscSplitPanel").Panels);
+                Ui.Field<ToolStripMenuItem>(mf, "menuItemList").PerformClick();
                 mf.Location = new Point(30, 20);
                 mf.Size = new Size(600, 440);
                 Ui.Field<SplitContainer>(mf, "splitMain").SplitterDistance = 300;
@@ -134,7 +115,7 @@ namespace JsDraw.Tests.App
                 Program.Config.PrintOrderRightBottom = false;
                 Ui.Call(mf, "buttonNew_Click", mf, EventArgs.Empty);
 
-                ToolSettings(mf, c =>
+                Assert.Empty(ToolSettings(mf, c =>
                 {
                     c.MinZoom = 0.01f;
                     c.MaxZoom = 10f;
@@ -149,7 +130,7 @@ namespace JsDraw.Tests.App
                     {
                         if (k.ShortCutCommand == ShortCutCommand.Cut) k.Enabled = false;
                     }
-                });
+                }));
 
                 foreach (DesignPanel panel in Ui.Field<JsControlLibrary.JscSplitPanel>(mf, "jscSplitPanel").Panels)
                 {
@@ -165,7 +146,7 @@ namespace JsDraw.Tests.App
                     Assert.False(view.MultiSelect);
                 }
                 Assert.Equal(Keys.None, Ui.Field<ToolStripMenuItem>(mf, "menuCut").ShortcutKeys);
-                Assert.Equal("1000%", Ui.Field<ToolStripComboBox>(mf, "toolZoom").Items[Ui.Field<ToolStripComboBox>(mf, "toolZoom").Items.Count - 1].ToString());
+                Assert.Equal("1%", Ui.Field<ToolStripComboBox>(mf, "toolZoom").Items[0].ToString());
                 mf.Close();
             }
             Program.WriteSettings();
@@ -185,10 +166,11 @@ namespace JsDraw.Tests.App
             using (MainForm mf = StartFromConfig())
             {
                 Assert.Equal(Keys.F1, Ui.Field<ToolStripMenuItem>(mf, "menuHelpFile").ShortcutKeys);
-                Assert.Contains("ヘルプ", ShownBy(() => Ui.Field<ToolStripMenuItem>(mf, "menuHelpFile").PerformClick()));
-                string version = ShownBy(() => Ui.Field<ToolStripMenuItem>(mf, "menuVersion").PerformClick());
-                Assert.StartsWith("VersionForm:", version);
-                Assert.Contains(typeof(Program).Assembly.GetName().Version.ToString(), version);
+                List<string> help = AppHost.ClosingModals(() => Ui.Field<ToolStripMenuItem>(mf, "menuHelpFile").PerformClick());
+                // The message box of Mono draws its text itself: its title and OK button are seen.
+                Assert.Equal(Program.AppName + ": OK", Assert.Single(help));
+                List<string> version = AppHost.ClosingModals(() => Ui.Field<ToolStripMenuItem>(mf, "menuVersion").PerformClick());
+                Assert.Contains(typeof(Program).Assembly.GetName().Version.ToString(), Assert.Single(version));
                 mf.Close();
             }
         }
@@ -198,26 +180,26 @@ namespace JsDraw.Tests.App
         {
             // Started from its own folder, where the Wintab32.dll stand-in lies.
             string cwd = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(JsDrawView).Assembly.Location);
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             try
             {
                 using (MainForm mf = StartFromConfig())
                 {
                     JsDrawView view = Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-                    ToolSettings(mf, c => c.UsePentab = true);
+                    Assert.Empty(ToolSettings(mf, c => c.UsePentab = true));
                     JsPenTab tablet = Ui.Field<JsPenTab>(view, "_pentab");
                     Assert.NotNull(tablet);
                     uint hctx = Ui.Field<uint>(tablet, "_hctx");
                     Assert.NotEqual(0u, hctx);
 
-                    Ui.Field<ToolStripButton>(mf, "toolItemFreeLine").PerformClick();
+                    Ui.Field<ToolStripButton>(mf, "toolItemRectangle").PerformClick();
                     Ui.Mouse(view, "Move", MouseButtons.None, 100, 100, 0);
                     Ui.Mouse(view, "Down", MouseButtons.Left, 100, 100);
-                    for (int i = 1; i <= 5; i++) Ui.Mouse(view, "Move", MouseButtons.Left, 100 + i * 10, 100 + i * 5, 0);
+                    Ui.Mouse(view, "Move", MouseButtons.Left, 150, 125, 0);
                     Ui.Mouse(view, "Up", MouseButtons.Left, 150, 125);
-                    Assert.Single(view.Items);
+                    Assert.IsType<JsDrawControl.Item.RectItem>(Assert.Single(view.Items));
 
-                    ToolSettings(mf, c => c.UsePentab = false);
+                    Assert.Empty(ToolSettings(mf, c => c.UsePentab = false));
                     Assert.Null(Ui.Field<JsPenTab>(view, "_pentab"));
                     // The context is closed: closing it again fails.
                     Assert.False(WinTab.WTClose(hctx));

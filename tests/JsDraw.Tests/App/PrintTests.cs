@@ -1,0 +1,139 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using JsDrawControl.Panel;
+using Xunit;
+
+namespace JsDraw.Tests.App
+{
+    /// <summary>
+    /// Page setup and printing. Printing needs a printer known to the system (CI adds a CUPS
+    /// PDF printer); the printed pages are caught by a PreviewPrintController set on the
+    /// document that PrintForm is given, so they can be looked at.
+    /// </summary>
+    public class PrintTests
+    {
+        private static PaperPanel Paper(MainForm mf)
+        {
+            return (PaperPanel)Ui.Field<DesignPanel>(mf, "_activePanel").Drawview.Panel;
+        }
+
+        /// <summary>Page setup through PageSettingForm, as a user fills it in.</summary>
+        private static void PageSetup(MainForm mf, string kind, bool landscape, int cols, int rows)
+        {
+            FileTests.Answering(f =>
+            {
+                ComboBox k = Ui.Field<ComboBox>(f, "comboPaperKind");
+                foreach (object o in k.Items) if (o.ToString().StartsWith(kind + " ")) k.SelectedItem = o;
+                Ui.Field<RadioButton>(f, landscape ? "radioLandscape" : "radioPortrait").Checked = true;
+                Ui.Field<NumericUpDown>(f, "updColCount").Value = cols;
+                Ui.Field<NumericUpDown>(f, "updRowCount").Value = rows;
+                Ui.Field<Button>(f, "buttonOk").PerformClick();
+            }, () => Ui.Call(mf, "buttonPageSetting_Click", null, EventArgs.Empty));
+        }
+
+        [Fact]
+        public void PageSetup_ChangesThePaperAndTheStatusBar()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                ToolStripStatusLabel status = Ui.Field<ToolStripStatusLabel>(mf, "statuslPaperSize");
+                Assert.Equal(" 用紙サイズ：横 210mm × 縦 297mm", status.Text);
+                PageSetup(mf, "A3", true, 2, 1);
+                PaperPanel paper = Paper(mf);
+                Assert.Equal(JsDrawControl.PaperKind.A3, paper.PaperKind);
+                Assert.Equal(JsDrawControl.PaperOrientation.LandScape, paper.PaperOrientation);
+                Assert.Equal(2, paper.ColCount);
+                // Two A3 sheets side by side, landscape; the sheets overlap by the 15 mm margins.
+                Assert.Equal(new SizeF(420 * 2 - 30, 297), paper.PanelSize);
+                Assert.Equal(" 用紙サイズ：横 810mm × 縦 297mm", status.Text);
+            }
+        }
+
+        [Fact]
+        public void Print_TilesEverySheetWithCutAndGlueLines()
+        {
+            Program.Config = new ConfigInfo();
+            using (MainForm mf = AppHost.Start(Program.Config))
+            {
+                PageSetup(mf, "A5", false, 2, 2);
+                PreviewPrintController printed = new PreviewPrintController();
+                FileTests.Answering(f =>
+                {
+                    PrintForm pf = (PrintForm)f;
+                    pf.PrintDoc.PrintController = printed;
+                    pf.PrintCutLine = true;
+                    pf.PrintGlueLine = true;
+                    Ui.Field<Button>(f, "buttonOk").PerformClick();
+                }, () => Ui.Call(mf, "buttonPrint_Click", null, EventArgs.Empty));
+
+                Assert.True(Program.Config.PrintCutLine && Program.Config.PrintGlueLine);
+                PreviewPageInfo[] pages = printed.GetPreviewPageInfo();
+                Assert.Equal(4, pages.Length);
+                // Sheet order is right, then down: (0,0) (1,0) (0,1) (1,1). A cut strip lies on a
+                // right / bottom edge that has a neighbour, a glue strip on a left / top one.
+                PreviewPageInfo first = pages[0], last = pages[3];
+                Assert.True(Marked(first, Edge.Right) && Marked(first, Edge.Bottom));
+                Assert.False(Marked(first, Edge.Left) || Marked(first, Edge.Top));
+                Assert.True(Marked(last, Edge.Left) && Marked(last, Edge.Top));
+                Assert.False(Marked(last, Edge.Right) || Marked(last, Edge.Bottom));
+            }
+        }
+
+        [Fact]
+        public void Preview_ShowsTheTiledPagesInPrintPreviewDialog()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                PageSetup(mf, "A5", false, 3, 1);
+                PreviewPageInfo[] pages = null;
+                FileTests.Answering(f =>
+                {
+                    if (f is PrintForm)
+                    {
+                        Ui.Field<CheckBox>(f, "checkPreview").Checked = true;
+                        Ui.Field<Button>(f, "buttonOk").PerformClick();
+                        return;
+                    }
+                    // The preview control draws the document's pages when it is first painted.
+                    PrintPreviewControl preview = ((PrintPreviewDialog)f).PrintPreviewControl;
+                    for (int i = 0; i < 100 && pages == null; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                        pages = Ui.Field<PreviewPageInfo[]>(preview, "page_infos");
+                    }
+                    f.Close();
+                }, () => Ui.Call(mf, "buttonPrint_Click", null, EventArgs.Empty));
+                Assert.NotNull(pages);
+                Assert.Equal(3, pages.Length);
+            }
+        }
+
+        private enum Edge { Left, Top, Right, Bottom }
+
+        /// <summary>
+        /// Whether the middle half of the 20 mm strip along an edge holds anything drawn (the
+        /// corners are left out: a strip along one edge crosses the ends of the others).
+        /// </summary>
+        private static bool Marked(PreviewPageInfo info, Edge edge)
+        {
+            Bitmap page = (Bitmap)info.Image;
+            // PhysicalSize is in hundredths of an inch.
+            int strip = (int)(page.Width * (2000 / 25.4f) / info.PhysicalSize.Width);
+            bool side = edge == Edge.Left || edge == Edge.Right;
+            int along = side ? page.Height : page.Width, across = side ? page.Width : page.Height;
+            bool far = edge == Edge.Right || edge == Edge.Bottom;
+            for (int a = along / 4; a < along * 3 / 4; a++)
+            {
+                for (int b = 2; b < strip; b++)
+                {
+                    int c = far ? across - 1 - b : b;
+                    if ((side ? page.GetPixel(c, a) : page.GetPixel(a, c)).GetBrightness() < 0.95f) return true;
+                }
+            }
+            return false;
+        }
+    }
+}
