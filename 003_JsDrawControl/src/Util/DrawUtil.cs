@@ -333,7 +333,9 @@ namespace JsDrawControl.Util
         private static GraphicsPath LinesPath(PointF[] points)
         {
             GraphicsPath path = new GraphicsPath();
-            path.AddLines(points);
+            // 書き始め前の空の線(ペンの次の線)は描くものがない
+            if (0 < points.Length)
+                path.AddLines(points);
             return path;
         }
 

@@ -1,38 +1,366 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using JsDrawControl;
 using JsDrawControl.Item;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace JsDraw.Tests.App
 {
+    /// <summary>
+    /// Drawing tools (issue 10, job 5) and modes (job 6), driven as a user does: MainForm's tool
+    /// buttons, then mouse events on the active document's JsDrawView. Positions are given in
+    /// the view's scale coordinates (mm, multiples of the 5 mm grid) and turned into screen points.
+    /// </summary>
     public class DrawingTests
     {
-        private readonly ITestOutputHelper _out;
-        public DrawingTests(ITestOutputHelper o) { _out = o; }
-        private void L(string s) { System.IO.File.AppendAllText("/tmp/hdraw/trace.txt", s + "\n"); }
-
-        [Fact]
-        public void Explore()
+        private static JsDrawView View(MainForm mf)
         {
-            L("begin");
-            using (MainForm mf = AppHost.Start())
+            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
+        }
+
+        private static void Tool(MainForm mf, string name)
+        {
+            Ui.Field<ToolStripButton>(mf, name).PerformClick();
+        }
+
+        private static Point Screen(JsDrawView view, float x, float y)
+        {
+            PointF p = view.ConvScaleToScreenPoint(new PointF(x, y));
+            return new Point((int)Math.Round(p.X), (int)Math.Round(p.Y));
+        }
+
+        /// <summary>Pumps the message loop: the pen's timer places its line through Invoke.</summary>
+        private static void Wait(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
             {
-                L("started");
-                JsDrawView view = Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-                L("size " + view.Size + " mode " + view.ControlMode);
-                Ui.Field<ToolStripButton>(mf, "toolItemLine").PerformClick();
-                L("mode " + view.ControlMode);
-                Ui.Mouse(view, "Move", MouseButtons.None, 100, 100, 0);
-                Ui.Mouse(view, "Down", MouseButtons.Left, 100, 100);
-                Ui.Mouse(view, "Move", MouseButtons.Left, 150, 120, 0);
-                Ui.Mouse(view, "Move", MouseButtons.Left, 200, 150, 0);
-                Ui.Mouse(view, "Up", MouseButtons.Left, 200, 150);
-                L("mode " + view.ControlMode + " items " + view.Items.Count);
-                foreach (IDrawItem it in view.Items) L(it.GetType().Name + " " + it.ItemRect);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
             }
         }
+
+        /// <summary>A press held past the view's 200 ms click limit, moved, and released.</summary>
+        private static void Drag(JsDrawView view, Point from, Point to, int holdMs = 250)
+        {
+            Ui.Mouse(view, "Move", MouseButtons.None, from.X, from.Y, 0);
+            Ui.Mouse(view, "Down", MouseButtons.Left, from.X, from.Y);
+            Wait(holdMs);
+            Ui.Mouse(view, "Move", MouseButtons.Left, (from.X + to.X) / 2, (from.Y + to.Y) / 2, 0);
+            Ui.Mouse(view, "Move", MouseButtons.Left, to.X, to.Y, 0);
+            Ui.Mouse(view, "Up", MouseButtons.Left, to.X, to.Y);
+        }
+
+        /// <summary>The events of a double click in WinForms order.</summary>
+        private static void DoubleClick(JsDrawView view, Point p)
+        {
+            Ui.Click(view, p.X, p.Y);
+            Ui.Mouse(view, "Down", MouseButtons.Left, p.X, p.Y, 2);
+            Ui.Mouse(view, "DoubleClick", MouseButtons.Left, p.X, p.Y, 2);
+            Ui.Mouse(view, "Up", MouseButtons.Left, p.X, p.Y, 2);
+        }
+
+        /// <summary>Clicks each point, moving there first, and ends with a double click.</summary>
+        private static void ClickPoints(JsDrawView view, params Point[] points)
+        {
+            for (int i = 0; i < points.Length - 1; i++)
+            {
+                Ui.Click(view, points[i].X, points[i].Y);
+            }
+            Point last = points[points.Length - 1];
+            Ui.Mouse(view, "Move", MouseButtons.None, last.X, last.Y, 0);
+            DoubleClick(view, last);
+        }
+
+        private static void Stroke(JsDrawView view, Point from, int dx, int dy, int steps)
+        {
+            Ui.Mouse(view, "Move", MouseButtons.None, from.X, from.Y, 0);
+            Ui.Mouse(view, "Down", MouseButtons.Left, from.X, from.Y);
+            for (int i = 1; i <= steps; i++)
+            {
+                Ui.Mouse(view, "Move", MouseButtons.Left, from.X + i * dx, from.Y + i * dy, 0);
+            }
+            Ui.Mouse(view, "Up", MouseButtons.Left, from.X + steps * dx, from.Y + steps * dy);
+        }
+
+        private static void Press(JsDrawView view, Keys key)
+        {
+            Ui.Call(view, "OnKeyDown", new KeyEventArgs(key));
+            Ui.Call(view, "OnKeyUp", new KeyEventArgs(key));
+        }
+
+        /// <summary>Waits for the pen's pause timer to place the pending line.</summary>
+        private static void WaitForItems(JsDrawView view, int count)
+        {
+            for (int i = 0; i < 300 && view.Items.Count < count; i++) Wait(10);
+            Assert.Equal(count, view.Items.Count);
+        }
+
+        /// <summary>Renders the view and counts the dark pixels inside a scale rectangle.</summary>
+        private static int Ink(JsDrawView view, RectangleF scaleRect)
+        {
+            Rectangle r = Rectangle.Round(view.ConvScaleToScreenRect(scaleRect));
+            r.Inflate(2, 2);
+            int n = 0;
+            using (Bitmap b = new Bitmap(view.Width, view.Height))
+            {
+                view.DrawToBitmap(b, new Rectangle(0, 0, view.Width, view.Height));
+                for (int x = Math.Max(0, r.Left); x < Math.Min(b.Width, r.Right); x++)
+                    for (int y = Math.Max(0, r.Top); y < Math.Min(b.Height, r.Bottom); y++)
+                    {
+                        Color c = b.GetPixel(x, y);
+                        if (c.R + c.G + c.B < 200) n++;
+                    }
+            }
+            return n;
+        }
+
+        #region job 5: drawing tools
+
+        [Fact]
+        public void EachToolButtonPlacesItsItemWhereTheMouseDrawsAndItPaints()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Func<float, float, Point> at = (x, y) => Screen(view, x, y);
+                Assert.Equal(0, Ink(view, new RectangleF(25, 25, 80, 130)));
+
+                var dragTools = new[] {
+                    Tuple.Create("toolItemLine", typeof(LineItem), new RectangleF(25, 25, 30, 20)),
+                    Tuple.Create("toolItemCircle", typeof(EllipseItem), new RectangleF(65, 25, 40, 20)),
+                    Tuple.Create("toolItemTriangle", typeof(TrianguleItem), new RectangleF(25, 55, 30, 20)),
+                    Tuple.Create("toolItemRectangle", typeof(RectItem), new RectangleF(65, 55, 40, 20)),
+                    Tuple.Create("toolItemRound", typeof(RoundItem), new RectangleF(25, 85, 30, 20)),
+                    Tuple.Create("toolItemGroup", typeof(GroupItem), new RectangleF(65, 85, 40, 20)),
+                };
+                foreach (var t in dragTools)
+                {
+                    Tool(mf, t.Item1);
+                    Assert.Equal(ControlMode.ItemAdd, view.ControlMode);
+                    Drag(view, at(t.Item3.Left, t.Item3.Top), at(t.Item3.Right, t.Item3.Bottom));
+                    IDrawItem item = view.Items[view.Items.Count - 1];
+                    Assert.IsType(t.Item2, item);
+                    Assert.Equal(t.Item3, item.ItemRect);
+                    Assert.Equal(ControlMode.Default, view.ControlMode);
+                    Assert.False(Ui.Field<ToolStripButton>(mf, t.Item1).Checked);
+                }
+
+                // 曲線 and 多角形: one click per corner, a double click on the last one.
+                Tool(mf, "toolItemPolyLine");
+                ClickPoints(view, at(25, 115), at(40, 135), at(55, 115));
+                Tool(mf, "toolItemPolygon");
+                ClickPoints(view, at(65, 115), at(85, 135), at(105, 115));
+                Assert.IsType<PolyLineItem>(view.Items[6]);
+                Assert.Equal(new RectangleF(25, 115, 30, 20), view.Items[6].ItemRect);
+                Assert.IsType<PolygonItem>(view.Items[7]);
+                Assert.Equal(new RectangleF(65, 115, 40, 20), view.Items[7].ItemRect);
+
+                // ペン: the stroke is placed when the pen pauses, and the pen stays on.
+                Tool(mf, "toolItemFreeLine");
+                Stroke(view, at(25, 150), 10, 0, 8);
+                WaitForItems(view, 9);
+                Assert.IsType<FreeLineItem>(view.Items[8]);
+                Assert.Equal(ControlMode.ItemAdd, view.ControlMode);
+
+                foreach (IDrawItem item in view.Items)
+                {
+                    Assert.True(0 < Ink(view, item.ItemRect), item.GetType().Name + " is not painted");
+                }
+            }
+        }
+
+        [Fact]
+        public void EscapeCancelsAPolygonHalfPlacedAndTheToolButtonIsReleased()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemPolygon");
+                Point p = Screen(view, 30, 30);
+                Ui.Click(view, p.X, p.Y);
+                // The outline follows the mouse with only two corners so far.
+                Ui.Mouse(view, "Move", MouseButtons.None, p.X + 60, p.Y + 40, 0);
+                Assert.True(0 < Ink(view, new RectangleF(30, 30, 60, 40)));
+
+                Press(view, Keys.Escape);
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+                Assert.False(Ui.Field<ToolStripButton>(mf, "toolItemPolygon").Checked);
+                DoubleClick(view, new Point(p.X + 60, p.Y + 40));
+                Assert.Equal(0, view.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void PenStrokesBeforeThePauseMakeOneItem()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemFreeLine");
+                Stroke(view, Screen(view, 30, 30), 10, 0, 5);
+                // Between strokes the mouse moves with no button down: the stroke to come is empty.
+                Ui.Mouse(view, "Move", MouseButtons.None, 100, 150, 0);
+                Stroke(view, Screen(view, 30, 60), 10, 0, 5);
+                WaitForItems(view, 1);
+                FreeLineItem pen = Assert.IsType<FreeLineItem>(view.Items[0]);
+                Assert.Equal(2, pen.ItemPointsList.Length);
+            }
+        }
+
+        #endregion
+
+        #region job 6: modes
+
+        [Fact]
+        public void CursorSelectsMovesResizesAndRotatesWithTheAdjusters()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemRectangle");
+                Drag(view, Screen(view, 30, 30), Screen(view, 70, 50));
+                IDrawItem rect = view.Items[0];
+                Tool(mf, "toolItemDefault");
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+
+                Point empty = Screen(view, 150, 200);
+                Ui.Click(view, empty.X, empty.Y);
+                Assert.Equal(0, view.SelectedItems.Count);
+                Point inside = Screen(view, 35, 35);
+                Ui.Click(view, inside.X, inside.Y);
+                Assert.Same(rect, view.SelectedItems[0]);
+
+                Drag(view, inside, Screen(view, 45, 45));
+                Assert.Equal(new RectangleF(40, 40, 40, 20), rect.ItemRect);
+                Drag(view, Screen(view, 80, 60), Screen(view, 90, 80));
+                Assert.Equal(new RectangleF(40, 40, 50, 40), rect.ItemRect);
+
+                // The spin handle sits at the centre; the turn counts from 40 pixels away.
+                Point c = Screen(view, 65, 60);
+                Ui.Mouse(view, "Move", MouseButtons.None, c.X, c.Y, 0);
+                Ui.Mouse(view, "Down", MouseButtons.Left, c.X, c.Y);
+                Wait(250);
+                Ui.Mouse(view, "Move", MouseButtons.Left, c.X + 60, c.Y, 0);
+                Ui.Mouse(view, "Move", MouseButtons.Left, c.X + 42, c.Y + 42, 0);
+                Ui.Mouse(view, "Move", MouseButtons.Left, c.X, c.Y + 60, 0);
+                Ui.Mouse(view, "Up", MouseButtons.Left, c.X, c.Y + 60);
+                Assert.Equal(90f, rect.Angle);
+                Assert.True(0 < Ink(view, new RectangleF(45, 35, 40, 50)));
+            }
+        }
+
+        [Fact]
+        public void APressShorterThan200MsIsAClickAndMovesNothing()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemRectangle");
+                Drag(view, Screen(view, 30, 30), Screen(view, 70, 50));
+                IDrawItem rect = view.Items[0];
+                Tool(mf, "toolItemDefault");
+                Drag(view, Screen(view, 35, 35), Screen(view, 55, 55), 0);
+                Assert.Equal(new RectangleF(30, 30, 40, 20), rect.ItemRect);
+                Assert.Same(rect, view.SelectedItems[0]);
+            }
+        }
+
+        [Fact]
+        public void CursorDoubleClickEditsThePointsOfACurve()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemPolyLine");
+                ClickPoints(view, Screen(view, 30, 30), Screen(view, 50, 60), Screen(view, 70, 30));
+                PolyLineItem curve = (PolyLineItem)view.Items[0];
+                Tool(mf, "toolItemDefault");
+                Wait(250);
+
+                DoubleClick(view, Screen(view, 40, 45));
+                Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
+                Drag(view, Screen(view, 50, 60), Screen(view, 50, 80));
+                Assert.Contains(new PointF(50, 80), curve.ItemPoints);
+                Assert.DoesNotContain(new PointF(50, 60), curve.ItemPoints);
+
+                Wait(250);
+                DoubleClick(view, Screen(view, 30, 30));
+                Assert.Equal(ControlMode.Default, view.ControlMode);
+            }
+        }
+
+        [Fact]
+        public void ZoomModeClicksZoomAndHandModeDragScrolls()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemZoom");
+                Assert.Equal(ControlMode.Zoom, view.ControlMode);
+                Ui.Click(view, 100, 100);
+                Assert.Equal(1.1f, view.Zoom, 3);
+                Ui.Click(view, 100, 100, MouseButtons.Right);
+                Assert.Equal(1.0f, view.Zoom, 3);
+                Ui.Click(view, 100, 100);
+                Ui.Click(view, 100, 100);
+                Ui.Click(view, 100, 100);
+
+                Tool(mf, "toolItemHand");
+                int y = view.ScrollPos.Y;
+                Drag(view, new Point(200, 200), new Point(200, 170));
+                Assert.True(y < view.ScrollPos.Y);
+            }
+        }
+
+        [Fact]
+        public void RubberBandSelectsOnlyItemsWhollyInsideAndViewModeSelectsNothing()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemRectangle");
+                Drag(view, Screen(view, 30, 30), Screen(view, 50, 50));
+                Tool(mf, "toolItemCircle");
+                Drag(view, Screen(view, 60, 30), Screen(view, 80, 50));
+
+                Tool(mf, "toolItemSelect");
+                Assert.Equal(ControlMode.Select, view.ControlMode);
+                Drag(view, Screen(view, 55, 25), Screen(view, 85, 55));
+                Assert.Equal(new[] { view.Items[1] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
+                Drag(view, Screen(view, 25, 25), Screen(view, 70, 55));
+                Assert.Equal(new[] { view.Items[0] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
+
+                Tool(mf, "toolItemView");
+                Drag(view, Screen(view, 40, 40), Screen(view, 60, 60));
+                Assert.Equal(new RectangleF(30, 30, 20, 20), view.Items[0].ItemRect);
+                Assert.Equal(new[] { view.Items[0] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
+            }
+        }
+
+        [Fact]
+        public void EraserCutsAPenLineAndRemovesItWhenNothingIsLeft()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = View(mf);
+                Tool(mf, "toolItemFreeLine");
+                Stroke(view, Screen(view, 30, 40), 10, 0, 10);
+                WaitForItems(view, 1);
+                FreeLineItem pen = (FreeLineItem)view.Items[0];
+
+                Tool(mf, "toolErase");
+                Assert.Equal(ControlMode.Erase, view.ControlMode);
+                Stroke(view, Screen(view, 80, 30), 0, 4, 5);
+                Assert.Equal(2, pen.ItemPointsList.Length);
+
+                Stroke(view, Screen(view, 25, 40), 4, 0, 40);
+                Assert.Equal(0, view.Items.Count);
+            }
+        }
+
+        #endregion
     }
 }
