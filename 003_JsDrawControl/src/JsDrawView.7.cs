@@ -1082,6 +1082,8 @@ namespace JsDrawControl
 								cur = CursorUtil.GetCursor(CursorType.HandUp);
 								break;
 							case ControlMode.Select:
+								// 範囲選択ではアジャスターを掴まない(デフォルトモードで最後に掴んだものを残さない)
+								_targetAdjuster = null;
 								cur = CursorUtil.GetCursor(CursorType.CrossUp);
 								break;
 							case ControlMode.ItemAdd:

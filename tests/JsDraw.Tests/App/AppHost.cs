@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
+using JsDrawControl;
 
 namespace JsDraw.Tests.App
 {
@@ -18,6 +20,37 @@ namespace JsDraw.Tests.App
             // The test host's own first argument is no drawing, so Load reports it in a message box.
             ClosingModals(() => { mf.Show(); Application.DoEvents(); });
             return mf;
+        }
+
+        /// <summary>The active document's canvas.</summary>
+        public static JsDrawView View(MainForm mf)
+        {
+            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
+        }
+
+        /// <summary>The screen point of a point in page units.</summary>
+        public static Point Screen(JsDrawView view, float x, float y)
+        {
+            PointF p = view.ConvScaleToScreenPoint(new PointF(x, y));
+            return new Point((int)Math.Round(p.X), (int)Math.Round(p.Y));
+        }
+
+        /// <summary>Presses and releases a key through the control's own key handlers.</summary>
+        public static void Press(Control c, Keys key)
+        {
+            Ui.Call(c, "OnKeyDown", new KeyEventArgs(key));
+            Ui.Call(c, "OnKeyUp", new KeyEventArgs(key));
+        }
+
+        /// <summary>Pumps the message loop for a while (timers and Invoke calls run).</summary>
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         /// <summary>

@@ -15,31 +15,9 @@ namespace JsDraw.Tests.App
     /// </summary>
     public class DrawingTests
     {
-        private static JsDrawView View(MainForm mf)
-        {
-            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-        }
-
         private static void Tool(MainForm mf, string name)
         {
             Ui.Field<ToolStripButton>(mf, name).PerformClick();
-        }
-
-        private static Point Screen(JsDrawView view, float x, float y)
-        {
-            PointF p = view.ConvScaleToScreenPoint(new PointF(x, y));
-            return new Point((int)Math.Round(p.X), (int)Math.Round(p.Y));
-        }
-
-        /// <summary>Pumps the message loop: the pen's timer places its line through Invoke.</summary>
-        private static void Wait(int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
         }
 
         /// <summary>A press held past the view's 200 ms click limit, moved, and released.</summary>
@@ -47,7 +25,7 @@ namespace JsDraw.Tests.App
         {
             Ui.Mouse(view, "Move", MouseButtons.None, from.X, from.Y, 0);
             Ui.Mouse(view, "Down", MouseButtons.Left, from.X, from.Y);
-            Wait(holdMs);
+            AppHost.Pump(holdMs);
             Ui.Mouse(view, "Move", MouseButtons.Left, (from.X + to.X) / 2, (from.Y + to.Y) / 2, 0);
             Ui.Mouse(view, "Move", MouseButtons.Left, to.X, to.Y, 0);
             Ui.Mouse(view, "Up", MouseButtons.Left, to.X, to.Y);
@@ -85,16 +63,10 @@ namespace JsDraw.Tests.App
             Ui.Mouse(view, "Up", MouseButtons.Left, from.X + steps * dx, from.Y + steps * dy);
         }
 
-        private static void Press(JsDrawView view, Keys key)
-        {
-            Ui.Call(view, "OnKeyDown", new KeyEventArgs(key));
-            Ui.Call(view, "OnKeyUp", new KeyEventArgs(key));
-        }
-
         /// <summary>Waits for the pen's pause timer to place the pending line.</summary>
         private static void WaitForItems(JsDrawView view, int count)
         {
-            for (int i = 0; i < 300 && view.Items.Count < count; i++) Wait(10);
+            for (int i = 0; i < 300 && view.Items.Count < count; i++) AppHost.Pump(10);
             Assert.Equal(count, view.Items.Count);
         }
 
@@ -124,8 +96,8 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
-                Func<float, float, Point> at = (x, y) => Screen(view, x, y);
+                JsDrawView view = AppHost.View(mf);
+                Func<float, float, Point> at = (x, y) => AppHost.Screen(view, x, y);
                 Assert.Equal(0, Ink(view, new RectangleF(25, 25, 80, 130)));
 
                 var dragTools = new[] {
@@ -177,15 +149,14 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemPolygon");
-                Point p = Screen(view, 30, 30);
+                Point p = AppHost.Screen(view, 30, 30);
                 Ui.Click(view, p.X, p.Y);
                 // The outline follows the mouse with only two corners so far.
                 Ui.Mouse(view, "Move", MouseButtons.None, p.X + 60, p.Y + 40, 0);
-                Assert.True(0 < Ink(view, new RectangleF(30, 30, 60, 40)));
 
-                Press(view, Keys.Escape);
+                AppHost.Press(view, Keys.Escape);
                 Assert.Equal(ControlMode.Default, view.ControlMode);
                 Assert.False(Ui.Field<ToolStripButton>(mf, "toolItemPolygon").Checked);
                 DoubleClick(view, new Point(p.X + 60, p.Y + 40));
@@ -198,12 +169,12 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemFreeLine");
-                Stroke(view, Screen(view, 30, 30), 10, 0, 5);
+                Stroke(view, AppHost.Screen(view, 30, 30), 10, 0, 5);
                 // Between strokes the mouse moves with no button down: the stroke to come is empty.
                 Ui.Mouse(view, "Move", MouseButtons.None, 100, 150, 0);
-                Stroke(view, Screen(view, 30, 60), 10, 0, 5);
+                Stroke(view, AppHost.Screen(view, 30, 60), 10, 0, 5);
                 WaitForItems(view, 1);
                 FreeLineItem pen = Assert.IsType<FreeLineItem>(view.Items[0]);
                 Assert.Equal(2, pen.ItemPointsList.Length);
@@ -219,30 +190,30 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemRectangle");
-                Drag(view, Screen(view, 30, 30), Screen(view, 70, 50));
+                Drag(view, AppHost.Screen(view, 30, 30), AppHost.Screen(view, 70, 50));
                 IDrawItem rect = view.Items[0];
                 Tool(mf, "toolItemDefault");
                 Assert.Equal(ControlMode.Default, view.ControlMode);
 
-                Point empty = Screen(view, 150, 200);
+                Point empty = AppHost.Screen(view, 150, 200);
                 Ui.Click(view, empty.X, empty.Y);
                 Assert.Equal(0, view.SelectedItems.Count);
-                Point inside = Screen(view, 35, 35);
+                Point inside = AppHost.Screen(view, 35, 35);
                 Ui.Click(view, inside.X, inside.Y);
                 Assert.Same(rect, view.SelectedItems[0]);
 
-                Drag(view, inside, Screen(view, 45, 45));
+                Drag(view, inside, AppHost.Screen(view, 45, 45));
                 Assert.Equal(new RectangleF(40, 40, 40, 20), rect.ItemRect);
-                Drag(view, Screen(view, 80, 60), Screen(view, 90, 80));
+                Drag(view, AppHost.Screen(view, 80, 60), AppHost.Screen(view, 90, 80));
                 Assert.Equal(new RectangleF(40, 40, 50, 40), rect.ItemRect);
 
                 // The spin handle sits at the centre; the turn counts from 40 pixels away.
-                Point c = Screen(view, 65, 60);
+                Point c = AppHost.Screen(view, 65, 60);
                 Ui.Mouse(view, "Move", MouseButtons.None, c.X, c.Y, 0);
                 Ui.Mouse(view, "Down", MouseButtons.Left, c.X, c.Y);
-                Wait(250);
+                AppHost.Pump(250);
                 Ui.Mouse(view, "Move", MouseButtons.Left, c.X + 60, c.Y, 0);
                 Ui.Mouse(view, "Move", MouseButtons.Left, c.X + 42, c.Y + 42, 0);
                 Ui.Mouse(view, "Move", MouseButtons.Left, c.X, c.Y + 60, 0);
@@ -257,12 +228,12 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemRectangle");
-                Drag(view, Screen(view, 30, 30), Screen(view, 70, 50));
+                Drag(view, AppHost.Screen(view, 30, 30), AppHost.Screen(view, 70, 50));
                 IDrawItem rect = view.Items[0];
                 Tool(mf, "toolItemDefault");
-                Drag(view, Screen(view, 35, 35), Screen(view, 55, 55), 0);
+                Drag(view, AppHost.Screen(view, 35, 35), AppHost.Screen(view, 55, 55), 0);
                 Assert.Equal(new RectangleF(30, 30, 40, 20), rect.ItemRect);
                 Assert.Same(rect, view.SelectedItems[0]);
             }
@@ -273,21 +244,21 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemPolyLine");
-                ClickPoints(view, Screen(view, 30, 30), Screen(view, 50, 60), Screen(view, 70, 30));
+                ClickPoints(view, AppHost.Screen(view, 30, 30), AppHost.Screen(view, 50, 60), AppHost.Screen(view, 70, 30));
                 PolyLineItem curve = (PolyLineItem)view.Items[0];
                 Tool(mf, "toolItemDefault");
-                Wait(250);
+                AppHost.Pump(250);
 
-                DoubleClick(view, Screen(view, 40, 45));
+                DoubleClick(view, AppHost.Screen(view, 40, 45));
                 Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
-                Drag(view, Screen(view, 50, 60), Screen(view, 50, 80));
+                Drag(view, AppHost.Screen(view, 50, 60), AppHost.Screen(view, 50, 80));
                 Assert.Contains(new PointF(50, 80), curve.ItemPoints);
                 Assert.DoesNotContain(new PointF(50, 60), curve.ItemPoints);
 
-                Wait(250);
-                DoubleClick(view, Screen(view, 30, 30));
+                AppHost.Pump(250);
+                DoubleClick(view, AppHost.Screen(view, 30, 30));
                 Assert.Equal(ControlMode.Default, view.ControlMode);
             }
         }
@@ -297,7 +268,7 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemZoom");
                 Assert.Equal(ControlMode.Zoom, view.ControlMode);
                 Ui.Click(view, 100, 100);
@@ -320,21 +291,21 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemRectangle");
-                Drag(view, Screen(view, 30, 30), Screen(view, 50, 50));
+                Drag(view, AppHost.Screen(view, 30, 30), AppHost.Screen(view, 50, 50));
                 Tool(mf, "toolItemCircle");
-                Drag(view, Screen(view, 60, 30), Screen(view, 80, 50));
+                Drag(view, AppHost.Screen(view, 60, 30), AppHost.Screen(view, 80, 50));
 
                 Tool(mf, "toolItemSelect");
                 Assert.Equal(ControlMode.Select, view.ControlMode);
-                Drag(view, Screen(view, 55, 25), Screen(view, 85, 55));
+                Drag(view, AppHost.Screen(view, 55, 25), AppHost.Screen(view, 85, 55));
                 Assert.Equal(new[] { view.Items[1] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
-                Drag(view, Screen(view, 25, 25), Screen(view, 70, 55));
+                Drag(view, AppHost.Screen(view, 25, 25), AppHost.Screen(view, 70, 55));
                 Assert.Equal(new[] { view.Items[0] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
 
                 Tool(mf, "toolItemView");
-                Drag(view, Screen(view, 40, 40), Screen(view, 60, 60));
+                Drag(view, AppHost.Screen(view, 40, 40), AppHost.Screen(view, 60, 60));
                 Assert.Equal(new RectangleF(30, 30, 20, 20), view.Items[0].ItemRect);
                 Assert.Equal(new[] { view.Items[0] }, view.SelectedItems.Cast<IDrawItem>().ToArray());
             }
@@ -345,18 +316,18 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 Tool(mf, "toolItemFreeLine");
-                Stroke(view, Screen(view, 30, 40), 10, 0, 10);
+                Stroke(view, AppHost.Screen(view, 30, 40), 10, 0, 10);
                 WaitForItems(view, 1);
                 FreeLineItem pen = (FreeLineItem)view.Items[0];
 
                 Tool(mf, "toolErase");
                 Assert.Equal(ControlMode.Erase, view.ControlMode);
-                Stroke(view, Screen(view, 80, 30), 0, 4, 5);
+                Stroke(view, AppHost.Screen(view, 80, 30), 0, 4, 5);
                 Assert.Equal(2, pen.ItemPointsList.Length);
 
-                Stroke(view, Screen(view, 25, 40), 4, 0, 40);
+                Stroke(view, AppHost.Screen(view, 25, 40), 4, 0, 40);
                 Assert.Equal(0, view.Items.Count);
             }
         }

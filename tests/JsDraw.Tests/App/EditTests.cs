@@ -14,11 +14,6 @@ namespace JsDraw.Tests.App
     /// </summary>
     public class EditTests
     {
-        private static JsDrawView View(MainForm mf)
-        {
-            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-        }
-
         private static RectItem Rect(JsDrawView view, float x, float y)
         {
             RectItem item = new RectItem();
@@ -33,24 +28,12 @@ namespace JsDraw.Tests.App
             foreach (IDrawItem item in items) view.SelectedItems.Add(item);
         }
 
-        private static void Press(Control c, Keys key)
-        {
-            Ui.Call(c, "OnKeyDown", new KeyEventArgs(key));
-            Ui.Call(c, "OnKeyUp", new KeyEventArgs(key));
-        }
-
-        private static Point Screen(JsDrawView view, float x, float y)
-        {
-            PointF p = view.ConvScaleToScreenPoint(new PointF(x, y));
-            return new Point((int)p.X, (int)p.Y);
-        }
-
         [Fact]
         public void EditMenuAndToolbarCutPasteDeleteUndoRedoAndOrder()
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10), c = Rect(view, 70, 10);
 
                 Select(view, a);
@@ -93,7 +76,7 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10);
                 Select(view, a);
                 view.RemoveSelectedItem();
@@ -116,11 +99,11 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ContextMenuStrip menu = Ui.Field<ContextMenuStrip>(view, "menuItem");
                 System.Func<string, ToolStripMenuItem> mnu = n => Ui.Field<ToolStripMenuItem>(view, n);
                 RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10);
-                Point p = Screen(view, 5, 5);
+                Point p = AppHost.Screen(view, 5, 5);
                 System.Action rightClick = () =>
                 {
                     Ui.Mouse(view, "Down", MouseButtons.Right, p.X, p.Y);
@@ -161,7 +144,7 @@ namespace JsDraw.Tests.App
                 menu.Close();
                 Assert.Equal(ControlMode.TextEdit, view.ControlMode);
                 Ui.Field<Control>(view, "textEditor").Text = "abc";
-                Point away = Screen(view, 150, 150);
+                Point away = AppHost.Screen(view, 150, 150);
                 Ui.Click(view, away.X, away.Y);         // 枠外のクリックで確定
                 Assert.Equal(ControlMode.Default, view.ControlMode);
                 Assert.Equal("abc", a.Text);
@@ -196,22 +179,22 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ToolStripComboBox combo = Ui.Field<ToolStripComboBox>(mf, "toolZoom");
                 RectItem a = Rect(view, 10, 10);
 
                 Select(view, a);
                 float y = a.ItemRect.Y;
-                Press(view, Keys.Up);
+                AppHost.Press(view, Keys.Up);
                 Assert.True(a.ItemRect.Y < y);
 
                 Ui.Field<ToolStripButton>(mf, "toolItemView").PerformClick();
                 Assert.Equal(ControlMode.View, view.ControlMode);
                 Select(view, a);
-                Press(view, Keys.Delete);
+                AppHost.Press(view, Keys.Delete);
                 Assert.Equal(1, view.Items.Count);
                 float zoom = view.Zoom;
-                Press(view, Keys.Shift | Keys.Up);
+                AppHost.Press(view, Keys.Shift | Keys.Up);
                 Assert.True(view.Zoom > zoom);
                 Assert.Equal(view.Zoom, ((ListItem)combo.SelectedItem).FloatValue, 3);
 
@@ -221,11 +204,11 @@ namespace JsDraw.Tests.App
                 line.ItemPoints = new[] { new PointF(10, 50), new PointF(20, 60), new PointF(30, 60), new PointF(40, 50) };
                 line.CanCustomEdit = true;
                 view.AddDrawItem(line, false);
-                Point on = Screen(view, 25, 57.5f);
+                Point on = AppHost.Screen(view, 25, 57.5f);
                 Ui.Click(view, on.X, on.Y);
-                Press(view, Keys.Enter);
+                AppHost.Press(view, Keys.Enter);
                 Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
-                Press(view, Keys.Enter);
+                AppHost.Press(view, Keys.Enter);
                 Assert.Equal(ControlMode.Default, view.ControlMode);
             }
         }
@@ -238,7 +221,7 @@ namespace JsDraw.Tests.App
             config.MaxZoom = 1.5f;
             using (MainForm mf = AppHost.Start(config))
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ToolStripComboBox combo = Ui.Field<ToolStripComboBox>(mf, "toolZoom");
                 ToolStripButton zoomIn = Ui.Field<ToolStripButton>(mf, "toolZoomIn");
                 ToolStripButton zoomOut = Ui.Field<ToolStripButton>(mf, "toolZoomOut");
@@ -275,7 +258,7 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 CheckBox display = Ui.Field<CheckBox>(mf, "checkGridDisplay");
                 CheckBox snap = Ui.Field<CheckBox>(mf, "checkGridOver");
                 Assert.True(display.Checked);
@@ -285,7 +268,7 @@ namespace JsDraw.Tests.App
                 System.Func<IDrawItem> place = () =>
                 {
                     Ui.Field<ToolStripButton>(mf, "toolItemRectangle").PerformClick();
-                    Point from = Screen(view, 12.4f, 21.3f), to = Screen(view, 38.2f, 43.6f);
+                    Point from = AppHost.Screen(view, 12.4f, 21.3f), to = AppHost.Screen(view, 38.2f, 43.6f);
                     Ui.Mouse(view, "Move", MouseButtons.None, from.X, from.Y, 0);
                     Ui.Mouse(view, "Down", MouseButtons.Left, from.X, from.Y);
                     Ui.Mouse(view, "Move", MouseButtons.Left, to.X, to.Y, 0);
@@ -308,24 +291,24 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ToolStripStatusLabel mouse = Ui.Field<ToolStripStatusLabel>(mf, "statusMousePoint");
                 ToolStripStatusLabel bounds = Ui.Field<ToolStripStatusLabel>(mf, "statusSelectBounds");
                 RectItem a = Rect(view, 30, 40);
 
-                Point p = Screen(view, 100, 120);
+                Point p = AppHost.Screen(view, 100, 120);
                 Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
                 Assert.Equal(" X:100.0, Y:120.0 (mm)", mouse.Text);
                 Assert.Equal("", bounds.Text);
 
-                Point edge = Screen(view, 30, 45);
+                Point edge = AppHost.Screen(view, 30, 45);
                 Ui.Click(view, edge.X, edge.Y);
                 Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
                 Assert.Equal(" X:30.0, Y:40.0 (mm) - W:20.0, H:10.0 (mm)", bounds.Text);
 
                 SpinAdjuster spin = a.AdjusterList.OfType<SpinAdjuster>().Single();
                 PointF sp = a.ConvRelativeToAbsolutePoint(spin.AdjusterPoint);
-                Point s = Screen(view, sp.X, sp.Y);
+                Point s = AppHost.Screen(view, sp.X, sp.Y);
                 Ui.Mouse(view, "Move", MouseButtons.None, s.X, s.Y, 0);
                 Ui.Mouse(view, "Down", MouseButtons.Left, s.X, s.Y);
                 Ui.Mouse(view, "Move", MouseButtons.Left, s.X + 60, s.Y, 0);      // 回転の起点

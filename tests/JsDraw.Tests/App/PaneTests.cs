@@ -16,11 +16,6 @@ namespace JsDraw.Tests.App
     /// </summary>
     public class PaneTests
     {
-        private static JsDrawView View(MainForm mf)
-        {
-            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-        }
-
         private static RectItem Rect(JsDrawView view, float x, float y)
         {
             RectItem item = new RectItem();
@@ -37,16 +32,6 @@ namespace JsDraw.Tests.App
             Ui.Mouse(view, "Down", MouseButtons.Left, x, y);
             Ui.Mouse(view, "Move", MouseButtons.Left, x + 30, y + 20, 0);
             Ui.Mouse(view, "Up", MouseButtons.Left, x + 30, y + 20);
-        }
-
-        private static void Pump(int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
         }
 
         private static string[] Names(ListView list)
@@ -78,7 +63,7 @@ namespace JsDraw.Tests.App
             config.ShowItemList = true;
             using (MainForm mf = AppHost.Start(config))
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ListView list = Ui.Field<ListView>(mf, "listItem");
                 RectItem a = Rect(view, 10, 10), b = Rect(view, 40, 10), c = Rect(view, 70, 10);
                 a.Name = "A"; b.Name = "B"; c.Name = "C";
@@ -95,7 +80,7 @@ namespace JsDraw.Tests.App
                 // 一覧で選ぶと画面の選択になる
                 list.Items[0].Selected = false;
                 list.Items[3].Selected = true;
-                Pump(500);
+                AppHost.Pump(500);
                 Assert.Equal(new IDrawItem[] { a }, view.SelectedItems.ToArray());
 
                 // 画面で選ぶと一覧の選択になる
@@ -112,7 +97,7 @@ namespace JsDraw.Tests.App
             config.ShowOpeHistory = true;
             using (MainForm mf = AppHost.Start(config))
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 ListView hist = Ui.Field<ListView>(mf, "listHistory");
                 Control detail = Ui.Field<Control>(mf, "textDetail");
                 Ui.Field<TabControl>(mf, "tabOperation").SelectedTab = Ui.Field<TabPage>(mf, "tabPage2");

@@ -15,15 +15,10 @@ namespace JsDraw.Tests.App
     /// </summary>
     public class PropertyPanelTests
     {
-        private static JsDrawView View(MainForm mf)
-        {
-            return Ui.Field<DesignPanel>(mf, "_activePanel").Drawview;
-        }
-
         /// <summary>Places a shape with a drawing tool; the new item is left selected.</summary>
         private static IDrawItem Draw(MainForm mf, string tool, int x1, int y1, int x2, int y2)
         {
-            JsDrawView view = View(mf);
+            JsDrawView view = AppHost.View(mf);
             Ui.Field<ToolStripButton>(mf, tool).PerformClick();
             Ui.Mouse(view, "Move", MouseButtons.None, x1, y1, 0);
             Ui.Mouse(view, "Down", MouseButtons.Left, x1, y1);
@@ -191,7 +186,7 @@ namespace JsDraw.Tests.App
                 Assert.Equal(2f, text.LineDataSet.Width);
 
                 Ui.Field<Button>(panel, "buttonAddText").PerformClick();
-                Assert.Equal(ControlMode.TextEdit, View(mf).ControlMode);
+                Assert.Equal(ControlMode.TextEdit, AppHost.View(mf).ControlMode);
             }
         }
 
@@ -236,7 +231,7 @@ namespace JsDraw.Tests.App
         {
             using (MainForm mf = AppHost.Start())
             {
-                JsDrawView view = View(mf);
+                JsDrawView view = AppHost.View(mf);
                 PropertyGrid grid = Ui.Field<PropertyGrid>(mf, "propertyGrid");
                 // The grid's pane is hidden by default; the View menu shows it.
                 Ui.Field<ToolStripMenuItem>(mf, "menuItemProperty").PerformClick();
