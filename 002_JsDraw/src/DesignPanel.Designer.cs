@@ -48,7 +48,7 @@ namespace JsDraw
             this.drawView.FreeLineAutoPlaceTime = 1000;
             this.drawView.Location = new System.Drawing.Point(0, 0);
             this.drawView.Name = "drawView";
-            this.drawView.ScaleUnit = JsDrawControl.UnitType.Pixel;
+            this.drawView.ScaleUnit = JsDrawControl.UnitType.Millimeter;
             this.drawView.Size = new System.Drawing.Size(500, 500);
             this.drawView.TabIndex = 14;
             this.drawView.DrawItemInsert += new JsDrawControl.JsDrawView.DrawItemInsert_EventHandler(this.drawView_DrawItemInsert);

@@ -602,7 +602,8 @@ namespace JsDraw
         public string GetItemIndexTree(IDrawItem item)
         {
             DrawItemIndex itemIdx = _activePanel.Drawview.Items.ItemIndexOf(item);
-            if (itemIdx.Depth == 0)
+            // An item just removed (ungrouping raises "changed" before "removed") has no index.
+            if (itemIdx == null || itemIdx.Depth == 0)
             {
                 return string.Empty;
             }

@@ -46,6 +46,8 @@ namespace JsDrawControl.Util
 		private FormatType _dataFormat;
 		/// <summary>イメージの倍率</summary>
 		private float _imageFormatSize;
+		/// <summary>スケール単位</summary>
+		private UnitType _unit;
 
 		#region プロパティ
 
@@ -59,12 +61,21 @@ namespace JsDrawControl.Util
 		}
 
 		/// <summary>
-		/// イメージ・メタファイルの倍率（1.0 でスケール 1 単位が 1 ピクセル）
+		/// イメージ・メタファイルの倍率（1.0 で 96 DPI の画面の等倍表示と同じ大きさ）
 		/// </summary>
 		public float ImageFormatSize
 		{
 			get { return _imageFormatSize; }
 			set { _imageFormatSize = value; }
+		}
+
+		/// <summary>
+		/// アイテムのスケール単位（ビューのスケール単位）
+		/// </summary>
+		public UnitType Unit
+		{
+			get { return _unit; }
+			set { _unit = value; }
 		}
 
 		#endregion
@@ -78,6 +89,7 @@ namespace JsDrawControl.Util
 		{
 			_dataFormat = FormatType.ImageAndExtendMeta;
 			_imageFormatSize = 3.0f;
+			_unit = UnitType.Pixel;
 		}
 
 		#endregion
@@ -115,7 +127,7 @@ namespace JsDrawControl.Util
 				{
 					scaleBounds = RectangleF.Union(scaleBounds, item.GetDrawBounds());
 				}
-				CoordConverter coordConv = new CoordConverter(Point.Empty, Point.Empty, Point.Empty, UnitType.Pixel, _imageFormatSize, 96);
+				CoordConverter coordConv = new CoordConverter(Point.Empty, Point.Empty, Point.Empty, _unit, _imageFormatSize, 96);
 				PointF itemLocal = coordConv.ConvScaleToItemPoint(scaleBounds.Location);
 				coordConv.ItemOffset = new Point((int)Math.Floor(itemLocal.X), (int)Math.Floor(itemLocal.Y));
 				RectangleF itemBounds = coordConv.ConvScaleToItemRect(scaleBounds);

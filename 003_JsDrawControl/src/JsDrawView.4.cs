@@ -325,7 +325,7 @@ namespace JsDrawControl
                     // Turning the pen tablet on opens the device against this control's window
                     // handle, which creates the handle if it does not exist yet; if no tablet is
                     // found, a message box is shown and _usePentab stays true.
-                    if (_pentab == null)
+                    if (value)
                     {
                         // ペンタブに対して接続を行う
                         _pentab = new JsPenTab();
@@ -583,6 +583,7 @@ namespace JsDrawControl
                 {
                     _scaleUnit = value;
                     _screenBuffer.Unit = _scaleUnit;
+                    _clipBoard.Unit = _scaleUnit;
                     // Changing the unit rescales the panel image, so the scroll range and rulers
                     // are recalculated after it.
                     _screenBuffer.UpdatePanelItemImage();

@@ -940,7 +940,8 @@ namespace JsDrawControl
                         oldZoom = _maxZoom;
                     }
                 }
-                _zoom = oldZoom;
+                // Rounded to whole percent: repeated float steps would drift (1.0 + 3 x 0.1 = 1.3000001).
+                _zoom = (float)Math.Round(oldZoom, 2);
                 _screenBuffer.SetZoom(_zoom, new Point(this.Width / 2, this.Height / 2));
                 OnZoomChanged(this, new ZoomChangedEventArgs(_zoom));
             }
@@ -1141,7 +1142,7 @@ namespace JsDrawControl
                     return;
                 }
             }
-            _zoom = oldZoom;
+            _zoom = (float)Math.Round(oldZoom, 2);
             _screenBuffer.SetZoom(_zoom, mouseLoction);
             this.SetRulerProperty();
             OnZoomChanged(this, new ZoomChangedEventArgs(_zoom));

@@ -347,6 +347,7 @@ namespace JsDrawControl
 				prev_zoom -= 0.3f;
 			}
 
+			prev_zoom = (float)Math.Round(prev_zoom, 2);
 			//最小から最大の範囲に制限
 			if (prev_zoom < _minZoom) prev_zoom = _minZoom;
 			if (_maxZoom < prev_zoom) prev_zoom = _maxZoom;

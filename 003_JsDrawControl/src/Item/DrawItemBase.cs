@@ -1530,6 +1530,8 @@ namespace JsDrawControl.Item
             // here, and each one reports the value from before the drag as its old value.
             if (!this._adjusterMoveFlag) { return; }
             this._adjusterMoveFlag = false;
+            // The bounds made during the drag used the saved angle.
+            UpdateBounds();
 
             if (!_saveItemRect.Equals(_itemRect))
             {

@@ -368,8 +368,6 @@ namespace JsDrawControl.Panel
 		{
 			// プロパティを設定します
 			SetPaperSize(_paperKind);
-			// A deserialized Custom kind therefore has its loaded paper size replaced by the panel
-			// size from the base constructor.
 			SetPanelSize();
 		}
 
@@ -478,9 +476,8 @@ namespace JsDrawControl.Panel
 		/// <param name="paperKind">用紙の種類。</param>
 		protected virtual void SetPaperSize(PaperKind paperKind)
 		{
-			// Kinds not listed below, Custom among them, take the current panel size as the paper
-			// size.
-			SizeF paperSize = _panelSize;
+			// Custom, the one kind not listed below, keeps the current paper size.
+			SizeF paperSize = _paperSize;
 			switch(paperKind)
 			{
 				case PaperKind.JapanesePostCard:

@@ -89,6 +89,15 @@ namespace JsDraw.Tests.App
             return n;
         }
 
+        /// <summary>Equal to within one screen pixel.</summary>
+        private static void Near(JsDrawView view, RectangleF expected, RectangleF actual)
+        {
+            float px = view.ConvScreenToScaleSize(1);
+            Assert.True(Math.Abs(expected.X - actual.X) <= px && Math.Abs(expected.Y - actual.Y) <= px
+                && Math.Abs(expected.Right - actual.Right) <= px && Math.Abs(expected.Bottom - actual.Bottom) <= px,
+                expected + " expected, " + actual + " found");
+        }
+
         #region job 5: drawing tools
 
         [Fact]
@@ -98,15 +107,15 @@ namespace JsDraw.Tests.App
             {
                 JsDrawView view = AppHost.View(mf);
                 Func<float, float, Point> at = (x, y) => AppHost.Screen(view, x, y);
-                Assert.Equal(0, Ink(view, new RectangleF(25, 25, 80, 130)));
+                Assert.Equal(0, Ink(view, new RectangleF(10, 10, 130, 80)));
 
                 var dragTools = new[] {
-                    Tuple.Create("toolItemLine", typeof(LineItem), new RectangleF(25, 25, 30, 20)),
-                    Tuple.Create("toolItemCircle", typeof(EllipseItem), new RectangleF(65, 25, 40, 20)),
-                    Tuple.Create("toolItemTriangle", typeof(TrianguleItem), new RectangleF(25, 55, 30, 20)),
-                    Tuple.Create("toolItemRectangle", typeof(RectItem), new RectangleF(65, 55, 40, 20)),
-                    Tuple.Create("toolItemRound", typeof(RoundItem), new RectangleF(25, 85, 30, 20)),
-                    Tuple.Create("toolItemGroup", typeof(GroupItem), new RectangleF(65, 85, 40, 20)),
+                    Tuple.Create("toolItemLine", typeof(LineItem), new RectangleF(10, 10, 30, 20)),
+                    Tuple.Create("toolItemCircle", typeof(EllipseItem), new RectangleF(50, 10, 40, 20)),
+                    Tuple.Create("toolItemTriangle", typeof(TrianguleItem), new RectangleF(100, 10, 30, 20)),
+                    Tuple.Create("toolItemRectangle", typeof(RectItem), new RectangleF(10, 40, 40, 20)),
+                    Tuple.Create("toolItemRound", typeof(RoundItem), new RectangleF(60, 40, 30, 20)),
+                    Tuple.Create("toolItemGroup", typeof(GroupItem), new RectangleF(100, 40, 40, 20)),
                 };
                 foreach (var t in dragTools)
                 {
@@ -122,17 +131,17 @@ namespace JsDraw.Tests.App
 
                 // 曲線 and 多角形: one click per corner, a double click on the last one.
                 Tool(mf, "toolItemPolyLine");
-                ClickPoints(view, at(25, 115), at(40, 135), at(55, 115));
+                ClickPoints(view, at(10, 65), at(25, 85), at(40, 65));
                 Tool(mf, "toolItemPolygon");
-                ClickPoints(view, at(65, 115), at(85, 135), at(105, 115));
+                ClickPoints(view, at(50, 65), at(70, 85), at(90, 65));
                 Assert.IsType<PolyLineItem>(view.Items[6]);
-                Assert.Equal(new RectangleF(25, 115, 30, 20), view.Items[6].ItemRect);
+                Assert.Equal(new RectangleF(10, 65, 30, 20), view.Items[6].ItemRect);
                 Assert.IsType<PolygonItem>(view.Items[7]);
-                Assert.Equal(new RectangleF(65, 115, 40, 20), view.Items[7].ItemRect);
+                Assert.Equal(new RectangleF(50, 65, 40, 20), view.Items[7].ItemRect);
 
                 // ペン: the stroke is placed when the pen pauses, and the pen stays on.
                 Tool(mf, "toolItemFreeLine");
-                Stroke(view, at(25, 150), 10, 0, 8);
+                Stroke(view, at(100, 75), 10, 0, 8);
                 WaitForItems(view, 9);
                 Assert.IsType<FreeLineItem>(view.Items[8]);
                 Assert.Equal(ControlMode.ItemAdd, view.ControlMode);
@@ -197,17 +206,18 @@ namespace JsDraw.Tests.App
                 Tool(mf, "toolItemDefault");
                 Assert.Equal(ControlMode.Default, view.ControlMode);
 
-                Point empty = AppHost.Screen(view, 150, 200);
+                Point empty = AppHost.Screen(view, 150, 80);
                 Ui.Click(view, empty.X, empty.Y);
                 Assert.Equal(0, view.SelectedItems.Count);
                 Point inside = AppHost.Screen(view, 35, 35);
                 Ui.Click(view, inside.X, inside.Y);
                 Assert.Same(rect, view.SelectedItems[0]);
 
+                // A move is not snapped: it is as exact as the mouse, one screen pixel.
                 Drag(view, inside, AppHost.Screen(view, 45, 45));
-                Assert.Equal(new RectangleF(40, 40, 40, 20), rect.ItemRect);
+                Near(view, new RectangleF(40, 40, 40, 20), rect.ItemRect);
                 Drag(view, AppHost.Screen(view, 80, 60), AppHost.Screen(view, 90, 80));
-                Assert.Equal(new RectangleF(40, 40, 50, 40), rect.ItemRect);
+                Near(view, new RectangleF(40, 40, 50, 40), rect.ItemRect);
 
                 // The spin handle sits at the centre; the turn counts from 40 pixels away.
                 Point c = AppHost.Screen(view, 65, 60);
@@ -218,7 +228,7 @@ namespace JsDraw.Tests.App
                 Ui.Mouse(view, "Move", MouseButtons.Left, c.X + 42, c.Y + 42, 0);
                 Ui.Mouse(view, "Move", MouseButtons.Left, c.X, c.Y + 60, 0);
                 Ui.Mouse(view, "Up", MouseButtons.Left, c.X, c.Y + 60);
-                Assert.Equal(90f, rect.Angle);
+                Assert.Equal(90f, rect.Angle, 0);     // the centre is not on a whole pixel
                 Assert.True(0 < Ink(view, new RectangleF(45, 35, 40, 50)));
             }
         }
@@ -278,6 +288,7 @@ namespace JsDraw.Tests.App
                 Ui.Click(view, 100, 100);
                 Ui.Click(view, 100, 100);
                 Ui.Click(view, 100, 100);
+                Assert.Equal("130%", Ui.Field<ToolStripComboBox>(mf, "toolZoom").Text);
 
                 Tool(mf, "toolItemHand");
                 int y = view.ScrollPos.Y;
@@ -324,7 +335,7 @@ namespace JsDraw.Tests.App
 
                 Tool(mf, "toolErase");
                 Assert.Equal(ControlMode.Erase, view.ControlMode);
-                Stroke(view, AppHost.Screen(view, 80, 30), 0, 4, 5);
+                Stroke(view, AppHost.Screen(view, 45, 30), 0, 10, 8);
                 Assert.Equal(2, pen.ItemPointsList.Length);
 
                 Stroke(view, AppHost.Screen(view, 25, 40), 4, 0, 40);

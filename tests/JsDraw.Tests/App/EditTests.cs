@@ -242,14 +242,16 @@ namespace JsDraw.Tests.App
 
                 combo.SelectedIndex = 10;
                 Assert.Equal(1f, view.Zoom, 3);
-                // Ctrl を押したままのホイールで拡大し、コンボが追従する
+                // Ctrl を押したままのホイールで拡大し、コンボが追従する (4 段で 140%、端数を残さない)
                 Ui.Call(view, "OnKeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
-                Ui.Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 50, 120));
+                for (int i = 0; i < 4; i++) Ui.Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 50, 120));
                 Ui.Call(view, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
-                Assert.Equal(1.1f, view.Zoom, 3);
-                Assert.Equal("110%", combo.Text);
+                Assert.Equal(1.4f, view.Zoom, 3);
+                Assert.Equal("140%", combo.Text);
+                zoomOut.PerformClick();
+                Assert.Equal(1.35f, view.Zoom, 3);
                 Ui.Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 50, 50, -120));
-                Assert.Equal(1.1f, view.Zoom, 3);       // Ctrl なしはスクロール
+                Assert.Equal(1.35f, view.Zoom, 3);      // Ctrl なしはスクロール
             }
         }
 
@@ -294,27 +296,31 @@ namespace JsDraw.Tests.App
                 JsDrawView view = AppHost.View(mf);
                 ToolStripStatusLabel mouse = Ui.Field<ToolStripStatusLabel>(mf, "statusMousePoint");
                 ToolStripStatusLabel bounds = Ui.Field<ToolStripStatusLabel>(mf, "statusSelectBounds");
-                RectItem a = Rect(view, 30, 40);
+                RectItem a = Rect(view, 40.8f, 45.8f);      // centred on (50.8, 50.8), a whole pixel
 
-                Point p = AppHost.Screen(view, 100, 120);
+                // 25.4 mm is 96 screen pixels at 100 %: these points fall on whole pixels.
+                Point p = AppHost.Screen(view, 101.6f, 127);
                 Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
-                Assert.Equal(" X:100.0, Y:120.0 (mm)", mouse.Text);
+                Assert.Equal(" X:101.6, Y:127.0 (mm)", mouse.Text);
                 Assert.Equal("", bounds.Text);
 
-                Point edge = AppHost.Screen(view, 30, 45);
+                Point edge = AppHost.Screen(view, 40.8f, 50.8f);
                 Ui.Click(view, edge.X, edge.Y);
                 Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
-                Assert.Equal(" X:30.0, Y:40.0 (mm) - W:20.0, H:10.0 (mm)", bounds.Text);
+                Assert.Equal(" X:40.8, Y:45.8 (mm) - W:20.0, H:10.0 (mm)", bounds.Text);
 
                 SpinAdjuster spin = a.AdjusterList.OfType<SpinAdjuster>().Single();
                 PointF sp = a.ConvRelativeToAbsolutePoint(spin.AdjusterPoint);
                 Point s = AppHost.Screen(view, sp.X, sp.Y);
                 Ui.Mouse(view, "Move", MouseButtons.None, s.X, s.Y, 0);
                 Ui.Mouse(view, "Down", MouseButtons.Left, s.X, s.Y);
+                AppHost.Pump(250);                                                  // 200 ms までの押下はクリック
                 Ui.Mouse(view, "Move", MouseButtons.Left, s.X + 60, s.Y, 0);      // 回転の起点
                 Ui.Mouse(view, "Move", MouseButtons.Left, s.X, s.Y + 60, 0);
                 Assert.Equal(string.Format(" {0:0.00}°", 90f), bounds.Text);
                 Ui.Mouse(view, "Up", MouseButtons.Left, s.X, s.Y + 60);
+                Ui.Mouse(view, "Move", MouseButtons.None, p.X, p.Y, 0);
+                Assert.Equal(" X:45.8, Y:40.8 (mm) - W:10.0, H:20.0 (mm)", bounds.Text);     // 回した後の外接矩形
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using JsControlLibrary;
@@ -112,6 +113,10 @@ namespace JsDraw.Tests.App
                 DesignPanel doc = Active(mf);
                 DrawRectangle(mf);
                 Assert.True(doc.Drawview.IsChanged);
+                // A custom paper on two sheets comes back as it was saved.
+                PaperPanel paper = (PaperPanel)doc.Drawview.Panel;
+                paper.PaperSize = new SizeF(150, 200);
+                paper.ColCount = 2;
 
                 string jsd = Path.Combine(_dir, "a.jsd"), xml = Path.Combine(_dir, "b.xml");
                 SaveAs(mf, doc, Path.Combine(_dir, "a"), 0);
@@ -134,13 +139,14 @@ namespace JsDraw.Tests.App
                 Ui.Call(mf, "Read", jsd);
                 Assert.Equal(jsd, Active(mf).FileName);
                 Assert.Equal(1, Active(mf).Drawview.Items.Count);
+                Assert.Equal(new SizeF(150, 200), ((PaperPanel)Active(mf).Drawview.Panel).PaperSize);
                 string copy = Path.Combine(_dir, "c.xml");
                 File.Copy(xml, copy);
                 Ui.Call(mf, "Read", copy);
                 Assert.Equal(copy, Active(mf).FileName);
                 Assert.Equal(FormatType.xml, Active(mf).FormatType);
                 Assert.Equal(2, Active(mf).Drawview.Items.Count);
-                Assert.IsType<PaperPanel>(Active(mf).Drawview.Panel);
+                Assert.Equal(new SizeF(270, 200), Assert.IsType<PaperPanel>(Active(mf).Drawview.Panel).PanelSize);
                 Assert.Equal(4, Tabs(mf).Panels.Count);
                 Assert.Contains("c.xml", mf.Text);
             }

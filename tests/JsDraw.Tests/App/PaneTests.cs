@@ -87,6 +87,12 @@ namespace JsDraw.Tests.App
                 PointF p = view.ConvScaleToScreenPoint(new PointF(60, 15));
                 Ui.Click(view, (int)p.X, (int)p.Y);
                 Assert.Equal(new[] { true, false, false, false }, list.Items.Cast<ListViewItem>().Select(n => n.Selected).ToArray());
+
+                // グループ解除: 一覧は外したグループを残さず、子を上位に並べる
+                view.SelectedItems.Clear();
+                view.SelectedItems.Add(view.Items[1]);
+                view.UnGroupingItem();
+                Assert.Equal(new[] { "C", "B", "A" }, Names(list));
             }
         }
 

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using JsDrawControl.Item;
 using JsDrawControl.Panel;
 using Xunit;
 
@@ -9,11 +11,31 @@ namespace JsDraw.Tests.App
 {
     /// <summary>
     /// Page setup and printing. Printing needs a printer known to the system (CI adds a CUPS
-    /// PDF printer); the printed pages are caught by a PreviewPrintController set on the
+    /// PDF printer); the printed pages are caught by a SheetPrinter set on the
     /// document that PrintForm is given, so they can be looked at.
     /// </summary>
     public class PrintTests
     {
+        /// <summary>
+        /// Prints each page onto a white bitmap of the page's size at 100 dpi, the way a printer
+        /// hands its own resolution to the page's Graphics.
+        /// </summary>
+        private class SheetPrinter : PrintController
+        {
+            public readonly List<Bitmap> Sheets = new List<Bitmap>();
+
+            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                // PageBounds is in hundredths of an inch: one pixel each at 100 dpi.
+                Bitmap sheet = new Bitmap(e.PageBounds.Width, e.PageBounds.Height);
+                sheet.SetResolution(100, 100);
+                Sheets.Add(sheet);
+                Graphics g = Graphics.FromImage(sheet);
+                g.Clear(Color.White);
+                return g;
+            }
+        }
+
         private static PaperPanel Paper(MainForm mf)
         {
             return (PaperPanel)Ui.Field<DesignPanel>(mf, "_activePanel").Drawview.Panel;
@@ -57,8 +79,11 @@ namespace JsDraw.Tests.App
             Program.Config = new ConfigInfo();
             using (MainForm mf = AppHost.Start(Program.Config))
             {
-                PageSetup(mf, "A5", false, 2, 2);
-                PreviewPrintController printed = new PreviewPrintController();
+                PageSetup(mf, "A4", false, 2, 2);
+                RectItem box = new RectItem();
+                box.ItemRect = new RectangleF(40, 40, 100, 100);
+                Ui.Field<DesignPanel>(mf, "_activePanel").Drawview.AddDrawItem(box, false);
+                SheetPrinter printed = new SheetPrinter();
                 FileTests.Answering(f =>
                 {
                     PrintForm pf = (PrintForm)f;
@@ -69,15 +94,22 @@ namespace JsDraw.Tests.App
                 }, () => Ui.Call(mf, "buttonPrint_Click", null, EventArgs.Empty));
 
                 Assert.True(Program.Config.PrintCutLine && Program.Config.PrintGlueLine);
-                PreviewPageInfo[] pages = printed.GetPreviewPageInfo();
+                Bitmap[] pages = printed.Sheets.ToArray();
                 Assert.Equal(4, pages.Length);
                 // Sheet order is right, then down: (0,0) (1,0) (0,1) (1,1). A cut strip lies on a
                 // right / bottom edge that has a neighbour, a glue strip on a left / top one.
-                PreviewPageInfo first = pages[0], last = pages[3];
+                Bitmap first = pages[0], last = pages[3];
                 Assert.True(Marked(first, Edge.Right) && Marked(first, Edge.Bottom));
                 Assert.False(Marked(first, Edge.Left) || Marked(first, Edge.Top));
                 Assert.True(Marked(last, Edge.Left) && Marked(last, Edge.Top));
                 Assert.False(Marked(last, Edge.Right) || Marked(last, Edge.Bottom));
+
+                // The page's unit is the millimetre: the box prints 100 mm wide, 40 mm from the
+                // sheet's left edge (the first sheet starts at the drawing's origin).
+                float[] sides = LinesAcross(first, 90, 180).ToArray();
+                Assert.Equal(2, sides.Length);
+                Assert.InRange(sides[0], 39.5f, 40.5f);
+                Assert.InRange(sides[1] - sides[0], 99.5f, 100.5f);
             }
         }
 
@@ -111,17 +143,33 @@ namespace JsDraw.Tests.App
             }
         }
 
+        /// <summary>
+        /// The middles, in mm from the sheet's left edge, of the lines that cross the row y mm
+        /// down, left of maxX mm.
+        /// </summary>
+        private static List<float> LinesAcross(Bitmap page, float y, float maxX)
+        {
+            float perMm = page.HorizontalResolution / 25.4f;
+            List<float> middles = new List<float>();
+            int row = (int)(y * perMm), start = -1;
+            for (int x = 0; x < (int)(maxX * perMm); x++)
+            {
+                bool dark = page.GetPixel(x, row).GetBrightness() < 0.5f;
+                if (dark && start < 0) start = x;
+                if (!dark && start >= 0) { middles.Add((start + x - 1) / 2f / perMm); start = -1; }
+            }
+            return middles;
+        }
+
         private enum Edge { Left, Top, Right, Bottom }
 
         /// <summary>
         /// Whether the middle half of the 20 mm strip along an edge holds anything drawn (the
         /// corners are left out: a strip along one edge crosses the ends of the others).
         /// </summary>
-        private static bool Marked(PreviewPageInfo info, Edge edge)
+        private static bool Marked(Bitmap page, Edge edge)
         {
-            Bitmap page = (Bitmap)info.Image;
-            // PhysicalSize is in hundredths of an inch.
-            int strip = (int)(page.Width * (2000 / 25.4f) / info.PhysicalSize.Width);
+            int strip = (int)(page.HorizontalResolution * 20 / 25.4f);
             bool side = edge == Edge.Left || edge == Edge.Right;
             int along = side ? page.Height : page.Width, across = side ? page.Width : page.Height;
             bool far = edge == Edge.Right || edge == Edge.Bottom;

@@ -176,6 +176,26 @@ namespace JsDraw.Tests.App
         }
 
         [Fact]
+        public void PenTablet_WithNoDriver_SaysSoWhenTurnedOn_AndTurnsOffQuietly()
+        {
+            // Started from a folder where no Wintab32.dll lies.
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            try
+            {
+                using (MainForm mf = StartFromConfig())
+                {
+                    Assert.Single(ToolSettings(mf, c => c.UsePentab = true));
+                    Assert.Empty(ToolSettings(mf, c => c.UsePentab = false));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+        }
+
+        [Fact]
         public void PenTablet_OnOpensIt_DrawingWorks_OffClosesIt()
         {
             // Started from its own folder, where the Wintab32.dll stand-in lies.
