@@ -453,6 +453,7 @@ namespace JsDrawControl
             this.SetMouseCursor(_mouseMovePoint);
 
             // A full redraw follows, since mode-specific handles or overlays may appear or vanish.
+            _screenBuffer.UpdateDrawItemImage();
             _screenBuffer.EndUpdateFull();
 
             // コントロールモード変更発生

@@ -1311,6 +1311,8 @@ namespace JsDrawControl.Buffer
             ImageBuffrer itemDrawImage = GetCurrentImageBuffer();
 
             RectangleF screenDrawBounds = itemDrawImage.CoordConv.ConvScaleToScreenRect(scaleDrawBounds);
+            // One pixel wider on each side, as DrawItemImage redraws the item image.
+            screenDrawBounds.Inflate(1, 1);
             //描画依頼アイテム座標取得
             PointF scrollItemDrawBounds = itemDrawImage.CoordConv.ConvScreenToItemPoint(new Point(0, 0));
 
