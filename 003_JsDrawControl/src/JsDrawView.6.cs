@@ -1,4 +1,4 @@
-﻿using JsDrawControl.Buffer;
+using JsDrawControl.Buffer;
 using JsDrawControl.Item;
 using JsDrawControl.Item.Adjuster;
 using JsDrawControl.ShortCut;
@@ -745,7 +745,7 @@ namespace JsDrawControl
 					{
 						screenGraphics.SetClip(ClientRectangle);
 						screenGraphics.DrawRectangle(Pens.Black, mouseSelectBounds);
-						_mouseDrawBounds = new RectangleF(mouseSelectBounds.X - 1, mouseSelectBounds.Y - 1, mouseSelectBounds.Width + 2, mouseSelectBounds.Height + 2);
+						_mouseDrawBounds = Rectangle.Inflate(mouseSelectBounds, 1, 1);
 						return CoordUtil.Union(_mouseDrawBounds, screenDrawBounds);
 					});
 				}
