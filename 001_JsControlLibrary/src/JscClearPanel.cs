@@ -43,7 +43,7 @@ namespace JsControlLibrary
 
                 _tabArea = value;
 
-                DrawScreen(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) DrawScreen(g);
             }
         }
         #endregion
@@ -100,7 +100,7 @@ namespace JsControlLibrary
         {
             // Repaints at once on resize because the outline depends on the form's width and
             // height.
-            DrawScreen(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) DrawScreen(g);
         }
         #endregion
 
