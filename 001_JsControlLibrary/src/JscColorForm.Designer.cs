@@ -1063,8 +1063,10 @@ namespace JsControlLibrary
                 btnElse.Focus();
             }
             // Alphaの初期化.
+            bool wasChanged = _isChanged;
             trackAlpha.Value = (int)_selectColor.A;
             updAlPha.Value = (decimal)_selectColor.A;
+            _isChanged = wasChanged;
             setColorPreview();
             base.OnActivated(e);
         }
@@ -1117,7 +1119,7 @@ namespace JsControlLibrary
             dlg.FullOpen = true;
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
-                _selectColor = dlg.Color;
+                _selectColor = Color.FromArgb((int)updAlPha.Value, dlg.Color);
                 this.lblElse.BackColor = dlg.Color;
                 DialogResult = DialogResult.OK;
                 this.Close();
