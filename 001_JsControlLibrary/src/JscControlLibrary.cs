@@ -400,9 +400,9 @@ namespace JsControlLibrary
 				_downImage.Dispose();
 			}
 
-			_defaultImage = new Bitmap(this.Width, this.Height);
-			_activeImage = new Bitmap(this.Width, this.Height);
-			_downImage = new Bitmap(this.Width, this.Height);
+			_defaultImage = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
+			_activeImage = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
+			_downImage = new Bitmap(Math.Max(1, this.Width), Math.Max(1, this.Height));
 		}
 
 		/// <summary>
