@@ -413,9 +413,9 @@ namespace JsControlLibrary
             {
                 JscPanel panel = null;
                 
-                // Returns null only for a negative index; an index left past the end after
-                // removals is not checked here.
-                if (0 <= _selectedIndex)
+                // Returns null for a negative index or an index left past the end after
+                // removals.
+                if (0 <= _selectedIndex && _selectedIndex < _panels.Count)
                 {
                     panel = _panels[_selectedIndex];
                 }
@@ -723,7 +723,11 @@ namespace JsControlLibrary
                     else
                     {
                         // タブの移動
-                        RemovePanel(e.Panel);
+                        JscTab sourceTab = _tabs.Where(n => n.Panels.Contains(e.Panel)).FirstOrDefault();
+                        if (sourceTab != null)
+                        {
+                            sourceTab.Panels.Remove(e.Panel);
+                        }
 
                         targetTab.Panels.Insert(index, e.Panel);
                         targetTab.SelectedIndex = index;
