@@ -93,9 +93,8 @@ namespace JsDraw
 
         /// <summary>
         /// A document whose file name does not exist on disk, including a new document with an
-        /// empty name, goes through Save As. The return value is false only when Save As is
-        /// cancelled or fails. A failed write in the branch that overwrites the file still returns
-        /// true.
+        /// empty name, goes through Save As. The return value is false when Save As is
+        /// cancelled or fails, or when the write that overwrites the file fails.
         /// </summary>
         private bool Save(DesignPanel panel)
         {
@@ -119,6 +118,7 @@ namespace JsDraw
                 }
                 catch (Exception err)
                 {
+                    ret = false;
                     LogWriter.WriteExceptionLog(err);
                     MessageBox.Show(this,
                         MessageDef.GetMessage("保存に失敗しました。\n{0}",err.ToString()),
