@@ -1220,7 +1220,7 @@ namespace JsDraw
 			this.propertyFill.Size = new System.Drawing.Size(197, 24);
 			this.propertyFill.TabIndex = 3;
 			this.propertyFill.EndPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_EndPropertyValueChange);
-			this.propertyFill.BindingContextChanged += new System.EventHandler(this.propertyPanel_BeginPropertyValueChange);
+			this.propertyFill.BeginPropertyValueChange += new System.EventHandler<System.EventArgs>(this.propertyPanel_BeginPropertyValueChange);
 			// 
 			// propertyLine
 			// 
