@@ -204,11 +204,14 @@ namespace JsDraw
 			// This selects the list entry that matches the current _paperKind. It runs while
 			// _loadFlag is still false, so SelectedIndexChanged does not replace the size with the
 			// preset's size.
+			SizeF loadSize = _paperSize;
 			foreach (PaperKindListItem pkli in this.comboPaperKind.Items) 
 			{
 				if (pkli.PaperKind == _paperKind) 
 				{
 					this.comboPaperKind.SelectedItem = pkli;
+					if (pkli.PaperKind != PaperKind.Custom)
+						loadSize = pkli.PaperSize;
 					break;
 				}
 			}
@@ -234,10 +237,10 @@ namespace JsDraw
 			}
 
 			// NumericUpDown throws if a value lies outside its range. The size controls have a
-			// minimum of 1 and a maximum of 9999, so _paperSize must lie in that range before the
-			// dialog is shown. The default of 0 × 0 set in the constructor does not.
-			updSizeWidth.Value = (decimal)_paperSize.Width;
-			updSizeHeight.Value = (decimal)_paperSize.Height;
+			// minimum of 1 and a maximum of 9999. A size below the minimum, such as the default of
+			// 0 × 0 set in the constructor, is raised to the minimum.
+			updSizeWidth.Value = Math.Max( (decimal)loadSize.Width, updSizeWidth.Minimum );
+			updSizeHeight.Value = Math.Max( (decimal)loadSize.Height, updSizeHeight.Minimum );
 			// The column and row counts must be between 1 and 9999 for the same reason.
 			updColCount.Value = _colCount;
 			updRowCount.Value = _rowCount;
@@ -1035,12 +1038,18 @@ namespace JsDraw
 					// Left and right lie along the width in portrait and along the entered height
 					// in landscape, matching the swap in DrawPreview.
 					if ( updSizeWidth.Value < updMarginLeft.Value + updMarginRight.Value )
+					{
+						updMarginLeft.Value = Math.Min( updMarginLeft.Value, updSizeWidth.Value );
 						updMarginRight.Value = updSizeWidth.Value - updMarginLeft.Value;
+					}
 				}
 				else
 				{
 					if ( updSizeHeight.Value < updMarginLeft.Value + updMarginRight.Value )
+					{
+						updMarginLeft.Value = Math.Min( updMarginLeft.Value, updSizeHeight.Value );
 						updMarginRight.Value = updSizeHeight.Value - updMarginLeft.Value;
+					}
 				}
 				DrawPreview();
 				panelPreview.Refresh();
@@ -1071,12 +1080,18 @@ namespace JsDraw
 				if ( radioPortrait.Checked )
 				{
 					if ( updSizeWidth.Value < updMarginLeft.Value + updMarginRight.Value )
+					{
+						updMarginRight.Value = Math.Min( updMarginRight.Value, updSizeWidth.Value );
 						updMarginLeft.Value = updSizeWidth.Value - updMarginRight.Value;
+					}
 				}
 				else
 				{
 					if ( updSizeHeight.Value < updMarginLeft.Value + updMarginRight.Value )
+					{
+						updMarginRight.Value = Math.Min( updMarginRight.Value, updSizeHeight.Value );
 						updMarginLeft.Value = updSizeHeight.Value - updMarginRight.Value;
+					}
 				}
 				DrawPreview();
 				panelPreview.Refresh();
