@@ -257,6 +257,7 @@ namespace JsDraw
         /// </summary>
         private void SetFont()
         {
+            if (updFontSize.Value <= 0) return;
             raiseBeginPropertyValueChange();
             // The style flags are separate bits, so adding them is the same as OR-ing them: Bold
             // (1) plus Underline (4) gives 5.
