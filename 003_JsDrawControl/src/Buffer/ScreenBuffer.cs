@@ -1072,13 +1072,15 @@ namespace JsDrawControl.Buffer
                 return;
             }
 
-            if (this._screenImage != null)
-            {
-                this._screenImage.Dispose();
-                this._screenImage = null;
-            }
-
+            Bitmap oldImage = this._screenImage;
             this._screenImage = new Bitmap(this._screenSize.Width, this._screenSize.Height, PixelFormat.Format32bppArgb);                
+            if (oldImage != null)
+            {
+                lock (oldImage)
+                {
+                    oldImage.Dispose();
+                }
+            }
             this._screenBounds = new Rectangle(0, 0, this._screenSize.Width, this._screenSize.Height);
         }
 
@@ -1256,6 +1258,11 @@ namespace JsDrawControl.Buffer
             if (this._screenSize.Height < copyH)
             {
                 copyH = (float)this._screenSize.Height;
+            }
+
+            if (this._screenImage == null)
+            {
+                return boundBounds;
             }
 
             // The screen image lock is shared with DrawScreen, so the UI thread never copies from
