@@ -231,8 +231,8 @@ namespace JsDrawControl.DataSet
 
 			DrawDataSet d = (DrawDataSet)obj;
 
-			// Throws when this set's line or fill is null; compares both children by value.
-			return _lineDataSet.Equals(d._lineDataSet) && _fillDataSet.Equals(d._fillDataSet);
+			// Compares both children by value; two null children count as equal.
+			return object.Equals(_lineDataSet, d._lineDataSet) && object.Equals(_fillDataSet, d._fillDataSet);
 		}
 
 		public override int GetHashCode()
