@@ -25,8 +25,8 @@ namespace JsDrawControl.DataSet {
         public DrawDataSet() : base() { }
         /// <summary>
         /// Initialize creates default line and fill sets that are then replaced by the arguments
-        /// before SetEventHandle runs, so handlers attach only to the passed sets. Both arguments
-        /// must be non-null or SetEventHandle throws.
+        /// before SetEventHandle runs, so handlers attach only to the passed sets. Either argument
+        /// may be null; no handler is attached for a null set.
         /// </summary>
         public DrawDataSet(LineDataSet lineDataSet, FillDataSet fillDataSet) {
             this.Initialize();
@@ -42,12 +42,12 @@ namespace JsDrawControl.DataSet {
             _fillDataSet = new FillDataSet();
         }
         /// <summary>
-        /// Assumes both sets are non-null; called after construction, before any property setter
+        /// Skips a null set; called after construction, before any property setter
         /// has run.
         /// </summary>
         protected override void SetEventHandle() {
-            _lineDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
-            _fillDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
+            if(_lineDataSet != null) _lineDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(lineDataSet_PropertyChanged);
+            if(_fillDataSet != null) _fillDataSet.PropertyChanged += new DataSetPropertyChanged_EventHandler(fillDataSet_PropertyChanged);
         }
         /// <summary>
         /// デストラクタ
