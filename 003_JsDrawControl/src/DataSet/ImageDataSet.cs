@@ -236,10 +236,13 @@ namespace JsDrawControl.DataSet
                 {
                     _image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                     // The stream must be rewound before reading, or FromStream would start at the
-                    // end. The returned image stays tied to this stream, which is disposed when
-                    // the using block ends.
+                    // end. The image read from it is copied into a new Bitmap, so the clone does
+                    // not depend on this stream, which is disposed when the using block ends.
                     ms.Seek(0, System.IO.SeekOrigin.Begin);
-                    img = Image.FromStream(ms);
+                    using (Image tmp = Image.FromStream(ms))
+                    {
+                        img = new Bitmap(tmp);
+                    }
                 }
             }
 
