@@ -915,7 +915,7 @@ namespace JsDrawControl.Item
             //カウント値は2位以上を指定
             if (2 <= edIndex - stIndex)
             {
-              lstPoints.Add(getAddPoints(stIndex, edIndex, points));
+              lstPoints.Add(getAddPoints(stIndex, edIndex - 1, points));
             }
             stIndex = pt;
           }
@@ -940,13 +940,13 @@ namespace JsDrawControl.Item
         {
           if (eraseContains(pt))
           {
-            // At least two kept points are needed before a run is split; a single kept point
-            // before an erased one is carried into the next run.
+            // At least two kept points are needed before a run is drawn; a single kept point
+            // before an erased one is dropped.
             if (2 <= lstWrk.Count)
             {
               wkAct(lstWrk.ToArray());
-              lstWrk.Clear();
             }
+            lstWrk.Clear();
 
           }
           else
