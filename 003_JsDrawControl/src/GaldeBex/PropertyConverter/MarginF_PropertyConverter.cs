@@ -19,9 +19,9 @@ namespace JsDrawControl.PropertyConverter
     /// <returns></returns>
     public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
     {
-      // Every destination type is reported as supported, but only a MarginsF to string conversion
-      // is handled here; other pairs go to the base converter, which may throw.
-      return true;
+      // String is reported as supported, and a MarginsF to string conversion is handled here;
+      // other destination types are decided by the base converter.
+      return destinationType == typeof(System.String) || base.CanConvertTo(context, destinationType);
     }
 
     /// <summary>
