@@ -121,9 +121,9 @@ namespace JsDrawControl.History
 		/// <returns>this instance の複製。</returns>
 		public virtual object Clone()
 		{
-			// The clone shares the index and value objects with this instance, so disposing either
-			// one disposes the DataBoxes they both hold.
-			return new CommandData(_command, _itemIndex, _itemID, _propertyName, _newValue, _oldValue);
+			// The clone shares the index object with this instance but holds its own copies of the
+			// DataBoxes, so disposing either one leaves the other's values intact.
+			return new CommandData(_command, _itemIndex, _itemID, _propertyName, (_newValue == null) ? null : (IO.DataBox)_newValue.Clone(), (_oldValue == null) ? null : (IO.DataBox)_oldValue.Clone());
 		}
 
 		public override string ToString()
