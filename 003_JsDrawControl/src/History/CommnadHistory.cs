@@ -224,6 +224,7 @@ namespace JsDrawControl.History {
 				}
 
 				this._historyDataList.RemoveAt( 0 );
+				if (0 <= this._currentIndex) { this._currentIndex--; }
 			}
 		}
 
