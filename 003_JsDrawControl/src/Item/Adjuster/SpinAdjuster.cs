@@ -431,10 +431,10 @@ namespace JsDrawControl.Item.Adjuster
         /// <param name="disposing">呼び出し元で解放された場合はtrue</param>
         protected override void Dispose(bool disposing)
         {
-            // The owned data sets are disposed only when the disposed flag is already set when
-            // this method is entered. In every case the references are cleared before the base
+            // The owned data sets are disposed only on the first explicit call, while the disposed
+            // flag is not yet set. In every case the references are cleared before the base
             // class runs.
-            if (disposed)
+            if (!disposed && disposing)
             {
                 if (_positionText != null)
                 {
