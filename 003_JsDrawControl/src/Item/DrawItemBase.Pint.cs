@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace JsDrawControl.Item
@@ -12,9 +13,15 @@ namespace JsDrawControl.Item
         /// <param name="coordConv">座標変換クラス</param>
         internal virtual void SetPaintGraphicsOffset(Graphics itemGraphics, Util.CoordConverter coordConv)
         {
-            // The transforms are applied from the direct parent outward, matching how
+            // The transforms are applied from the outermost parent inward, so that the direct
+            // parent's transform acts on the item first, matching how
             // ConvLocalToAbsolutePoint nests the parent offsets.
-            for (IGroupItem parent = _parent; parent != null; parent = parent.Parent)
+            List<IGroupItem> parents = new List<IGroupItem>();
+            for (IGroupItem p = _parent; p != null; p = p.Parent)
+            {
+                parents.Insert(0, p);
+            }
+            foreach (IGroupItem parent in parents)
             {
                 float offsetX = coordConv.ConvScaleToItemSize(parent.Location.X);
                 float offsetY = coordConv.ConvScaleToItemSize(parent.Location.Y);
