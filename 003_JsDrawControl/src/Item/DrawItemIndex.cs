@@ -265,9 +265,12 @@ namespace JsDrawControl.Item
 		/// </summary>
 		public override int GetHashCode()
 		{
-			// Equality is by value while the hash is by reference, so equal instances can hash
-			// differently and miss each other in hashed collections.
-			return base.GetHashCode();
+			// The hash is computed from the index values, matching the value-based equality.
+			int hash = 17;
+			if(_indexList != null)
+				foreach(int val in _indexList)
+					hash = unchecked(hash * 31 + val);
+			return hash;
 		}
 
 		/// <summary>
