@@ -273,8 +273,20 @@ namespace JsDrawControl.Item
                     if (this._items != null)
                     {
                         // Clear runs after the collection's own handlers were detached in the step
-                        // above. items_ItemClear therefore does not run for these children, and
-                        // their per-item handlers and Parent are left as they were.
+                        // above. items_ItemClear therefore does not run for these children, so
+                        // their per-item handlers and Parent are released here first.
+                        foreach (IDrawItem item in this._items)
+                        {
+                            item.RefleshRequest -= new ItemRefleshRequest_EventHandler(item_RefleshRequest);
+                            item.SelectConfirmRequest -= new ItemSelectConfirmRequest_EventHandler(item_SelectConfirmRequest);
+                            item.GetCoordConverterRequest -= new ItemGetCoordConverterRequest_EventHandler(item_GetCoordConverterRequest);
+                            item.GetFrameDrawDataSetRequest -= new ItemGetFrameDrawDataSetRequest_EventHandler(item_GetFrameDrawDataSetRequest);
+                            item.GetItemIndexRequest -= new ItemGetItemIndexRequest_EventHandler(item_GetItemIndexRequest);
+                            item.FindGroupItemRequest -= new ItemFildGroupItemRequest_EventHandler(item_FindGroupItemRequest);
+                            item.PropertyChanged -= new ItemPropertyChanged_EventHandler(item_PropertyChanged);
+
+                            item.Parent = null;
+                        }
                         this._items.Clear();
                     }
 
