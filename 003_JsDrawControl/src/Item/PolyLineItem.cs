@@ -316,6 +316,7 @@ namespace JsDrawControl.Item
 						if (points != null)
 						{
 							SetItemPoints(points);
+							this._editAdjusterPoints = CoordUtil.SpinPoints(this.SpinPoint, this._itemPoints, this.Angle);
 						}
 						break;
 					default:
@@ -945,7 +946,7 @@ namespace JsDrawControl.Item
 					break;
 			}
 
-			if (this._editSelectIndex < points.Length - 1)
+			if (points.Length - 1 < this._editSelectIndex)
 			{
 				this._editSelectIndex = points.Length - 1;
 			}
@@ -1225,8 +1226,8 @@ namespace JsDrawControl.Item
 			{
 				if (base.Size != value)
 				{
-					float mlpw = value.Width / this._itemRect.Width;
-					float mlph = value.Height / this._itemRect.Height;
+					float mlpw = (0.0 < value.Width && 0.0 < this._itemRect.Width) ? value.Width / this._itemRect.Width : 1.0f;
+					float mlph = (0.0 < value.Height && 0.0 < this._itemRect.Height) ? value.Height / this._itemRect.Height : 1.0f;
 					if (this._itemPoints != null)
 					{
 						for (int i = 0; i < this._itemPoints.Length; i++)
