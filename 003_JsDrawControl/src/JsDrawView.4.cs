@@ -1356,6 +1356,7 @@ namespace JsDrawControl
                         }
                         break;
                     case ItemOrderDirection.Down:
+                        Array.Reverse(items);
                         // 一つだけ下へ移動する
                         // アイテムの双対子を考慮する必要がある
                         foreach (IDrawItem item in items)
@@ -1387,6 +1388,7 @@ namespace JsDrawControl
                                 break;
                             }
                         }
+                        Array.Reverse(items);
                         break;
                     case ItemOrderDirection.Top:
                         // Reversing first means the last-processed item is the one that was lowest
