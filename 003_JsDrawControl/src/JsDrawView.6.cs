@@ -131,7 +131,6 @@ namespace JsDrawControl
 							}
 
 							// アジャスター移動のまとめ命令(アイテム)
-							_targetAdjuster.DoCommitAdjusterMove();
 							foreach (var item in _adjusterMoveItems)
 							{
 								var drawItemBase = (DrawItemBase)item;
