@@ -258,7 +258,7 @@ namespace JsDrawControl
 
 					// Any step that would give a negative width or height is skipped for that
 					// item, so a shrink stops at zero.
-					if (0 <= height && 0 <= width) {
+					if (0 <= height && 0 <= width && !float.IsInfinity(height) && !float.IsInfinity(width)) {
 						//負の大きさにならない場合、アイテムの大きさを変更
 						RectangleF rect = new System.Drawing.RectangleF(drawItem.ItemRect.X, drawItem.ItemRect.Y, width, height);
 						drawItem.ItemRect = rect;
