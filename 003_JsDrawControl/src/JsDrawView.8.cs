@@ -808,7 +808,10 @@ namespace JsDrawControl
 			}
 			else
 			{                                                
-				_screenBuffer.DrawScreen(this.CreateGraphics(), drawBounds);
+				using (Graphics screenGraphics = this.CreateGraphics())
+				{
+					_screenBuffer.DrawScreen(screenGraphics, drawBounds);
+				}
 
 				// After an asynchronous redraw the buffer may have scrolled, so the scroll bars
 				// and rulers are synced to it.
