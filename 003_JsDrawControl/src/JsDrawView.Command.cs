@@ -113,7 +113,7 @@ namespace JsDrawControl
                             }
                             else
                             {
-                                IDrawPanel panel = custom as IDrawPanel;
+                                IDrawPanel panel = commandData.NewValue.GetCustomValue() as IDrawPanel;
                                 SetPanel(panel.Clone() as IDrawPanel);
                             }
                             break;
