@@ -78,8 +78,9 @@ namespace JsDrawControl
         {
             if(_hctx!=0)
             {
-                // Does not reset _hctx, so a later Dispose closes the same handle a second time.
+                // Resets _hctx so that a later Dispose or ReadPacket does not use the closed handle.
                 WinTab.WTClose( _hctx );
+                _hctx = 0;
             }
         }
 
