@@ -787,13 +787,13 @@ namespace JsDrawControl.Panel
 			{
 				li = System.Drawing.RectangleF.Intersect(_drawBounds, e.ScaleDrawBounds);
 			}
-			int lwno = (int)Math.Ceiling(li.X / this.GridSize.Width);
-			int lhno = (int)Math.Ceiling(li.Y / this.GridSize.Height);
+			int lwno = (int)Math.Ceiling((li.X - rpt.X) / this.GridSize.Width);
+			int lhno = (int)Math.Ceiling((li.Y - rpt.Y) / this.GridSize.Height);
 			wGridNo += lwno;
 			hGridNo += lhno;
-			// The first line drawn is the first grid multiple at or after the visible left edge,
-			// offset by rpt, so no lines are stepped through outside the clip. Example: grid width
-			// 5, li.X 12 gives lwno 3 and a first line at rpt.X + 15.
+			// The first line drawn is the first grid line, rpt plus a grid multiple, at or after
+			// the visible left edge, so no lines are stepped through outside the clip. Example:
+			// grid width 5, rpt.X 0, li.X 12 gives lwno 3 and a first line at 15.
 			float wl = rpt.X + this.GridSize.Width * lwno;
 			float hl = rpt.Y + this.GridSize.Height * lhno;
 			for (; wl < li.Right; wl += this._gridSize.Width)
@@ -942,7 +942,7 @@ namespace JsDrawControl.Panel
 				// Snaps to the nearer of the grid line below and the one above; an exact tie goes
 				// to the upper line. Example: grid 5, X 7.5 gives 10, X 7 gives 5. Negative
 				// coordinates use the sign of %, so the "lower" line is then toward zero.
-				float ux = px - (px % this._gridSize.Width);
+				float ux = 0 < this._gridSize.Width ? px - (px % this._gridSize.Width) : px;
 				float vx = ux + this._gridSize.Width;
 				if ((pt.X - ux) < (vx - pt.X))
 				{
@@ -953,7 +953,7 @@ namespace JsDrawControl.Panel
 					px = vx;
 				}
 				float py = pt.Y;
-				float uy = py - (py % this._gridSize.Height);
+				float uy = 0 < this._gridSize.Height ? py - (py % this._gridSize.Height) : py;
 				float vy = uy + this._gridSize.Height;
 				if ((pt.Y - uy) < (vy - pt.Y))
 				{
