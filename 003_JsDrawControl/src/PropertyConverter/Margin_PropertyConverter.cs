@@ -20,9 +20,8 @@ namespace JsDrawControl.PropertyConverter
         /// <returns></returns>
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            // Reports every target type as supported; types not handled below fall through to the
-            // base converter.
-            return (true);
+            // Reports string as supported; other target types are decided by the base converter.
+            return (destinationType == typeof(string)) || base.CanConvertTo(context, destinationType);
         }
         #endregion
 

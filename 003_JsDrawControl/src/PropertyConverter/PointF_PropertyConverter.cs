@@ -20,7 +20,7 @@ namespace JsDrawControl.PropertyConverter
         /// <returns></returns>
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            return (true);
+            return (destinationType == typeof(string)) || base.CanConvertTo(context, destinationType);
         }
         #endregion
 
