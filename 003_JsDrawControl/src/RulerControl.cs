@@ -408,7 +408,7 @@ namespace JsDrawControl
 				return;
 			}
 
-			if (this._rulerImage == null || this._coodConverter == null)
+			if (this._rulerImage == null || this._coodConverter == null || this._rulerDrawDataSet == null)
 			{
 				return;
 			}
