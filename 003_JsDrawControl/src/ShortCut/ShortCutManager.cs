@@ -66,14 +66,7 @@ namespace JsDrawControl.ShortCut
             {
                 // Setting the list replaces all bindings; both the flat list and the lookup table
                 // are emptied first.
-                if (_commandKeyList == null)
-                {
-                    _commandKeyList = new List<ShortCutKey>();
-                }
-                else
-                {
-                    _commandKeyList.Clear();
-                }
+                _commandKeyList = new List<ShortCutKey>();
                 if (_shortCutKeyList != null)
                 {
                     _shortCutKeyList.Clear();
@@ -182,6 +175,7 @@ namespace JsDrawControl.ShortCut
         /// <param name="value">削除コマンドキー</param>
         public virtual void RemoveCommnadKey(ShortCutKey value)
         {
+            _commandKeyList.Remove(value);
             long key = GetFindKey(value.ControlMode, value.ControlKey, value.Key);
             if (_shortCutKeyList.ContainsKey(key))
             {
@@ -193,7 +187,7 @@ namespace JsDrawControl.ShortCut
                     _shortCutKeyList.Remove(key);
                     return;
                 }
-                // The key stays in the flat list; only the lookup table changes.
+                // The key is removed from both the flat list and the lookup table.
                 list.Remove(value.ShortCutCommand);
             }
         }
