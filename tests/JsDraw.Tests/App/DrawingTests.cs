@@ -340,6 +340,19 @@ namespace JsDraw.Tests.App
 
                 Stroke(view, AppHost.Screen(view, 25, 40), 4, 0, 40);
                 Assert.Equal(0, view.Items.Count);
+
+                // Crossed between two points, the line loses that segment; a lone point left before
+                // an erased one is dropped, not joined to the points after it.
+                Tool(mf, "toolItemFreeLine");
+                Stroke(view, AppHost.Screen(view, 30, 40), 60, 0, 4);
+                WaitForItems(view, 1);
+                pen = (FreeLineItem)view.Items[0];
+                PointF[] drawn = pen.ItemPointsList[0];
+                Tool(mf, "toolErase");
+                Stroke(view, AppHost.Screen(view, (drawn[1].X + drawn[2].X) / 2, 30), 0, 10, 8);
+                Assert.Equal(new[] { 2, 3 }, Array.ConvertAll(pen.ItemPointsList, p => p.Length));
+                Stroke(view, AppHost.Screen(view, drawn[3].X, 30), 0, 10, 8);
+                Assert.Equal(new[] { 2 }, Array.ConvertAll(pen.ItemPointsList, p => p.Length));
             }
         }
 

@@ -201,15 +201,30 @@ namespace JsDraw.Tests.App
                 // Enter で点の編集を始め、編集モードの Enter で終える
                 Ui.Field<ToolStripButton>(mf, "toolItemDefault").PerformClick();
                 PolyLineItem line = new PolyLineItem();
-                line.ItemPoints = new[] { new PointF(10, 50), new PointF(20, 60), new PointF(30, 60), new PointF(40, 50) };
+                line.ItemPoints = new[] { new PointF(10, 50), new PointF(20, 60), new PointF(30, 60), new PointF(40, 50), new PointF(50, 40), new PointF(60, 40), new PointF(70, 50) };
                 line.CanCustomEdit = true;
                 view.AddDrawItem(line, false);
                 Point on = AppHost.Screen(view, 25, 57.5f);
                 Ui.Click(view, on.X, on.Y);
                 AppHost.Press(view, Keys.Enter);
                 Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
+                // Delete takes the selected last point away; Up then works on the new last point.
+                Point last = AppHost.Screen(view, 70, 50);
+                Ui.Click(view, last.X, last.Y);
+                AppHost.Press(view, Keys.Delete);
+                AppHost.Press(view, Keys.Up);
+                Assert.Equal(4, line.ItemPoints.Length);
                 AppHost.Press(view, Keys.Enter);
                 Assert.Equal(ControlMode.Default, view.ControlMode);
+
+                // A flat line has no height to keep the ratio of: Shift+Down leaves it as it is.
+                LineItem flat = new LineItem();
+                flat.ItemPoints = new[] { new PointF(10, 80), new PointF(40, 80) };
+                view.AddDrawItem(flat, false);
+                Select(view, flat);
+                RectangleF flatRect = flat.ItemRect;
+                AppHost.Press(view, Keys.Shift | Keys.Down);
+                Assert.Equal(flatRect, flat.ItemRect);
             }
         }
 

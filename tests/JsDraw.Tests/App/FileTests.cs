@@ -275,6 +275,16 @@ namespace JsDraw.Tests.App
                 Assert.Single(said);
                 Assert.Single(Tabs(mf).Panels);
 
+                // Yes, with a file that cannot be written: the error is shown and the tab stays.
+                string file = Path.Combine(_dir, "held.jsd");
+                Active(mf).FileName = file;
+                using (new FileStream(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                {
+                    said = AnswerAll(DialogResult.Yes, () => Ui.Click(tab, x, 12));
+                }
+                Assert.Equal(2, said.Count);
+                Assert.Single(Tabs(mf).Panels);
+
                 AnswerAll(DialogResult.No, () => Ui.Click(tab, x, 12));
                 Assert.Empty(Tabs(mf).Panels);
                 Assert.Null(Active(mf));

@@ -74,6 +74,23 @@ namespace JsDraw.Tests.App
         }
 
         [Fact]
+        public void PageSetup_ShowsThePresetSizeAndKeepsMarginsInsideTheSheet()
+        {
+            // The size stored in the form is its 0 x 0 default; A4 shows its own size.
+            using (PageSettingForm f = new PageSettingForm { PaperKind = JsDrawControl.PaperKind.A4 })
+            {
+                f.Show();
+                Assert.Equal(210, Ui.Field<NumericUpDown>(f, "updSizeWidth").Value);
+                NumericUpDown left = Ui.Field<NumericUpDown>(f, "updMarginLeft");
+                NumericUpDown right = Ui.Field<NumericUpDown>(f, "updMarginRight");
+                left.Value = 300;
+                Assert.Equal(new[] { 210m, 0m }, new[] { left.Value, right.Value });
+                right.Value = 250;
+                Assert.Equal(new[] { 0m, 210m }, new[] { left.Value, right.Value });
+            }
+        }
+
+        [Fact]
         public void Print_TilesEverySheetWithCutAndGlueLines()
         {
             Program.Config = new ConfigInfo();

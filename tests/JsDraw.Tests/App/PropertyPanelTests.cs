@@ -175,6 +175,9 @@ namespace JsDraw.Tests.App
                 Assert.Equal(20f, text.Font.Size);
                 Assert.Equal(FontStyle.Bold | FontStyle.Italic | FontStyle.Underline, text.Font.Style);
                 Assert.Equal(StringAlignment.Far, text.Alignment);
+                // Zero, the box's lowest value, is no font size: the text keeps its font.
+                Ui.Field<NumericUpDown>(panel, "updFontSize").Value = 0;
+                Assert.Equal(20f, text.Font.Size);
 
                 // The frame's line and fill panels inside the text panel: each edit is its own
                 // undo step, not merged into the next edit.

@@ -91,6 +91,11 @@ namespace JsDraw.Tests.DrawControl
             Assert.Equal(start, view.Items.ToArray());
             view.ReDo();
             Assert.Equal(new IDrawItem[] { a, c, b, d }, view.Items.ToArray());
+
+            // Two neighbours go down together.
+            Select(view, c, b);
+            view.MoveItemOrder(ItemOrderDirection.Down);
+            Assert.Equal(new IDrawItem[] { c, b, a, d }, view.Items.ToArray());
         }
 
         [Fact]

@@ -111,5 +111,18 @@ namespace JsDraw.Tests.DrawControl
             Assert.NotEqual("E011001", e.Message);
             Assert.Equal("元に戻す操作がありません。", e.Message);
         }
+
+        [Fact]
+        public void ReplacingThePanelIsUndoneAndRedone()
+        {
+            JsDrawView view = ItemCollectionTests.NewView();
+            view.BeginInit();
+            view.Panel = new JsDrawControl.Panel.PaperPanel();
+            view.EndInit();
+            view.Undo();
+            Assert.IsNotType<JsDrawControl.Panel.PaperPanel>(view.Panel);
+            view.ReDo();
+            Assert.IsType<JsDrawControl.Panel.PaperPanel>(view.Panel);
+        }
     }
 }

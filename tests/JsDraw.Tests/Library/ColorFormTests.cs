@@ -25,6 +25,22 @@ namespace JsDraw.Tests.Library
         }
 
         [Fact]
+        public void LeavingWithoutAChoiceCancels()
+        {
+            using (JscColorForm form = new JscColorForm())
+            {
+                form.SelectColor = Color.Red;
+                form.StartPosition = FormStartPosition.Manual;
+                form.Location = new Point(-2000, -2000);
+                form.Show();
+                Ui.Call(form, "OnActivated", System.EventArgs.Empty);
+                // The pointer is outside the form: the close timer counts down and closes it.
+                for (int i = 0; i < 3; i++) Ui.Call(form, "timerClose_Tick", form, System.EventArgs.Empty);
+                Assert.Equal(DialogResult.Cancel, form.DialogResult);
+            }
+        }
+
+        [Fact]
         public void EveryControlConstructsAndPaints()
         {
             foreach (Control c in new Control[] { new JscColorPreview(), new JscTab(), new JscSplitPanel() })

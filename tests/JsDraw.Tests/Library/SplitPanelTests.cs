@@ -22,6 +22,18 @@ namespace JsDraw.Tests.Library
             return new Point(r.Left + 10, r.Top + r.Height / 2);
         }
 
+        /// <summary>Drags a panel's tab past the 10-pixel threshold and drops it over a point of another control.</summary>
+        private static void DragTab(JscTab from, JscPanel panel, Control over, Point at)
+        {
+            Point start = TabCentre(from, from.Panels.IndexOf(panel));
+            Point end = from.PointToClient(over.PointToScreen(at));
+            Ui.Mouse(from, "Move", MouseButtons.None, start.X, start.Y, 0);
+            Ui.Mouse(from, "Down", MouseButtons.Left, start.X, start.Y);
+            Ui.Mouse(from, "Move", MouseButtons.Left, start.X + 20, start.Y, 0);
+            Ui.Mouse(from, "Move", MouseButtons.Left, end.X, end.Y, 0);
+            Ui.Mouse(from, "Up", MouseButtons.Left, end.X, end.Y);
+        }
+
         [Fact]
         public void PanelsBecomeTabsAndSelectionFollowsClicks()
         {
@@ -106,6 +118,31 @@ namespace JsDraw.Tests.Library
                 split.Panels.Remove(b);
                 Assert.Equal(PanelLayout.Single, split.PanelLayout);
                 Assert.Equal(new[] { a, c }, tab0.Panels.ToArray());
+            }
+        }
+
+        [Fact]
+        public void DraggingTheOnlyTabOfAGroupIntoTheOtherGroupMergesThem()
+        {
+            JscSplitPanel split = new JscSplitPanel();
+            using (Form f = Ui.Host(split))
+            {
+                JscPanel a = NewPanel("A"), b = NewPanel("B"), c = NewPanel("C");
+                split.Panels.Add(a); split.Panels.Add(b); split.Panels.Add(c);
+                JscTab tab0 = Ui.Field<JscTab>(split, "jscTab0");
+                JscTab tab1 = Ui.Field<JscTab>(split, "jscTab1");
+                Point pt = TabCentre(tab0, 1);
+                Ui.Click(tab0, pt.X, pt.Y, MouseButtons.Right);
+                Ui.Call(tab0, "menuHorizontalSplit_Click", tab0, System.EventArgs.Empty);
+                Point middle = new Point(tab1.Width / 2, tab1.Height / 2);
+
+                DragTab(tab0, c, tab1, middle);
+                Assert.Equal(new[] { b, c }, tab1.Panels.ToArray());
+
+                // a is then the only panel of the first group; it lands after b and c.
+                DragTab(tab0, a, tab1, middle);
+                Assert.Equal(PanelLayout.Single, split.PanelLayout);
+                Assert.Equal(new[] { b, c, a }, tab0.Panels.ToArray());
             }
         }
     }
