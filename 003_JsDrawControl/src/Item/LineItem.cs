@@ -619,7 +619,7 @@ namespace JsDrawControl.Item {
 
 		#endregion
 
-		#region EltaRaItemBase 実装
+		#region DrawItemBase 実装
 
 		/// <summary>
 		/// セレクタを作成します。
