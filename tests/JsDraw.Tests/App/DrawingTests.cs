@@ -9,7 +9,7 @@ using Xunit;
 namespace JsDraw.Tests.App
 {
     /// <summary>
-    /// Drawing tools (issue 10, job 5) and modes (job 6), driven as a user does: MainForm's tool
+    /// Drawing tools and modes, driven as a user does: MainForm's tool
     /// buttons, then mouse events on the active document's JsDrawView. Positions are given in
     /// the view's scale coordinates (mm, multiples of the 5 mm grid) and turned into screen points.
     /// </summary>
@@ -98,7 +98,7 @@ namespace JsDraw.Tests.App
                 expected + " expected, " + actual + " found");
         }
 
-        #region job 5: drawing tools
+        #region drawing tools
 
         [Fact]
         public void EachToolButtonPlacesItsItemWhereTheMouseDrawsAndItPaints()
@@ -192,7 +192,7 @@ namespace JsDraw.Tests.App
 
         #endregion
 
-        #region job 6: modes
+        #region modes
 
         [Fact]
         public void CursorSelectsMovesResizesAndRotatesWithTheAdjusters()

@@ -9,7 +9,7 @@ using Xunit;
 namespace JsDraw.Tests.App
 {
     /// <summary>
-    /// Edit (issue 10, job 7) and zoom / grid / status bar (job 8), driven through MainForm's
+    /// Edit and zoom / grid / status bar, driven through MainForm's
     /// menus, toolbars and the active document's JsDrawView.
     /// </summary>
     public class EditTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace JsDraw.Tests.App
 {
     /// <summary>
-    /// Side panes and the View menu (issue 10, job 10) and documents as tabs (job 11), driven
+    /// Side panes and the View menu and documents as tabs, driven
     /// through MainForm.
     /// </summary>
     public class PaneTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace JsDraw.Tests.App
 {
     /// <summary>
-    /// Start, tool settings, help / version and the pen tablet (issue 10, jobs 1, 12, 13, 14).
+    /// Start, tool settings, help / version and the pen tablet.
     /// </summary>
     public class StartTests : IDisposable
     {
