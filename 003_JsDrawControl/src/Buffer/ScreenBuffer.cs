@@ -1335,6 +1335,11 @@ namespace JsDrawControl.Buffer
                 copyH = screenDrawBounds.Height;
             }
 
+            if (this._screenImage == null)
+            {
+                return boundBounds;
+            }
+
             lock (this._screenImage)
             //スクリーンイメージ描画・領域初期化
             using (Graphics sg = Graphics.FromImage(this._screenImage))
@@ -1394,6 +1399,11 @@ namespace JsDrawControl.Buffer
             if (screenDrawBounds.Height < copyH)
             {
                 copyH = screenDrawBounds.Height;
+            }
+
+            if (this._screenImage == null)
+            {
+                return boundBounds;
             }
 
             lock (this._screenImage)
