@@ -793,10 +793,7 @@ namespace JsDrawControl
             if (!_showRuler)
                 return;
 
-            ControlMode controlmode = JsDrawControl.ControlMode.Default;
-            controlmode = _controlMode;
-
-            switch (controlmode)
+            switch (_controlMode)
             {
                 case JsDrawControl.ControlMode.ItemAdd:
                     {

@@ -717,8 +717,7 @@ namespace JsDrawControl.Buffer
                 return;
             }
 
-            RectangleF screenDrawBounds = Rectangle.Empty;
-            screenDrawBounds = DrawScreenImage(scaleDrawBounds);
+            RectangleF screenDrawBounds = DrawScreenImage(scaleDrawBounds);
             DrawScreen(screenDrawBounds, false);            
         }
 
@@ -729,8 +728,7 @@ namespace JsDrawControl.Buffer
         /// <param name="callback"></param>
         internal virtual void UpdateScreenImage(RectangleF screenDrawBounds, delegate_DrawScreenImageCallback callback)
         {
-            RectangleF boundBounds = RectangleF.Empty;
-            boundBounds = DrawScreenImage(screenDrawBounds, callback);
+            RectangleF boundBounds = DrawScreenImage(screenDrawBounds, callback);
             DrawScreen(boundBounds, false);                       
         }
 

@@ -660,8 +660,7 @@ namespace JsDrawControl.Item {
         /// </summary>
         protected override void CreateAdjuster() {
             // ポイント調整点を作成して調整リストに加えます。
-            PointAdjuster pointAdjuster = null;
-            pointAdjuster = new PointAdjuster(this, "corner");
+            PointAdjuster pointAdjuster = new PointAdjuster(this, "corner");
             // This offset must match the one subtracted in OnPlaceAdjuster, or dragging would
             // shift the corner.
             pointAdjuster.Offset = new Point(10, 10);
