@@ -1064,8 +1064,8 @@ namespace JsControlLibrary
             }
             // Alphaの初期化.
             bool wasChanged = _isChanged;
-            trackAlpha.Value = (int)_selectColor.A;
-            updAlPha.Value = (decimal)_selectColor.A;
+            trackAlpha.Value = _selectColor.A;
+            updAlPha.Value = _selectColor.A;
             _isChanged = wasChanged;
             setColorPreview();
             base.OnActivated(e);
@@ -1132,7 +1132,7 @@ namespace JsControlLibrary
         {
             updAlPha.Value = (decimal)trackAlpha.Value;
             _isChanged = true;
-            _selectColor = Color.FromArgb((int)updAlPha.Value, (int)(_selectColor.R), (int)(_selectColor.G), (int)(_selectColor.B));
+            _selectColor = Color.FromArgb((int)updAlPha.Value, _selectColor.R, _selectColor.G, _selectColor.B);
             setColorPreview();
         }
 
@@ -1141,14 +1141,14 @@ namespace JsControlLibrary
         {
             trackAlpha.Value = (int)updAlPha.Value;
             _isChanged = true;
-            _selectColor = Color.FromArgb(trackAlpha.Value, (int)(this._selectColor.R), (int)(this._selectColor.G), (int)(this._selectColor.B));
+            _selectColor = Color.FromArgb(trackAlpha.Value, this._selectColor.R, this._selectColor.G, this._selectColor.B);
             setColorPreview();
         }
 
         //ColorPreviewの色をSelectColorの不透明度の白に変える.
         private void setColorPreview()
         {
-            Color pointColor = Color.FromArgb((int)_selectColor.A,255,255,255);
+            Color pointColor = Color.FromArgb(_selectColor.A,255,255,255);
             this.colorPreview.BackColor = pointColor;
         }
     }
