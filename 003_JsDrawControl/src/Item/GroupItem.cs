@@ -277,15 +277,7 @@ namespace JsDrawControl.Item
                         // their per-item handlers and Parent are released here first.
                         foreach (IDrawItem item in this._items)
                         {
-                            item.RefleshRequest -= new ItemRefleshRequest_EventHandler(item_RefleshRequest);
-                            item.SelectConfirmRequest -= new ItemSelectConfirmRequest_EventHandler(item_SelectConfirmRequest);
-                            item.GetCoordConverterRequest -= new ItemGetCoordConverterRequest_EventHandler(item_GetCoordConverterRequest);
-                            item.GetFrameDrawDataSetRequest -= new ItemGetFrameDrawDataSetRequest_EventHandler(item_GetFrameDrawDataSetRequest);
-                            item.GetItemIndexRequest -= new ItemGetItemIndexRequest_EventHandler(item_GetItemIndexRequest);
-                            item.FindGroupItemRequest -= new ItemFildGroupItemRequest_EventHandler(item_FindGroupItemRequest);
-                            item.PropertyChanged -= new ItemPropertyChanged_EventHandler(item_PropertyChanged);
-
-                            item.Parent = null;
+                            ReleaseItem(item);
                         }
                         this._items.Clear();
                     }
@@ -781,18 +773,27 @@ namespace JsDrawControl.Item
                 // This value is not used later in the handler.
                 RectangleF refleshBounds = e.Item.GetRefleshBounds();
 
-                item.RefleshRequest -= new ItemRefleshRequest_EventHandler(item_RefleshRequest);
-                item.SelectConfirmRequest -= new ItemSelectConfirmRequest_EventHandler(item_SelectConfirmRequest);
-                item.GetCoordConverterRequest -= new ItemGetCoordConverterRequest_EventHandler(item_GetCoordConverterRequest);
-                item.GetFrameDrawDataSetRequest -= new ItemGetFrameDrawDataSetRequest_EventHandler(item_GetFrameDrawDataSetRequest);
-                item.GetItemIndexRequest -= new ItemGetItemIndexRequest_EventHandler(item_GetItemIndexRequest);
-                item.FindGroupItemRequest -= new ItemFildGroupItemRequest_EventHandler(item_FindGroupItemRequest);
-                item.PropertyChanged -= new ItemPropertyChanged_EventHandler(item_PropertyChanged);
-
-                item.Parent = null;
+                ReleaseItem(item);
             }
 
             this.OnItemRemove(e);
+        }
+
+        /// <summary>
+        /// 子アイテムからこのグループのイベントハンドラを外し、親を解除します。
+        /// </summary>
+        /// <param name="item">外す子アイテム。</param>
+        private void ReleaseItem(IDrawItem item)
+        {
+            item.RefleshRequest -= new ItemRefleshRequest_EventHandler(item_RefleshRequest);
+            item.SelectConfirmRequest -= new ItemSelectConfirmRequest_EventHandler(item_SelectConfirmRequest);
+            item.GetCoordConverterRequest -= new ItemGetCoordConverterRequest_EventHandler(item_GetCoordConverterRequest);
+            item.GetFrameDrawDataSetRequest -= new ItemGetFrameDrawDataSetRequest_EventHandler(item_GetFrameDrawDataSetRequest);
+            item.GetItemIndexRequest -= new ItemGetItemIndexRequest_EventHandler(item_GetItemIndexRequest);
+            item.FindGroupItemRequest -= new ItemFildGroupItemRequest_EventHandler(item_FindGroupItemRequest);
+            item.PropertyChanged -= new ItemPropertyChanged_EventHandler(item_PropertyChanged);
+
+            item.Parent = null;
         }
 
         /// <summary>
@@ -806,15 +807,7 @@ namespace JsDrawControl.Item
             // this runs.
             foreach (IDrawItem item in e.Items)
             {
-                item.RefleshRequest -= new ItemRefleshRequest_EventHandler(item_RefleshRequest);
-                item.SelectConfirmRequest -= new ItemSelectConfirmRequest_EventHandler(item_SelectConfirmRequest);
-                item.GetCoordConverterRequest -= new ItemGetCoordConverterRequest_EventHandler(item_GetCoordConverterRequest);
-                item.GetFrameDrawDataSetRequest -= new ItemGetFrameDrawDataSetRequest_EventHandler(item_GetFrameDrawDataSetRequest);
-                item.GetItemIndexRequest -= new ItemGetItemIndexRequest_EventHandler(item_GetItemIndexRequest);
-                item.FindGroupItemRequest -= new ItemFildGroupItemRequest_EventHandler(item_FindGroupItemRequest);
-                item.PropertyChanged -= new ItemPropertyChanged_EventHandler(item_PropertyChanged);
-
-                item.Parent = null;
+                ReleaseItem(item);
             }
 
             this.OnItemClear(e);
