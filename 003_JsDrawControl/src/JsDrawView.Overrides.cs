@@ -25,16 +25,14 @@ namespace JsDrawControl
         /// </summary>
         public void SelectAllItem()
         {
-            // The TextEdit check returns inside the try, so the finally still calls EndCommand,
-            // SetEventFlag(true) and EndInit without the matching Begin calls; keep the Begin
-            // calls and the early return in the same order.
+            // The TextEdit check returns before the try, so the finally only ends what was begun.
+            if (_controlMode == JsDrawControl.ControlMode.TextEdit)
+            {
+                return;
+            }
+
             try
             {
-                if (_controlMode == JsDrawControl.ControlMode.TextEdit)
-                {
-                    return;
-                }
-
                 BeginInit();
 
                 //全アイテム選択

@@ -84,6 +84,11 @@ namespace JsDraw.Tests.DrawControl
                 Assert.Equal("abc", item.Text);
 
                 view.StartTextEdit(item);
+                // Select all is refused while text is edited and leaves an open batch open.
+                view.BeginInit();
+                view.SelectAllItem();
+                Assert.Equal(1, Ui.Field<int>(Ui.Field<object>(view, "_screenBuffer"), "_lockCounter"));
+                view.EndInit();
                 editor.Text = "def";
                 view.EndTextEdit(false);
                 Assert.Equal("def", item.Text);
