@@ -2174,20 +2174,20 @@ namespace JsDrawControl.Item
             PointF[] convPoints = new PointF[absolutePoints.Length];
             Array.Copy(absolutePoints, convPoints, absolutePoints.Length);
 
-            // The point arrays are processed in the opposite order to the single-point form, with
-            // the rotation first and the parent chain last.
-            if (_angle != 0d)
-            {//アイテムの回転処理（親から自分の回転処理）
-                convPoints = CoordUtil.SpinPoints(this._spinPoint, convPoints, -this._angle);
-            }
+            // As in the single-point form, the parent chain is undone first, then the offset,
+            // then this item's rotation.
             if (_parent != null)
             {//アイテムを入れているパネルが使う座標系の取得
+                convPoints = this._parent.ConvAbsoluteToRelativePoints(convPoints);
                 for (int i = 0; i < absolutePoints.Length; i++)
                 {
                     convPoints[i].X -= this._parent.Location.X;
                     convPoints[i].Y -= this._parent.Location.Y;
                 }
-                convPoints = this._parent.ConvAbsoluteToRelativePoints(convPoints);
+            }
+            if (_angle != 0d)
+            {//アイテムの回転処理（親から自分の回転処理）
+                convPoints = CoordUtil.SpinPoints(this._spinPoint, convPoints, -this._angle);
             }
 
             return convPoints;
@@ -2235,18 +2235,18 @@ namespace JsDrawControl.Item
             {
                 convPoints = new PointF[absolutePoints.Length];
                 Array.Copy(absolutePoints, convPoints, absolutePoints.Length);
-                if (_saveAngle != 0d)
-                {//アイテムの回転処理（親から自分の回転処理）
-                    convPoints = CoordUtil.SpinPoints(this._saveSpinPoint, convPoints, -this._saveAngle);
-                }
                 if (_parent != null)
                 {//アイテムを入れているパネルが使う座標系の取得
+                    convPoints = this._parent.ConvSaveAbsoluteToRelativePoints(convPoints);
                     for (int i = 0; i < absolutePoints.Length; i++)
                     {
                         convPoints[i].X -= this._parent.SaveItemRect.Location.X;
                         convPoints[i].Y -= this._parent.SaveItemRect.Location.Y;
                     }
-                    convPoints = this._parent.ConvSaveAbsoluteToRelativePoints(convPoints);
+                }
+                if (_saveAngle != 0d)
+                {//アイテムの回転処理（親から自分の回転処理）
+                    convPoints = CoordUtil.SpinPoints(this._saveSpinPoint, convPoints, -this._saveAngle);
                 }
             }
             else
@@ -2398,9 +2398,7 @@ namespace JsDrawControl.Item
                     }
                     if (_parent.Parent != null)
                     {
-                        // This recursion goes to the grandparent, while the single-point form
-                        // calls the parent.
-                        convPoints = _parent.Parent.ConvSaveLocalToAbsolutePoints(convPoints);
+                        convPoints = _parent.ConvSaveLocalToAbsolutePoints(convPoints);
                     }
                 }
             }
@@ -2455,7 +2453,7 @@ namespace JsDrawControl.Item
                 {
                     // Conversion to local coordinates starts from the outermost ancestor and works
                     // inward. The parent's offset is subtracted, then its rotation is undone.
-                    convPoint = _parent.Parent.ConvAbsoluteToLocalPoint(convPoint);
+                    convPoint = _parent.ConvAbsoluteToLocalPoint(convPoint);
                 }
                 convPoint.X = convPoint.X - _parent.Location.X;
                 convPoint.Y = convPoint.Y - _parent.Location.Y;
@@ -2483,7 +2481,7 @@ namespace JsDrawControl.Item
             {//アイテムを入れているパネルが使う座標系の取得
                 if (_parent.Parent != null)
                 {
-                    convPoints = _parent.Parent.ConvAbsoluteToLocalPoints(convPoints);
+                    convPoints = _parent.ConvAbsoluteToLocalPoints(convPoints);
                 }
                 for (int i = 0; i < absolutePoints.Length; i++)
                 {
@@ -2538,7 +2536,7 @@ namespace JsDrawControl.Item
                 {//アイテムを入れているパネルが使う座標系の取得
                     if (_parent.Parent != null)
                     {
-                        convPoint = _parent.Parent.ConvSaveAbsoluteToLocalPoint(convPoint);
+                        convPoint = _parent.ConvSaveAbsoluteToLocalPoint(convPoint);
                     }
                     convPoint.X = convPoint.X - _parent.SaveItemRect.Location.X;
                     convPoint.Y = convPoint.Y - _parent.SaveItemRect.Location.Y;
@@ -2577,7 +2575,7 @@ namespace JsDrawControl.Item
                 {//アイテムを入れているパネルが使う座標系の取得
                     if (_parent.Parent != null)
                     {
-                        convPoints = _parent.Parent.ConvSaveAbsoluteToLocalPoints(convPoints);
+                        convPoints = _parent.ConvSaveAbsoluteToLocalPoints(convPoints);
                     }
                     for (int i = 0; i < absolutePoints.Length; i++)
                     {

@@ -131,6 +131,30 @@ namespace JsDraw.Tests.DrawControl
         }
 
         [Fact]
+        public void AShapeInAGroupInAGroupIsFoundWhereItIsDrawn()
+        {
+            JsDrawView view = NewView();
+            RectItem a = Rect(view, 30, 30, 20, 10), b = Rect(view, 60, 30, 20, 10), c = Rect(view, 30, 70, 20, 10);
+            a.Angle = 30;
+            Select(view, a, b);
+            view.GroupingItem();
+            Select(view, a.Parent, c);
+            view.GroupingItem();
+            Assert.NotNull(a.Parent.Parent);
+
+            PointF edge = a.ConvRelativeToAbsolutePoint(new PointF(a.ItemRect.X + 10, a.ItemRect.Y));
+            Assert.Same(a, view.FindItem(edge));
+
+            // The point-array forms agree with the single-point forms, also while a is dragged.
+            PointF q = new PointF(3, 4);
+            PointF back = a.ConvAbsoluteToRelativePoints(new[] { a.ConvRelativeToAbsolutePoint(q) })[0];
+            Assert.Equal(q.X, back.X, 3);
+            Assert.Equal(q.Y, back.Y, 3);
+            Ui.Call(a, "DoStartAdjusterMove", a.AdjusterList.First(n => n.Name == "move"), RectangleF.Empty);
+            Assert.Equal(new[] { a.ConvSaveLocalToAbsolutePoint(q) }, a.ConvSaveLocalToAbsolutePoints(new[] { q }));
+        }
+
+        [Fact]
         public void FindItemHitsARectangleEdgeAndAFilledEllipseButNotEmptySpace()
         {
             JsDrawView view = NewView();
