@@ -217,7 +217,7 @@ namespace JsDrawControl.Item
 						// Arrow keys nudge the selected point by one item unit converted into
 						// scale size, through the same MovePoint path as a mouse drag, so mode
 						// rules and handle coupling still apply.
-						PointF pt = _itemPoints[_editSelectIndex];
+						PointF pt = CoordUtil.SpinPoint(this.SpinPoint, _itemPoints[_editSelectIndex], this.Angle);
 
 						float v = e.CoordConv.ConvItemToScaleSize(1.0f);
 						pt.Y -= v;
@@ -234,7 +234,7 @@ namespace JsDrawControl.Item
 				{
 					if (0 <= _editSelectIndex)
 					{
-						PointF pt = _itemPoints[_editSelectIndex];
+						PointF pt = CoordUtil.SpinPoint(this.SpinPoint, _itemPoints[_editSelectIndex], this.Angle);
 
 						float v = e.CoordConv.ConvItemToScaleSize(1.0f);
 						pt.Y += v;
@@ -251,7 +251,7 @@ namespace JsDrawControl.Item
 				{
 					if (0 <= _editSelectIndex)
 					{
-						PointF pt = _itemPoints[_editSelectIndex];
+						PointF pt = CoordUtil.SpinPoint(this.SpinPoint, _itemPoints[_editSelectIndex], this.Angle);
 
 						float v = e.CoordConv.ConvItemToScaleSize(1.0f);
 						pt.X -= v;
@@ -268,7 +268,7 @@ namespace JsDrawControl.Item
 				{
 					if (0 <= _editSelectIndex)
 					{
-						PointF pt = _itemPoints[_editSelectIndex];
+						PointF pt = CoordUtil.SpinPoint(this.SpinPoint, _itemPoints[_editSelectIndex], this.Angle);
 
 						float v = e.CoordConv.ConvItemToScaleSize(1.0f);
 						pt.X += v;

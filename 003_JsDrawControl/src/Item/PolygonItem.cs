@@ -1251,7 +1251,7 @@ namespace JsDrawControl.Item
                     // ポイント選択中の時のみ移動
                     if (0 <= _editSelectIndex)
                     {
-                        PointF pt = _itemPoints[_editSelectIndex];
+                        PointF pt = CoordUtil.SpinPoint(SpinPoint, _itemPoints[_editSelectIndex], Angle);
                         // アイテムの１ピクセル分移動
                         float d = e.CoordConv.ConvItemToScaleSize(1);
                         pt.Y -= d;
@@ -1269,7 +1269,7 @@ namespace JsDrawControl.Item
                     // ポイント選択中の時のみ移動
                     if (0 <= _editSelectIndex)
                     {
-                        PointF pt = _itemPoints[_editSelectIndex];
+                        PointF pt = CoordUtil.SpinPoint(SpinPoint, _itemPoints[_editSelectIndex], Angle);
                         // アイテムの１ピクセル分移動
                         float d = e.CoordConv.ConvItemToScaleSize(1);
                         pt.Y += d;
@@ -1287,7 +1287,7 @@ namespace JsDrawControl.Item
                     // ポイント選択中の時のみ移動
                     if (0 <= _editSelectIndex)
                     {
-                        PointF pt = _itemPoints[_editSelectIndex];
+                        PointF pt = CoordUtil.SpinPoint(SpinPoint, _itemPoints[_editSelectIndex], Angle);
                         // アイテムの１ピクセル分移動
                         float d = e.CoordConv.ConvItemToScaleSize(1);
                         pt.X -= d;
@@ -1305,7 +1305,7 @@ namespace JsDrawControl.Item
                     // ポイント選択中の時のみ移動
                     if (0 <= _editSelectIndex)
                     {
-                        PointF pt = _itemPoints[_editSelectIndex];
+                        PointF pt = CoordUtil.SpinPoint(SpinPoint, _itemPoints[_editSelectIndex], Angle);
                         // アイテムの１ピクセル分移動
                         float d = e.CoordConv.ConvItemToScaleSize(1);
                         pt.X += d;
@@ -1350,6 +1350,7 @@ namespace JsDrawControl.Item
                         if (points != null)
                         {
                             SetItemPoints(points);
+                            EditAdjusterPoints = CoordUtil.SpinPoints(SpinPoint, _itemPoints, Angle);
                         }
                         break;
                     default:
@@ -1942,6 +1943,7 @@ namespace JsDrawControl.Item
                     }
 
                     ret = new PointF[_itemPoints.Length - 3];
+                    PointF[] src = (PointF[])_itemPoints.Clone();
                     int r = 0;
 
                     int it0 = _editSelectIndex;
@@ -1956,17 +1958,16 @@ namespace JsDrawControl.Item
                         it1 = it0 - 1;
                         it2 = it0 - 2;
 
-                        // The source array is changed here before the copy, so _itemPoints itself
-                        // now starts on the new first corner even if the caller never applies the
-                        // result.
-                        _itemPoints[0] = _itemPoints[it0 - 3];
-                        _itemPoints[1] = _itemPoints[it0 - 2];
+                        // A copy is changed, so _itemPoints stays as it was until the caller applies
+                        // the result.
+                        src[0] = src[it0 - 3];
+                        src[1] = src[it0 - 2];
                     }
-                    for (int i = 0; i < _itemPoints.Length; i++)
+                    for (int i = 0; i < src.Length; i++)
                     {
                         if (i != it0 && i != it1 && i != it2)
                         {
-                            ret[r++] = _itemPoints[i];
+                            ret[r++] = src[i];
                         }
                     }
                     break;

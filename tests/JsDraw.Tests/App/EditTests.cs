@@ -229,6 +229,79 @@ namespace JsDraw.Tests.App
         }
 
         [Fact]
+        public void PolygonPointEditAddsMovesAndRemovesPoints()
+        {
+            using (MainForm mf = AppHost.Start())
+            {
+                JsDrawView view = AppHost.View(mf);
+                Ui.Field<CheckBox>(mf, "checkGridOver").Checked = false;
+                PointF a = new PointF(20, 20), b = new PointF(60, 20), c = new PointF(60, 60), d = new PointF(20, 60);
+                PointF[] square = { a, a, b, b, b, c, c, c, d, d, d, a, a };
+                System.Func<IDrawItem, float, Point> at = (item, x) =>
+                {
+                    PointF p = item.ConvRelativeToAbsolutePoint(new PointF(x, 20));
+                    return AppHost.Screen(view, p.X, p.Y);
+                };
+                System.Action<IDrawItem> edit = item =>
+                {
+                    Select(view);
+                    Point on = at(item, 40);
+                    Ui.Click(view, on.X, on.Y);
+                    AppHost.Press(view, Keys.Enter);
+                    Assert.Equal(ControlMode.ItemEdit, view.ControlMode);
+                };
+                PolygonItem polygon = new PolygonItem();
+                polygon.ItemPoints = square;
+                polygon.CanCustomEdit = true;
+                view.AddDrawItem(polygon, false);
+                edit(polygon);
+
+                // A point added on the outline with Shift+Ctrl can be dragged at once.
+                Point added = AppHost.Screen(view, 60, 40), to = AppHost.Screen(view, 80, 40);
+                Ui.Call(view, "OnKeyDown", new KeyEventArgs(Keys.ShiftKey | Keys.Shift | Keys.Control));
+                Ui.Click(view, added.X, added.Y);
+                Ui.Call(view, "OnKeyUp", new KeyEventArgs(Keys.ShiftKey));
+                Assert.Equal(16, polygon.ItemPoints.Length);
+                Ui.Mouse(view, "Down", MouseButtons.Left, added.X, added.Y);
+                AppHost.Pump(250);
+                Ui.Mouse(view, "Move", MouseButtons.Left, to.X, to.Y, 0);
+                Ui.Mouse(view, "Up", MouseButtons.Left, to.X, to.Y);
+                Assert.Equal(80, polygon.ItemPoints[6].X, 0);      // within a screen pixel
+                Assert.Equal(40, polygon.ItemPoints[6].Y, 0);
+
+                // Taking away the start point is undone to the shape before it.
+                PointF[] before = (PointF[])polygon.ItemPoints.Clone();
+                Point start = AppHost.Screen(view, 20, 20);
+                Ui.Click(view, start.X, start.Y);
+                AppHost.Press(view, Keys.Delete);
+                Assert.Equal(13, polygon.ItemPoints.Length);
+                AppHost.Press(view, Keys.Control | Keys.Z);
+                Assert.Equal(before, polygon.ItemPoints);
+                AppHost.Press(view, Keys.Enter);
+
+                // On a turned shape, Up moves the selected point up the screen by one step.
+                PolyLineItem line = new PolyLineItem();
+                line.ItemPoints = new[] { a, a, b, b };
+                line.CanCustomEdit = true;
+                view.AddDrawItem(line, false);
+                foreach (IDrawItem turned in new IDrawItem[] { polygon, line })
+                {
+                    turned.Angle = 90;
+                    edit(turned);
+                    Point corner = at(turned, 60);
+                    Ui.Click(view, corner.X, corner.Y);
+                    PointF was = turned.ConvRelativeToAbsolutePoint(b);
+                    AppHost.Press(view, Keys.Up);
+                    PointF[] now = turned is PolygonItem ? ((PolygonItem)turned).ItemPoints : ((PolyLineItem)turned).ItemPoints;
+                    PointF moved = turned.ConvRelativeToAbsolutePoint(now[3]);
+                    Assert.Equal(was.X, moved.X, 2);
+                    Assert.True(moved.Y < was.Y && was.Y - moved.Y < 2);
+                    AppHost.Press(view, Keys.Enter);
+                }
+            }
+        }
+
+        [Fact]
         public void ZoomComboButtonsAndCtrlWheelKeepTheViewAndTheComboTogether()
         {
             ConfigInfo config = new ConfigInfo();
