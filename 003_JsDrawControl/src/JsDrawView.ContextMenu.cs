@@ -539,12 +539,15 @@ namespace JsDrawControl
 
                         try
                         {
-                            // The lock keeps a second timer pass from placing the same line while
-                            // this one runs.
+                            this.Invoke(setWaitCursor, new Object[] { true });
+
+                            // The lock is taken on the UI thread, where mouse moves add points
+                            // under it: held on this thread across Invoke, a mouse move waiting
+                            // for it kept the UI thread from running the Invoke, and both hung.
+                            this.Invoke(new Action(() =>
+                            {
                             lock (_freeLineLockObject)
                             {
-                                this.Invoke(setWaitCursor, new Object[] { true });
-
                                 if (_addedItem != null)
                                 {
                                     // A clone is taken before PlaceDrawItem, because placing
@@ -559,6 +562,7 @@ namespace JsDrawControl
 
                                 }
                             }
+                            }));
                         }
                         finally
                         {

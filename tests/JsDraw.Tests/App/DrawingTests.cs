@@ -187,6 +187,13 @@ namespace JsDraw.Tests.App
                 WaitForItems(view, 1);
                 FreeLineItem pen = Assert.IsType<FreeLineItem>(view.Items[0]);
                 Assert.Equal(2, pen.ItemPointsList.Length);
+
+                // The pause passes while the window is busy, so the timer's placing waits for it;
+                // the next stroke begun then is drawn (it once hung on the timer's lock).
+                Stroke(view, AppHost.Screen(view, 30, 90), 10, 0, 5);
+                System.Threading.Thread.Sleep(1500);
+                Stroke(view, AppHost.Screen(view, 30, 120), 10, 0, 5);
+                WaitForItems(view, 2);
             }
         }
 
