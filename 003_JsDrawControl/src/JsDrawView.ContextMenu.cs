@@ -542,8 +542,9 @@ namespace JsDrawControl
                             this.Invoke(setWaitCursor, new Object[] { true });
 
                             // The lock is taken on the UI thread, where mouse moves add points
-                            // under it: held on this thread across Invoke, a mouse move waiting
-                            // for it kept the UI thread from running the Invoke, and both hung.
+                            // under it, and placing runs there in the same pass: held on this
+                            // thread across Invoke, a mouse move waiting for it kept the UI thread
+                            // from running the Invoke, and both hung.
                             this.Invoke(new Action(() =>
                             {
                             lock (_freeLineLockObject)
@@ -555,10 +556,10 @@ namespace JsDrawControl
                                     Object addDrawItem = _addedItem.Clone();
 
                                     // ポイント確定
-                                    this.Invoke(PlaceDrawItemAction);
+                                    PlaceDrawItemAction();
 
                                     // コマンドヒストリーの追加メソッド
-                                    this.Invoke(addDrawItemAction, new Object[] { addDrawItem });
+                                    addDrawItemAction((IDrawItem)addDrawItem);
 
                                 }
                             }
