@@ -63,10 +63,13 @@ namespace JsDraw.Tests.App
             Ui.Mouse(view, "Up", MouseButtons.Left, from.X + steps * dx, from.Y + steps * dy);
         }
 
-        /// <summary>Waits for the pen's pause timer to place the pending line.</summary>
+        /// <summary>
+        /// Waits for the pen's pause timer to place the pending line and end its pass (the wait
+        /// cursor cleared), so no Invoke of the pass is left when the window closes.
+        /// </summary>
         private static void WaitForItems(JsDrawView view, int count)
         {
-            for (int i = 0; i < 300 && view.Items.Count < count; i++) AppHost.Pump(10);
+            for (int i = 0; i < 300 && (view.Items.Count < count || Ui.Field<bool>(view, "_waitCursorFlag")); i++) AppHost.Pump(10);
             Assert.Equal(count, view.Items.Count);
         }
 
